@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps this object pinned to the bottom-right corner of the view.
+/// </summary>
+public class LittleMarket_adaptSE : MonoBehaviour 
+{
+
+	Camera m_ViewCamera;
+
+	void ResetPosition()	
+	{
+		
+		Vector3 extremePosition = new Vector3(Screen.width, 0,0 );
+		Vector3 newDimension = m_ViewCamera.ScreenToWorldPoint(extremePosition);
+		// Keep the object's depth; only x and y track the corner.
+		newDimension.z = gameObject.transform.position.z;
+		
+		gameObject.transform.position = newDimension;
+	}
+	
+	void Awake()
+	{
+		m_ViewCamera = GameObject.Find("Main Camera").GetComponent<Camera>() ;
+		ResetPosition();
+	}
+	
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		ResetPosition();
+		
+	}
+}

@@ -1,0 +1,1316 @@
+using UnityEngine;
+using MyProject.Common2;
+
+public class LittleMarket_createboxes : MonoBehaviour
+{
+
+    public static GameObject obj_pelle;
+    public static int      id;
+    public int             frames;
+    public static string   globalkey;
+    public static long     mypickup = -1;
+
+    private void Start()
+    {
+        frames = 0;
+        Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, true);
+        Application.targetFrameRate = 60;
+        QualitySettings.vSyncCount = 1;
+        QualitySettings.antiAliasing = 2;
+    } // function Start 
+
+    private void SetPositionOfPickup(long id, float x, float y)
+    {
+        Vector3 v = new Vector3();
+        // variables
+        float nx = Screen.width;
+        float kv = Screen.height;
+        float ratio = nx / kv;
+        x -= nx / 2;
+        y -= kv / 2;
+        v.x = ratio * 2.0f * x / nx;
+        v.y = 2.0f * y / kv;
+        v.z = -8.1f;
+        MyProject.Common2.LittleMarket_globales2.pickitems[id].transform.localPosition = v;
+    } // function SetPositionOfPickup 
+
+    private void Update()
+    {
+        if (Application.platform == RuntimePlatform.Android &&
+            Input.GetKeyUp(KeyCode.Escape))
+        {
+            Application.Quit();
+        }
+
+        if (LittleMarket_globales2.popup == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.assez == 1)
+        {
+            return;
+        }
+
+        switch (LittleMarket_globales2.state_game)
+        {
+            case 1:
+                Update_tab1();
+                break;
+            case 2:
+                Update_tab2();
+                break;
+            case 3:
+                Update_tab3();
+                break;
+            case 4:
+                Update_tab4();
+                break;
+        }
+    } // function Update 
+
+    private int Verif_poids(long id)
+    {
+        // variables
+        GameObject  convini;
+        int         i = LittleMarket_globales2.premiere;
+        int         flag = 0;
+        string      str = LittleMarket_languagetreatment.GetTextWithKey("SELLER_much_goods");
+        switch (LittleMarket_globales2.state_game)
+        {
+            case 1:
+                LittleMarket_globales2.id = LittleMarket_globales2.balance;
+                break;
+            case 2:
+                LittleMarket_globales2.id = 15 + LittleMarket_globales2.balance;
+                break;
+            case 3:
+                LittleMarket_globales2.id = 30 + LittleMarket_globales2.balance;
+                break;
+            case 4:
+                LittleMarket_globales2.id = 45 + LittleMarket_globales2.balance;
+                break;
+        }
+
+        if (LittleMarket_globales2.tb_id[LittleMarket_globales2.id] == 1)
+        {
+            return 0;
+        }
+
+        while (true)
+        {
+            if (LittleMarket_globales2.str[i].id == LittleMarket_globales2.id)
+            {
+                flag = 1;
+                break;
+            }
+
+            if ((i = LittleMarket_globales2.str[i].apres) < 0)
+            {
+                break;
+            }
+        }
+
+        if (flag == 0)
+        {
+            return 0;
+        }
+
+        if (LittleMarket_globales2.poidsgrammes == LittleMarket_globales2.str[i].poidsgrammes &&
+            LittleMarket_globales2.poidskilos == LittleMarket_globales2.str[i].poidskilos)
+        {
+            StartCoroutine(Bulle_on(str, 2));
+            LittleMarket_globales2.assez = 1;
+            LittleMarket_tools2.Play_sfx("sfx_enough");
+            if (!LittleMarket_globales2.unite)
+            {
+                LittleMarket_tools2.Play_poids(LittleMarket_globales2.poidskilos * 1000L + LittleMarket_globales2.poidsgrammes);
+            }
+
+            switch (LittleMarket_globales2.state_game)
+            {
+                case 1:
+                    i = (int)LittleMarket_globales2.coche_tab1[LittleMarket_globales2.balance];
+                    convini = GameObject.Find("paneauvalide" + i);
+                    LittleMarket_Helper.SetVisible(convini, true);
+                    LittleMarket_globales2.stocke_coche_tab1[LittleMarket_globales2.index_coche_tab1++] = LittleMarket_globales2.balance;
+                    break;
+                case 2:
+                    i = (int)LittleMarket_globales2.coche_tab2[LittleMarket_globales2.balance];
+                    convini = GameObject.Find("paneauvalide" + i);
+                    LittleMarket_Helper.SetVisible(convini, true);
+                    LittleMarket_globales2.stocke_coche_tab2[LittleMarket_globales2.index_coche_tab2++] = LittleMarket_globales2.balance;
+                    break;
+                case 3:
+                    i = (int)LittleMarket_globales2.coche_tab3[LittleMarket_globales2.balance];
+                    convini = GameObject.Find("paneauvalide" + i);
+                    LittleMarket_Helper.SetVisible(convini, true);
+                    LittleMarket_globales2.stocke_coche_tab3[LittleMarket_globales2.index_coche_tab3++] = LittleMarket_globales2.balance;
+                    break;
+                case 4:
+                    i = (int)LittleMarket_globales2.coche_tab4[LittleMarket_globales2.balance];
+                    convini = GameObject.Find("paneauvalide" + i);
+                    LittleMarket_Helper.SetVisible(convini, true);
+                    LittleMarket_globales2.stocke_coche_tab4[LittleMarket_globales2.index_coche_tab4++] = LittleMarket_globales2.balance;
+                    break;
+            }
+
+            return 1;
+        }
+
+        return 0;
+    } // function Verif_poids 
+
+    public static string Encrypt(string toEncrypt)
+    {
+        // variables
+        string  flag = "thisisatemporarykeydonotremoveitorthingswontwork";
+        string  text = flag;
+        if (flag.Length > 16)
+        {
+            text = flag.Substring(0, 16);
+        }
+
+        byte[]                          key = System.Text.Encoding.UTF8.GetBytes(text);
+        byte[]                          val = System.Text.Encoding.UTF8.GetBytes(toEncrypt);
+        System.Security.Cryptography.RijndaelManaged rm = new System.Security.Cryptography.RijndaelManaged();
+        rm.Key = key;
+        rm.Mode = System.Security.Cryptography.CipherMode.ECB;
+        rm.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+        System.Security.Cryptography.ICryptoTransform ct = rm.CreateEncryptor();
+        byte[]  results = ct.TransformFinalBlock(val, 0, val.Length);
+        return System.Convert.ToBase64String(results, 0, results.Length);
+    } // function Encrypt 
+
+    public static string Decrypt(string toDecrypt)
+    {
+        // variables
+        string  flag = "thisisatemporarykeydonotremoveitorthingswontwork";
+        string  text = flag;
+        if (flag.Length > 16)
+        {
+            text = flag.Substring(0, 16);
+        }
+
+        byte[]                          key = System.Text.Encoding.UTF8.GetBytes(text);
+        byte[]                          val = System.Convert.FromBase64String(toDecrypt);
+        System.Security.Cryptography.RijndaelManaged rm = new System.Security.Cryptography.RijndaelManaged();
+        rm.Key = key;
+        rm.Mode = System.Security.Cryptography.CipherMode.ECB;
+        rm.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+        System.Security.Cryptography.ICryptoTransform ct = rm.CreateDecryptor();
+        byte[]  results = ct.TransformFinalBlock(val, 0, val.Length);
+        return System.Text.Encoding.UTF8.GetString(results);
+    } // function Decrypt 
+
+    private void Awake()
+    {
+        // variables
+        GameObject  convini;
+        Vector3     position;
+        tk2dSprite  sprt;
+        GameObject  obj;
+        Color       color;
+        tk2dTextMesh txt = null;
+        Application.targetFrameRate = 60;
+        LittleMarket_globales2.full = 1;
+        LittleMarket_tools2.Change_Texte_Texte("texteliste2", LittleMarket_languagetreatment.GetTextWithKey("COMMON_RETRY"));
+        LittleMarket_tools2.Change_Texte_Texte("textnouveau", LittleMarket_languagetreatment.GetTextWithKey("GOODS_NEW_NEW_ITEM"));
+
+        Init_Loc_And_Sounds();
+
+        if (LittleMarket_globales2.musique_on_off == 0)
+        {
+            LittleMarket_tools2.Play_musique(0);
+        }
+
+        LittleMarket_globales2.index_unloker = 0;
+        LittleMarket_globales2.nbliste       = 5;
+        LittleMarket_globales2.un_autre      = 0;
+        LittleMarket_globales2.Flags         = 0;
+        LittleMarket_globales2.m_ViewCamera  = GameObject.Find("Camera").GetComponent<Camera>();
+        obj = GameObject.Find("caba");
+        LittleMarket_Helper.SetVisible(obj, false);
+        LittleMarket_globales2.valide_marchands[0] = 1;
+        LittleMarket_globales2.valide_marchands[1] = 0;
+        LittleMarket_globales2.valide_marchands[2] = 0;
+        LittleMarket_globales2.valide_marchands[3] = 0;
+        LittleMarket_globales2.liste_easy = 0;
+        LittleMarket_globales2.liste_hard = 0;
+        LittleMarket_globales2.index_liste  = 0;
+        LittleMarket_globales2.index_liste_hard  = 0;
+        LittleMarket_globales2.fini_payer   = 0;
+
+        LittleMarket_tools2.Stocke_Couleurs();
+
+        obj = GameObject.Find("cercle");
+        LittleMarket_Helper.SetVisible(obj, false);
+        obj = GameObject.Find("iconeliste2");
+        LittleMarket_Helper.SetVisible(obj, false);
+        obj = GameObject.Find("bulle");
+        sprt = obj.GetComponent<tk2dSprite>();
+        color = sprt.color;
+        color.a = 0;
+        sprt.color = color;
+        obj = GameObject.Find("textbulle");
+        txt = obj.GetComponent<tk2dTextMesh>();
+        color.r = 0;
+        color.g = 0;
+        color.b = 0;
+        txt.color = color;
+        txt.Commit();
+        obj_pelle = GameObject.Find("pelle");
+        LittleMarket_tools2.init_strs();
+        LittleMarket_tools2.update_marchands();
+
+        LittleMarket_globales2.boxes[0] = seldenixUtils.FindInChildren(gameObject, "box", false);
+        for (long i = 1; i < 15; i++)
+        {
+            LittleMarket_globales2.boxes[i] = (GameObject) Instantiate(LittleMarket_globales2.boxes[0], new Vector3(0, 0, 0), Quaternion.identity);
+            LittleMarket_globales2.boxes[i].transform.parent = gameObject.transform;
+        }
+        for (long i = 0; i < 15; i++)
+        {
+            LittleMarket_globales2.itemsindex[i] = i;
+            LittleMarket_globales2.items[i] = seldenixUtils.FindInChildren(gameObject, "elem" + i, false);
+            LittleMarket_globales2.items[i].GetComponent<LittleMarket_identificateur>().id = (int)i;
+            LittleMarket_globales2.pickitems[i] = seldenixUtils.FindInChildren(gameObject, "pick" + i, false);
+            LittleMarket_globales2.pickitems_sansombre[i] = GameObject.Find("pick0" + i);
+            LittleMarket_globales2.pickitems[i].SetActive(false);
+        }
+        // store coins and notes
+        for (long i = 0, j = 1; i < 5; i++, j++)
+        {
+            LittleMarket_globales2.p010[i]  = GameObject.Find("piecefree10" + j);
+            LittleMarket_globales2.p050[i]  = GameObject.Find("piecefree50" + j);
+            LittleMarket_globales2.p100[i]  = GameObject.Find("piecefree1" + j);
+            LittleMarket_globales2.p200[i]  = GameObject.Find("piecefree2" + j);
+            LittleMarket_globales2.p1000[i] = GameObject.Find("billetfree10" + j);
+            LittleMarket_globales2.p2000[i] = GameObject.Find("billetfree20" + j);
+        }
+
+        // store cross positions
+		for (long i = 0; i < 60; i++)
+        {
+            long index = i + 1;
+            convini = GameObject.Find("croix" + index);
+            position = convini.transform.localPosition;
+            LittleMarket_globales2.xy_croix[i, 0] = position.x;
+            LittleMarket_globales2.xy_croix[i, 1] = position.y;
+        }
+
+        LittleMarket_tools2.Clear_Fric();
+        LittleMarket_globales2.obj_fruits = GameObject.Find("pomme");
+        LittleMarket_globales2.sprt_fruits = LittleMarket_globales2.obj_fruits.GetComponent<tk2dSprite>();
+        LittleMarket_globales2.data_fruits = LittleMarket_globales2.sprt_fruits.Collection;
+        LittleMarket_globales2.obj_boucher = GameObject.Find("saucisse");
+        LittleMarket_globales2.sprt_boucher = LittleMarket_globales2.obj_boucher.GetComponent<tk2dSprite>();
+        LittleMarket_globales2.data_boucher = LittleMarket_globales2.sprt_boucher.Collection;
+        LittleMarket_globales2.obj_poissonier = GameObject.Find("cabillaud");
+        LittleMarket_globales2.sprt_poissonier = LittleMarket_globales2.obj_poissonier.GetComponent<tk2dSprite>();
+        LittleMarket_globales2.data_poissonier = LittleMarket_globales2.sprt_poissonier.Collection;
+        LittleMarket_globales2.obj_fromager = GameObject.Find("fromage");
+        LittleMarket_globales2.sprt_fromager = LittleMarket_globales2.obj_fromager.GetComponent<tk2dSprite>();
+        LittleMarket_globales2.data_fromager = LittleMarket_globales2.sprt_fromager.Collection;
+        LittleMarket_globales2.obj_interface = GameObject.Find("iconevalide");
+        LittleMarket_globales2.sprt_interface = LittleMarket_globales2.obj_interface.GetComponent<tk2dSprite>();
+        LittleMarket_globales2.data_interface = LittleMarket_globales2.sprt_interface.Collection;
+        obj = GameObject.Find("iconeliste");
+        switch (LittleMarket_globales2.Mode_Game)
+        {
+            case 0:
+                LittleMarket_Helper.SetVisible(obj, false);
+                obj = GameObject.Find("texteiconeliste");
+                LittleMarket_Helper.SetVisible(obj, false);
+                break;
+            case 1:
+                LittleMarket_Helper.SetVisible(obj, true);
+                obj = GameObject.Find("texteiconeliste");
+                LittleMarket_Helper.SetVisible(obj, false);
+                break;
+            case 2:
+                LittleMarket_Helper.SetVisible(obj, true);
+                obj = GameObject.Find("texteiconeliste");
+                string str = LittleMarket_globales2.nbliste.ToString("0");
+                obj.GetComponent<tk2dTextMesh>().text = str + " x";
+                obj.GetComponent<tk2dTextMesh>().Commit();
+                break;
+        }
+
+        obj = GameObject.Find("payerliste");
+        switch (LittleMarket_globales2.Mode_Game)
+        {
+            case 0:
+                LittleMarket_Helper.SetVisible(obj, true);
+                break;
+            case 1:
+            case 2:
+                LittleMarket_Helper.SetVisible(obj, false);
+                break;
+        }
+
+        LittleMarket_tools2.Init_etals_depart();
+        LittleMarket_savefile.Load();
+        LittleMarket_tools2.Change_Texte_Texte("avatarname", LittleMarket_globales2.name_player);
+        obj = GameObject.Find("avatar");
+        sprt = obj.GetComponent<tk2dSprite>();
+        sprt.SetSprite(LittleMarket_tools2.tb_avatar[LittleMarket_globales2.avatar]);
+        LittleMarket_tools2.update_marchands();
+        string lg = LittleMarket_languagetreatment.myLanguage;
+
+        switch (lg)
+        {
+            case "English":
+                LittleMarket_globales2.language = 0;
+                break;
+            case "French":
+                LittleMarket_globales2.language = 1;
+                break;
+            case "German":
+                LittleMarket_globales2.language = 2;
+                break;
+            case "Spanish":
+                LittleMarket_globales2.language = 4;
+                break;
+            case "Italian":
+                LittleMarket_globales2.language = 6;
+                break;
+            case "Dutch":
+                LittleMarket_globales2.language = 3;
+                break;
+            case "Portuguese":
+                LittleMarket_globales2.language = 5;
+                break;
+        }
+
+        LittleMarket_tools2.Init_liste();
+
+        if (LittleMarket_globales2.Mode_Game > 0)
+        {
+            return;
+        }
+
+		for (long i = 1; i < 16; i++)
+        {
+            obj = GameObject.Find("paneauvalide" + i);
+            LittleMarket_Helper.SetVisible(obj, false);
+        }
+
+        for (long i = 1; i < 61; i++)
+        {
+            obj = GameObject.Find("textcroix" + i);
+            LittleMarket_Helper.SetVisible(obj, false);
+        }
+    } // function Awake 
+
+    private System.Collections.IEnumerator Bulle_on(string texte, int time = 0)
+    {
+        GameObject  obj  = GameObject.Find("bulle");
+        tk2dSprite  sprt = obj.GetComponent<tk2dSprite>();
+        Color       color = sprt.color;
+        GameObject  objt = GameObject.Find("textbulle");
+        tk2dTextMesh textmesh = objt.GetComponent<tk2dTextMesh>();
+        Color       colort = color;
+        colort.r = 0;
+        colort.g = 0;
+        colort.b = 0;
+        float       target = 1;
+        objt.GetComponent<tk2dTextMesh>().text = texte;
+        objt.GetComponent<tk2dTextMesh>().Commit();
+        while (color.a != target)
+        {
+            if (color.a > target)
+            {
+                color.a -= 0.08f;
+                if (color.a < target)
+                {
+                    color.a = target;
+                }
+            }
+            else
+            {
+                color.a += 0.08f;
+                if (color.a > target)
+                {
+                    color.a = target;
+                }
+            }
+            sprt.color = color;
+            colort.a = color.a;
+            textmesh.color = colort;
+            textmesh.Commit();
+            yield return new WaitForSeconds(0.03f);
+        }
+
+        if (time != 0)
+        {
+            yield return new WaitForSeconds(time);
+        }
+
+        StartCoroutine(Bulle_off());
+    } // function Bulle_on 
+
+    private System.Collections.IEnumerator Bulle_off()
+    {
+        GameObject  obj  = GameObject.Find("bulle");
+        tk2dSprite  sprt = obj.GetComponent<tk2dSprite>();
+        Color       color = sprt.color;
+        GameObject  objt = GameObject.Find("textbulle");
+        tk2dTextMesh textmesh = objt.GetComponent<tk2dTextMesh>();
+        Color       colort = color;
+        colort.r = 0;
+        colort.g = 0;
+        colort.b = 0;
+        float       target = 0;
+        while (color.a != target)
+        {
+            if (color.a > target)
+            {
+                color.a -= 0.04f;
+                if (color.a < target)
+                {
+                    color.a = target;
+                }
+            }
+            else
+            {
+                color.a += 0.04f;
+                if (color.a > target)
+                {
+                    color.a = target;
+                }
+            }
+            sprt.color = color;
+            colort.a = color.a;
+            textmesh.color = colort;
+            textmesh.Commit();
+            yield return new WaitForSeconds(0.03f);
+        }
+
+        LittleMarket_globales2.test_monnaie = 0;
+    } // function Bulle_off 
+
+    private void Init_Loc_And_Sounds()
+    {
+        switch (LittleMarket_languagetreatment.myLanguage)
+        {
+            case "English":
+                LittleMarket_globales2.language = 0;
+                break;
+            case "French":
+                LittleMarket_globales2.language = 1;
+                break;
+            case "German":
+                LittleMarket_globales2.language = 2;
+                break;
+            case "Spanish":
+                LittleMarket_globales2.language = 4;
+                break;
+            case "Italian":
+                LittleMarket_globales2.language = 6;
+                break;
+            case "Dutch":
+                LittleMarket_globales2.language = 3;
+                break;
+            case "Portuguese":
+                LittleMarket_globales2.language = 5;
+                break;
+        }
+
+        LittleMarket_globales2.audio_Musique = gameObject.AddComponent<AudioSource>();
+        LittleMarket_globales2.audio_Sounds  = gameObject.AddComponent<AudioSource>();
+        LittleMarket_globales2.audio_Sfx     = gameObject.AddComponent<AudioSource>();
+        LittleMarket_globales2.musiques = new Object[2];
+        LittleMarket_globales2.musiques[0] = seldenixUtils.LoadResource<AudioClip>("MUSIC/cachecache_theme");
+        LittleMarket_globales2.musiques[1] = seldenixUtils.LoadResource<AudioClip>("MUSIC/music_def");
+
+        LittleMarket_globales2.sfxs = new Object[17];
+        LittleMarket_globales2.sfxs[0] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/clic_sfx");
+        LittleMarket_globales2.sfxs[1] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/nav_sfx");
+        LittleMarket_globales2.sfxs[2] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/play_sfx");
+        LittleMarket_globales2.sfxs[3] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/pop_up_sfx");
+        LittleMarket_globales2.sfxs[4] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_cash_register");
+        LittleMarket_globales2.sfxs[5] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_coin_purse");
+        LittleMarket_globales2.sfxs[6] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_drop_object");
+        LittleMarket_globales2.sfxs[7] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_enough");
+        LittleMarket_globales2.sfxs[8] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_go_basket");
+        LittleMarket_globales2.sfxs[9] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_go_scale");
+        LittleMarket_globales2.sfxs[10] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_new");
+        LittleMarket_globales2.sfxs[11] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_payment_bill");
+        LittleMarket_globales2.sfxs[12] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_payment_coin");
+        LittleMarket_globales2.sfxs[13] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_right_change");
+        LittleMarket_globales2.sfxs[14] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_shopping_liste_done");
+        LittleMarket_globales2.sfxs[15] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_welcom");
+        LittleMarket_globales2.sfxs[16] = seldenixUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_wrong");
+
+        LittleMarket_globales2.sounds = new Object[65];
+        string url = string.Empty;
+        string urlll = string.Empty;
+        switch (LittleMarket_languagetreatment.myLanguage)
+        {
+            case "English":
+                url = "SFX/EN/";
+                urlll = "_en";
+                break;
+            case "French":
+                url = "SFX/FR/";
+                urlll = "_fr";
+                break;
+            case "German":
+                url = "SFX/DE/";
+                urlll = "_de";
+                break;
+            case "Spanish":
+                url = "SFX/ES/";
+                urlll = "_es";
+                break;
+            case "Italian":
+                url = "SFX/IT/";
+                urlll = "_it";
+                break;
+            case "Dutch":
+                url = "SFX/NL/";
+                urlll = "_nl";
+                break;
+            case "Portuguese":
+                url = "SFX/PT/";
+                urlll = "_pt";
+                break;
+        }
+
+        LittleMarket_globales2.sounds[0] = seldenixUtils.LoadResource<AudioClip>(url + "b_bifteck" + urlll);
+        LittleMarket_globales2.sounds[1] = seldenixUtils.LoadResource<AudioClip>(url + "b_boudin" + urlll);
+        LittleMarket_globales2.sounds[2] = seldenixUtils.LoadResource<AudioClip>(url + "b_cote_agneau" + urlll);
+        LittleMarket_globales2.sounds[3] = seldenixUtils.LoadResource<AudioClip>(url + "b_cote_boeuf" + urlll);
+        LittleMarket_globales2.sounds[4] = seldenixUtils.LoadResource<AudioClip>(url + "b_escaloppe" + urlll);
+        LittleMarket_globales2.sounds[5] = seldenixUtils.LoadResource<AudioClip>(url + "b_jambon_blanc" + urlll);
+        LittleMarket_globales2.sounds[6] = seldenixUtils.LoadResource<AudioClip>(url + "b_jambon_cru" + urlll);
+        LittleMarket_globales2.sounds[7] = seldenixUtils.LoadResource<AudioClip>(url + "b_lard" + urlll);
+        LittleMarket_globales2.sounds[8] = seldenixUtils.LoadResource<AudioClip>(url + "b_poulet" + urlll);
+        LittleMarket_globales2.sounds[9] = seldenixUtils.LoadResource<AudioClip>(url + "b_roti_boeuf" + urlll);
+        LittleMarket_globales2.sounds[10] = seldenixUtils.LoadResource<AudioClip>(url + "b_roti_veau" + urlll);
+        LittleMarket_globales2.sounds[11] = seldenixUtils.LoadResource<AudioClip>(url + "b_salami" + urlll);
+        LittleMarket_globales2.sounds[12] = seldenixUtils.LoadResource<AudioClip>(url + "b_saucisse" + urlll);
+        LittleMarket_globales2.sounds[13] = seldenixUtils.LoadResource<AudioClip>(url + "b_saucisson" + urlll);
+        LittleMarket_globales2.sounds[14] = seldenixUtils.LoadResource<AudioClip>(url + "b_viande_hachee" + urlll);
+        LittleMarket_globales2.sounds[15] = seldenixUtils.LoadResource<AudioClip>(url + "c_beurre" + urlll);
+        LittleMarket_globales2.sounds[16] = seldenixUtils.LoadResource<AudioClip>(url + "c_brie" + urlll);
+        LittleMarket_globales2.sounds[17] = seldenixUtils.LoadResource<AudioClip>(url + "c_buche_chevre" + urlll);
+        LittleMarket_globales2.sounds[18] = seldenixUtils.LoadResource<AudioClip>(url + "c_camembert" + urlll);
+        LittleMarket_globales2.sounds[19] = seldenixUtils.LoadResource<AudioClip>(url + "c_chevre_cendre" + urlll);
+        LittleMarket_globales2.sounds[20] = seldenixUtils.LoadResource<AudioClip>(url + "c_creme" + urlll);
+        LittleMarket_globales2.sounds[21] = seldenixUtils.LoadResource<AudioClip>(url + "c_edam" + urlll);
+        LittleMarket_globales2.sounds[22] = seldenixUtils.LoadResource<AudioClip>(url + "c_emmental" + urlll);
+        LittleMarket_globales2.sounds[23] = seldenixUtils.LoadResource<AudioClip>(url + "c_lait" + urlll);
+        LittleMarket_globales2.sounds[24] = seldenixUtils.LoadResource<AudioClip>(url + "c_mimolette" + urlll);
+        LittleMarket_globales2.sounds[25] = seldenixUtils.LoadResource<AudioClip>(url + "c_morbier" + urlll);
+        LittleMarket_globales2.sounds[26] = seldenixUtils.LoadResource<AudioClip>(url + "c_oeuf" + urlll);
+        LittleMarket_globales2.sounds[27] = seldenixUtils.LoadResource<AudioClip>(url + "c_rape" + urlll);
+        LittleMarket_globales2.sounds[28] = seldenixUtils.LoadResource<AudioClip>(url + "c_roquefort" + urlll);
+        LittleMarket_globales2.sounds[29] = seldenixUtils.LoadResource<AudioClip>(url + "c_yaourt" + urlll);
+        LittleMarket_globales2.sounds[30] = seldenixUtils.LoadResource<AudioClip>(url + "GOODS_NEW_NEW_ITEM" + urlll);
+        LittleMarket_globales2.sounds[31] = seldenixUtils.LoadResource<AudioClip>(url + "m_ananas" + urlll);
+        LittleMarket_globales2.sounds[32] = seldenixUtils.LoadResource<AudioClip>(url + "m_banane" + urlll);
+        LittleMarket_globales2.sounds[33] = seldenixUtils.LoadResource<AudioClip>(url + "m_carotte" + urlll);
+        LittleMarket_globales2.sounds[34] = seldenixUtils.LoadResource<AudioClip>(url + "m_cerise" + urlll);
+        LittleMarket_globales2.sounds[35] = seldenixUtils.LoadResource<AudioClip>(url + "m_fraise" + urlll);
+        LittleMarket_globales2.sounds[36] = seldenixUtils.LoadResource<AudioClip>(url + "m_haricot_vert" + urlll);
+        LittleMarket_globales2.sounds[37] = seldenixUtils.LoadResource<AudioClip>(url + "m_oignon" + urlll);
+        LittleMarket_globales2.sounds[38] = seldenixUtils.LoadResource<AudioClip>(url + "m_orange" + urlll);
+        LittleMarket_globales2.sounds[39] = seldenixUtils.LoadResource<AudioClip>(url + "m_pasteque" + urlll);
+        LittleMarket_globales2.sounds[40] = seldenixUtils.LoadResource<AudioClip>(url + "m_patate" + urlll);
+        LittleMarket_globales2.sounds[41] = seldenixUtils.LoadResource<AudioClip>(url + "m_poire" + urlll);
+        LittleMarket_globales2.sounds[42] = seldenixUtils.LoadResource<AudioClip>(url + "m_poireau" + urlll);
+        LittleMarket_globales2.sounds[43] = seldenixUtils.LoadResource<AudioClip>(url + "m_poivron" + urlll);
+        LittleMarket_globales2.sounds[44] = seldenixUtils.LoadResource<AudioClip>(url + "m_pomme" + urlll);
+        LittleMarket_globales2.sounds[45] = seldenixUtils.LoadResource<AudioClip>(url + "m_tomate" + urlll);
+        LittleMarket_globales2.sounds[46] = seldenixUtils.LoadResource<AudioClip>(url + "p_cabillaud" + urlll);
+        LittleMarket_globales2.sounds[47] = seldenixUtils.LoadResource<AudioClip>(url + "p_crabe" + urlll);
+        LittleMarket_globales2.sounds[48] = seldenixUtils.LoadResource<AudioClip>(url + "p_crevette" + urlll);
+        LittleMarket_globales2.sounds[49] = seldenixUtils.LoadResource<AudioClip>(url + "p_daurade" + urlll);
+        LittleMarket_globales2.sounds[50] = seldenixUtils.LoadResource<AudioClip>(url + "p_homard" + urlll);
+        LittleMarket_globales2.sounds[51] = seldenixUtils.LoadResource<AudioClip>(url + "p_huitre" + urlll);
+        LittleMarket_globales2.sounds[52] = seldenixUtils.LoadResource<AudioClip>(url + "p_maquereau" + urlll);
+        LittleMarket_globales2.sounds[53] = seldenixUtils.LoadResource<AudioClip>(url + "p_moule" + urlll);
+        LittleMarket_globales2.sounds[54] = seldenixUtils.LoadResource<AudioClip>(url + "p_pieuvre" + urlll);
+        LittleMarket_globales2.sounds[55] = seldenixUtils.LoadResource<AudioClip>(url + "p_rouget" + urlll);
+        LittleMarket_globales2.sounds[56] = seldenixUtils.LoadResource<AudioClip>(url + "p_sardine" + urlll);
+        LittleMarket_globales2.sounds[57] = seldenixUtils.LoadResource<AudioClip>(url + "p_saumon" + urlll);
+        LittleMarket_globales2.sounds[58] = seldenixUtils.LoadResource<AudioClip>(url + "p_sole" + urlll);
+        LittleMarket_globales2.sounds[59] = seldenixUtils.LoadResource<AudioClip>(url + "p_st_jacques" + urlll);
+        LittleMarket_globales2.sounds[60] = seldenixUtils.LoadResource<AudioClip>(url + "p_thon" + urlll);
+        LittleMarket_globales2.sounds[61] = seldenixUtils.LoadResource<AudioClip>(url + "SELLER_NEW_boucherie" + urlll);
+        LittleMarket_globales2.sounds[62] = seldenixUtils.LoadResource<AudioClip>(url + "SELLER_NEW_ceremerie" + urlll);
+        LittleMarket_globales2.sounds[63] = seldenixUtils.LoadResource<AudioClip>(url + "SELLER_NEW_poissonnerie" + urlll);
+        LittleMarket_globales2.sounds[64] = seldenixUtils.LoadResource<AudioClip>(url + "SELLER_NEW_primeur" + urlll);
+    } // function Init_Loc_And_Sounds 
+
+    private void vire_la_pelle()
+    {
+        obj_pelle.transform.parent = null;
+        LittleMarket_globales2.checkpelle = 0;
+        LittleMarket_tools2.Place_objet(obj_pelle.name, 4, 4);
+    } // function vire_la_pelle 
+
+    private void Update_tab1()
+    {
+        LittleMarket_globales2.test = 0;
+        if (LittleMarket_globales2.fl_payer == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.liste == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.assez == 1)
+        {
+            return;
+        }
+
+        // variables
+        RaycastHit  hit;
+        Ray         ray;
+        long        i;
+        Vector3     position;
+        GameObject  convini;
+        Vector3     localScale = new Vector3();
+
+        if (mypickup == -1)
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                LittleMarket_globales2.fl_pickup = 0;
+                ray = LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+                for (i = 0; i < 15; i++)
+                {
+                    if (LittleMarket_globales2.items_valide_tab1[i] < 0)
+                    {
+                        continue;
+                    }
+
+                    if (LittleMarket_globales2.items[i].GetComponent<Collider>().Raycast(ray, out hit, 100000000))
+                    {
+                        mypickup = i;
+                        LittleMarket_globales2.pickitems[mypickup].SetActive(true);
+                        if (LittleMarket_tools2.checkpelle[i + ((LittleMarket_globales2.state_game - 1) * 15)] == 1)
+                        {
+                            LittleMarket_globales2.checkpelle = 1;
+                            position = LittleMarket_globales2.pickitems[mypickup].transform.localPosition;
+                            position.x += 0.05f;
+                            position.y += 0.05f;
+                            obj_pelle.transform.localPosition = position;
+                            obj_pelle.transform.parent        = LittleMarket_globales2.pickitems[mypickup].transform;
+                            position            = obj_pelle.transform.localPosition;
+                            position.z          = 0.25f;
+                            obj_pelle.transform.localPosition = position;
+                        }
+                        else
+                        {
+                            LittleMarket_globales2.checkpelle = 0;
+                        }
+                        SetPositionOfPickup(mypickup, Input.mousePosition.x, Input.mousePosition.y);
+                        LittleMarket_tools2.Play_marchandise_id((int)i + ((LittleMarket_globales2.state_game - 1) * 15));
+                        break;
+                    }
+                }
+            }
+        }
+        else
+        {
+            if (Input.GetMouseButtonUp(0))
+            {
+                ray = LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+                if (mypickup != -1)
+                {
+                    LittleMarket_globales2.fl_pickup = 1;
+                    if (LittleMarket_tools2.Test_Collision(LittleMarket_globales2.sbalance) == 1)
+                    {
+                        if ((LittleMarket_globales2.balance != -1) && (LittleMarket_globales2.balance != mypickup))
+                        {
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            mypickup = -1;
+                            return;
+                        }
+
+                        LittleMarket_globales2.nb_fruits++;
+                        if (LittleMarket_globales2.fruits < 8)
+                        {
+                            LittleMarket_tools2.Play_sfx("sfx_go_scale");
+                            LittleMarket_globales2.fruits++;
+                            int    nxt = LittleMarket_tools2.GetTarget();
+                            if (LittleMarket_globales2.fruits == 0)
+                            {
+                                LittleMarket_globales2.balance = (int)mypickup;
+                            }
+                            localScale.x = LittleMarket_tools2.targetbalance[nxt * 5 + 2];
+                            localScale.y = localScale.x;
+                            localScale.z = 0;
+                            Vector3 eulerAngles = new Vector3();
+                            eulerAngles.x = 0;
+                            eulerAngles.y = 0;
+                            eulerAngles.z = LittleMarket_tools2.targetbalance[nxt * 5 + 3];
+                            Quaternion quaternion = Quaternion.Euler(eulerAngles);
+                            convini = GameObject.Find(LittleMarket_globales2.sbalance);
+                            position.x = GameObject.Find("posfruits" + nxt).transform.position.x;
+                            position.y = GameObject.Find("posfruits" + nxt).transform.position.y;
+                            convini = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            convini.GetComponent<LittleMarket_objetbalance>().id = nxt;
+                            nxt                  = convini.GetComponent<LittleMarket_objetbalance>().id;
+                            position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
+                            convini.transform.localPosition = position;
+                            convini.transform.localScale    = localScale;
+                            convini.transform.localRotation = quaternion;
+                            convini.name                    = "fruits_" + nxt;
+                            convini.transform.parent        = GameObject.Find("ancrage_fruits").transform;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = convini.name;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].move = 0;
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            LittleMarket_tools2.Poids_en_plus(mypickup);
+                            mypickup = -1;
+                            if (LittleMarket_globales2.checkpelle == 1)
+                            {
+                                vire_la_pelle();
+                            }
+                        }
+                        else
+                        {
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            LittleMarket_tools2.Poids_en_plus(mypickup);
+                            mypickup = -1;
+                            if (LittleMarket_globales2.checkpelle == 1)
+                            {
+                                vire_la_pelle();
+                            }
+                        }
+
+                        switch (LittleMarket_globales2.Mode_Game)
+                        {
+                            case 1:
+                            case 2:
+                                if (Verif_poids(mypickup) == 1)
+                                {
+                                    return;
+                                }
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        LittleMarket_tools2.Play_sfx("sfx_drop_object");
+                        LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                        mypickup = -1;
+                        if (LittleMarket_globales2.checkpelle == 1)
+                        {
+                            vire_la_pelle();
+                        }
+                    }
+                }
+            }
+            else
+            {
+                SetPositionOfPickup(mypickup, Input.mousePosition.x, Input.mousePosition.y);
+            }
+        }
+    } // function Update_tab1 
+
+    private void Update_tab2()
+    {
+        LittleMarket_globales2.test = 0;
+        if (LittleMarket_globales2.fl_payer == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.liste == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.assez == 1)
+        {
+            return;
+        }
+
+        // variables
+        RaycastHit  hit;
+        Ray         ray;
+        long        i;
+        Vector3     position;
+        GameObject  convini;
+        Vector3     localScale = new Vector3();
+
+        if (mypickup == -1)
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                LittleMarket_globales2.fl_pickup = 0;
+                ray = LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+                for (i = 0; i < 15; i++)
+                {
+                    if (LittleMarket_globales2.items_valide_tab2[i] < 0)
+                    {
+                        continue;
+                    }
+
+                    if (LittleMarket_globales2.items[i].GetComponent<Collider>().Raycast(ray, out hit, 100000000))
+                    {
+                        mypickup = i;
+                        LittleMarket_globales2.pickitems[mypickup].SetActive(true);
+                        if (LittleMarket_tools2.checkpelle[i + ((LittleMarket_globales2.state_game - 1) * 15)] == 1)
+                        {
+                            LittleMarket_globales2.checkpelle = 1;
+                            position = LittleMarket_globales2.pickitems[mypickup].transform.localPosition;
+                            position.x += 0.05f;
+                            position.y += 0.05f;
+                            obj_pelle.transform.localPosition = position;
+                            obj_pelle.transform.parent        = LittleMarket_globales2.pickitems[mypickup].transform;
+                            position            = obj_pelle.transform.localPosition;
+                            position.z          = 0.25f;
+                            obj_pelle.transform.localPosition = position;
+                        }
+                        else
+                        {
+                            LittleMarket_globales2.checkpelle = 0;
+                        }
+                        SetPositionOfPickup(mypickup, Input.mousePosition.x, Input.mousePosition.y);
+                        LittleMarket_tools2.Play_marchandise_id((int)i + ((LittleMarket_globales2.state_game - 1) * 15));
+                        break;
+                    }
+                }
+            }
+        }
+        else
+        {
+            if (Input.GetMouseButtonUp(0))
+            {
+                ray = LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+                if (mypickup != -1)
+                {
+                    LittleMarket_globales2.fl_pickup = 1;
+                    if (LittleMarket_tools2.Test_Collision(LittleMarket_globales2.sbalance) == 1)
+                    {
+                        if ((LittleMarket_globales2.balance != -1) && (LittleMarket_globales2.balance != mypickup))
+                        {
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            mypickup = -1;
+                            return;
+                        }
+
+                        LittleMarket_globales2.nb_fruits++;
+                        if (LittleMarket_globales2.fruits < 8)
+                        {
+                            LittleMarket_globales2.fruits++;
+                            int    nxt = LittleMarket_tools2.GetTarget();
+                            if (LittleMarket_globales2.fruits == 0)
+                            {
+                                LittleMarket_globales2.balance = (int)mypickup;
+                            }
+                            localScale.x = LittleMarket_tools2.targetbalance[nxt * 5 + 2];
+                            localScale.y = localScale.x;
+                            localScale.z = 0;
+                            Vector3 eulerAngles = new Vector3();
+                            eulerAngles.x = 0;
+                            eulerAngles.y = 0;
+                            eulerAngles.z = LittleMarket_tools2.targetbalance[nxt * 5 + 3];
+                            Quaternion quaternion = Quaternion.Euler(eulerAngles);
+                            convini = GameObject.Find(LittleMarket_globales2.sbalance);
+                            position.x = GameObject.Find("posfruits" + nxt).transform.position.x;
+                            position.y = GameObject.Find("posfruits" + nxt).transform.position.y;
+                            convini = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            convini.GetComponent<LittleMarket_objetbalance>().id = nxt;
+                            nxt                  = convini.GetComponent<LittleMarket_objetbalance>().id;
+                            position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
+                            convini.transform.localPosition = position;
+                            convini.transform.localScale    = localScale;
+                            convini.transform.localRotation = quaternion;
+                            convini.name                    = "fruits_" + nxt;
+                            convini.transform.parent        = GameObject.Find("ancrage_fruits").transform;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = convini.name;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].move = 0;
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            LittleMarket_tools2.Poids_en_plus(mypickup);
+                            mypickup = -1;
+                            if (LittleMarket_globales2.checkpelle == 1)
+                            {
+                                vire_la_pelle();
+                            }
+                        }
+                        else
+                        {
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            LittleMarket_tools2.Poids_en_plus(mypickup);
+                            mypickup = -1;
+                            if (LittleMarket_globales2.checkpelle == 1)
+                            {
+                                vire_la_pelle();
+                            }
+                        }
+
+                        switch (LittleMarket_globales2.Mode_Game)
+                        {
+                            case 1:
+                            case 2:
+                                if (Verif_poids(mypickup) == 1)
+                                {
+                                    return;
+                                }
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                        mypickup = -1;
+                        if (LittleMarket_globales2.checkpelle == 1)
+                        {
+                            vire_la_pelle();
+                        }
+                    }
+                }
+            }
+            else
+            {
+                SetPositionOfPickup(mypickup, Input.mousePosition.x, Input.mousePosition.y);
+            }
+        }
+    } // function Update_tab2 
+
+    private void Update_tab3()
+    {
+        LittleMarket_globales2.test = 0;
+        if (LittleMarket_globales2.fl_payer == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.liste == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.assez == 1)
+        {
+            return;
+        }
+
+        // variables
+        RaycastHit  hit;
+        Ray         ray;
+        long        i;
+        Vector3     position;
+        GameObject  convini;
+        Vector3     localScale = new Vector3();
+
+        if (mypickup == -1)
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                LittleMarket_globales2.fl_pickup = 0;
+                ray = LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+                for (i = 0; i < 15; i++)
+                {
+                    if (LittleMarket_globales2.items_valide_tab3[i] < 0)
+                    {
+                        continue;
+                    }
+
+                    if (LittleMarket_globales2.items[i].GetComponent<Collider>().Raycast(ray, out hit, 100000000))
+                    {
+                        mypickup = i;
+                        LittleMarket_globales2.pickitems[mypickup].SetActive(true);
+                        if (LittleMarket_tools2.checkpelle[i + ((LittleMarket_globales2.state_game - 1) * 15)] == 1)
+                        {
+                            LittleMarket_globales2.checkpelle = 1;
+                            position = LittleMarket_globales2.pickitems[mypickup].transform.localPosition;
+                            position.x += 0.05f;
+                            position.y += 0.05f;
+                            obj_pelle.transform.localPosition = position;
+                            obj_pelle.transform.parent        = LittleMarket_globales2.pickitems[mypickup].transform;
+                            position            = obj_pelle.transform.localPosition;
+                            position.z          = 0.25f;
+                            obj_pelle.transform.localPosition = position;
+                        }
+                        else
+                        {
+                            LittleMarket_globales2.checkpelle = 0;
+                        }
+                        SetPositionOfPickup(mypickup, Input.mousePosition.x, Input.mousePosition.y);
+                        LittleMarket_tools2.Play_marchandise_id((int)i + ((LittleMarket_globales2.state_game - 1) * 15));
+                        break;
+                    }
+                }
+            }
+        }
+        else
+        {
+            if (Input.GetMouseButtonUp(0))
+            {
+                ray = LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+                if (mypickup != -1)
+                {
+                    LittleMarket_globales2.fl_pickup = 1;
+                    if (LittleMarket_tools2.Test_Collision(LittleMarket_globales2.sbalance) == 1)
+                    {
+                        if ((LittleMarket_globales2.balance != -1) && (LittleMarket_globales2.balance != mypickup))
+                        {
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            mypickup = -1;
+                            return;
+                        }
+
+                        LittleMarket_globales2.nb_fruits++;
+                        if (LittleMarket_globales2.fruits < 8)
+                        {
+                            LittleMarket_tools2.Play_sfx("sfx_go_scale");
+                            LittleMarket_globales2.fruits++;
+                            int    nxt = LittleMarket_tools2.GetTarget();
+                            if (LittleMarket_globales2.fruits == 0)
+                            {
+                                LittleMarket_globales2.balance = (int)mypickup;
+                            }
+                            localScale.x = LittleMarket_tools2.targetbalance[nxt * 5 + 2];
+                            localScale.y = localScale.x;
+                            localScale.z = 0;
+                            Vector3 eulerAngles = new Vector3();
+                            eulerAngles.x = 0;
+                            eulerAngles.y = 0;
+                            eulerAngles.z = LittleMarket_tools2.targetbalance[nxt * 5 + 3];
+                            Quaternion quaternion = Quaternion.Euler(eulerAngles);
+                            convini = GameObject.Find(LittleMarket_globales2.sbalance);
+                            position.x = GameObject.Find("posfruits" + nxt).transform.position.x;
+                            position.y = GameObject.Find("posfruits" + nxt).transform.position.y;
+                            convini = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            convini.GetComponent<LittleMarket_objetbalance>().id = nxt;
+                            nxt                  = convini.GetComponent<LittleMarket_objetbalance>().id;
+                            position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
+                            convini.transform.localPosition = position;
+                            convini.transform.localScale    = localScale;
+                            convini.transform.localRotation = quaternion;
+                            convini.name                    = "fruits_" + nxt;
+                            convini.transform.parent        = GameObject.Find("ancrage_fruits").transform;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = convini.name;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].move = 0;
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            LittleMarket_tools2.Poids_en_plus(mypickup);
+                            mypickup = -1;
+                            if (LittleMarket_globales2.checkpelle == 1)
+                            {
+                                vire_la_pelle();
+                            }
+                        }
+                        else
+                        {
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            LittleMarket_tools2.Poids_en_plus(mypickup);
+                            mypickup = -1;
+                            if (LittleMarket_globales2.checkpelle == 1)
+                            {
+                                vire_la_pelle();
+                            }
+                        }
+
+                        switch (LittleMarket_globales2.Mode_Game)
+                        {
+                            case 1:
+                            case 2:
+                                if (Verif_poids(mypickup) == 1)
+                                {
+                                    return;
+                                }
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        LittleMarket_tools2.Play_sfx("sfx_drop_object");
+                        LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                        mypickup = -1;
+                        if (LittleMarket_globales2.checkpelle == 1)
+                        {
+                            vire_la_pelle();
+                        }
+                    }
+                }
+            }
+            else
+            {
+                SetPositionOfPickup(mypickup, Input.mousePosition.x, Input.mousePosition.y);
+            }
+        }
+    } // function Update_tab3 
+
+    private void Update_tab4()
+    {
+        LittleMarket_globales2.test = 0;
+        if (LittleMarket_globales2.fl_payer == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.liste == 1)
+        {
+            return;
+        }
+
+        if (LittleMarket_globales2.assez == 1)
+        {
+            return;
+        }
+
+        // variables
+        RaycastHit  hit;
+        Ray         ray;
+        long        i;
+        Vector3     position;
+        GameObject  convini;
+        Vector3     localScale = new Vector3();
+
+        if (mypickup == -1)
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                LittleMarket_globales2.fl_pickup = 0;
+                ray = LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+                for (i = 0; i < 15; i++)
+                {
+                    if (LittleMarket_globales2.items_valide_tab4[i] < 0)
+                    {
+                        continue;
+                    }
+
+                    if (LittleMarket_globales2.items[i].GetComponent<Collider>().Raycast(ray, out hit, 100000000))
+                    {
+                        mypickup = i;
+                        LittleMarket_globales2.pickitems[mypickup].SetActive(true);
+                        if (LittleMarket_tools2.checkpelle[i + ((LittleMarket_globales2.state_game - 1) * 15)] == 1)
+                        {
+                            LittleMarket_globales2.checkpelle = 1;
+                            position = LittleMarket_globales2.pickitems[mypickup].transform.localPosition;
+                            position.x += 0.05f;
+                            position.y += 0.05f;
+                            obj_pelle.transform.localPosition = position;
+                            obj_pelle.transform.parent        = LittleMarket_globales2.pickitems[mypickup].transform;
+                            position            = obj_pelle.transform.localPosition;
+                            position.z          = 0.25f;
+                            obj_pelle.transform.localPosition = position;
+                        }
+                        else
+                        {
+                            LittleMarket_globales2.checkpelle = 0;
+                        }
+                        SetPositionOfPickup(mypickup, Input.mousePosition.x, Input.mousePosition.y);
+                        LittleMarket_tools2.Play_marchandise_id((int)i + ((LittleMarket_globales2.state_game - 1) * 15));
+                        break;
+                    }
+                }
+            }
+        }
+        else
+        {
+            if (Input.GetMouseButtonUp(0))
+            {
+                ray = LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+                if (mypickup != -1)
+                {
+                    LittleMarket_globales2.fl_pickup = 1;
+                    if (LittleMarket_tools2.Test_Collision(LittleMarket_globales2.sbalance) == 1)
+                    {
+                        if ((LittleMarket_globales2.balance != -1) && (LittleMarket_globales2.balance != mypickup))
+                        {
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            mypickup = -1;
+                            return;
+                        }
+
+                        LittleMarket_globales2.nb_fruits++;
+                        if (LittleMarket_globales2.fruits < 8)
+                        {
+                            LittleMarket_tools2.Play_sfx("sfx_go_scale");
+                            LittleMarket_globales2.fruits++;
+                            int    nxt = LittleMarket_tools2.GetTarget();
+                            if (LittleMarket_globales2.fruits == 0)
+                            {
+                                LittleMarket_globales2.balance = (int)mypickup;
+                            }
+                            localScale.x = LittleMarket_tools2.targetbalance[nxt * 5 + 2];
+                            localScale.y = localScale.x;
+                            localScale.z = 0;
+                            Vector3 eulerAngles = new Vector3();
+                            eulerAngles.x = 0;
+                            eulerAngles.y = 0;
+                            eulerAngles.z = LittleMarket_tools2.targetbalance[nxt * 5 + 3];
+                            Quaternion quaternion = Quaternion.Euler(eulerAngles);
+                            convini = GameObject.Find(LittleMarket_globales2.sbalance);
+                            position.x = GameObject.Find("posfruits" + nxt).transform.position.x;
+                            position.y = GameObject.Find("posfruits" + nxt).transform.position.y;
+                            convini = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            convini.GetComponent<LittleMarket_objetbalance>().id = nxt;
+                            nxt                  = convini.GetComponent<LittleMarket_objetbalance>().id;
+                            position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
+                            convini.transform.localPosition = position;
+                            convini.transform.localScale    = localScale;
+                            convini.transform.localRotation = quaternion;
+                            convini.name                    = "fruits_" + nxt;
+                            convini.transform.parent        = GameObject.Find("ancrage_fruits").transform;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = convini.name;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].move = 0;
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            LittleMarket_tools2.Poids_en_plus(mypickup);
+                            mypickup = -1;
+                            if (LittleMarket_globales2.checkpelle == 1)
+                            {
+                                vire_la_pelle();
+                            }
+                        }
+                        else
+                        {
+                            LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                            LittleMarket_tools2.Poids_en_plus(mypickup);
+                            mypickup = -1;
+                            if (LittleMarket_globales2.checkpelle == 1)
+                            {
+                                vire_la_pelle();
+                            }
+                        }
+
+                        switch (LittleMarket_globales2.Mode_Game)
+                        {
+                            case 1:
+                            case 2:
+                                if (Verif_poids(mypickup) == 1)
+                                {
+                                    return;
+                                }
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        LittleMarket_tools2.Play_sfx("sfx_drop_object");
+                        LittleMarket_globales2.pickitems[mypickup].SetActive(false);
+                        mypickup = -1;
+                        if (LittleMarket_globales2.checkpelle == 1)
+                        {
+                            vire_la_pelle();
+                        }
+                    }
+                }
+            }
+            else
+            {
+                SetPositionOfPickup(mypickup, Input.mousePosition.x, Input.mousePosition.y);
+            }
+        }
+    } // function Update_tab4 
+
+    private void Init_Sounds()
+    {
+    } // function Init_Sounds 
+
+    private void Print_debug()
+    {
+    } // function Print_debug 
+}

@@ -1,0 +1,83 @@
+using UnityEngine;
+/// <summary>
+/// Pay button: the first tap nudges the button and the second opens the till.
+/// </summary>
+public class LittleMarket_payer : MonoBehaviour
+{
+	public Camera m_ViewCamera;
+	public static int nb_touch=0;
+	public GameObject objhome;
+
+	void Start()
+	{
+		m_ViewCamera = GameObject.Find("Camera").GetComponent<Camera>();
+	}
+
+	void Update()
+	{
+		RaycastHit hitInfo;
+		Ray ray;
+		float dif = Time.deltaTime * 60;
+// on ne fait rien si liste est a 1
+		if(MyProject.Common2.LittleMarket_globales2.liste == 1)
+			return;
+
+		if(Input.GetMouseButtonDown ( 0 ))
+		{
+			ray = m_ViewCamera.ScreenPointToRay( Input.mousePosition );
+			if(GetComponent<Collider>().Raycast(ray, out hitInfo, 1E+08f ))
+			{
+				if(MyProject.Common2.LittleMarket_globales2.panier == 0)
+					return;
+				// nb_touch is static, so it cycles 1, 2, 1 for every instance and carries across
+				// scenes.
+				nb_touch = nb_touch + 1;
+				if(nb_touch > 2)
+				{
+					nb_touch = 1;
+				}
+				switch(nb_touch)
+				{
+					case 1 :
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("payer",(float)(-0.1),(float)(0.0),16.0f*dif));
+						LittleMarket_tools2.Play_sfx("clic_sfx");
+						break;
+					case 2 :
+						// fl_payer stops the till opening twice; a later tap sets nb_touch back to
+						// 1 and only nudges again.
+						if(MyProject.Common2.LittleMarket_globales2.fl_payer == 1)
+							return;
+						StartCoroutine(LittleMarket_fade2.Fade((float)(0.7),(int)(1) ));
+
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("mainouverte",(float)(1.78),(float)(0.0),24.0f*dif));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("portemonaie",(float)(-1.08),(float)(0.0),24.0f*dif));
+
+						LittleMarket_tools2.Change_Sprites_Position("panierback","icone_porte_monnaie");
+
+						LittleMarket_tools2.Play_sfx("sfx_coin_purse");
+
+						MyProject.Common2.LittleMarket_globales2.caisse = 1;
+
+						LittleMarket_tools2.cache_marchandises_balance();
+						LittleMarket_tools2.cache_marchandises_panier();
+
+						// on tire la tirette balance
+
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance",(float)(-1.65),(float)(0.0),16.0f*dif));
+						// on donne les billets de la caisse
+						LittleMarket_tools2.InitCaisse();
+						// Only mode 1 brings in the bank card.
+						if(MyProject.Common2.LittleMarket_globales2.Mode_Game == 1)
+						{
+							StartCoroutine(LittleMarket_tools2.MoveSpriteXY("cartebleue",(float)0.439,(float)-0.873,16.0f*dif,true,false));
+						}
+
+
+						MyProject.Common2.LittleMarket_globales2.fl_payer = 1;
+
+						break;
+				}
+			}
+		}
+	}
+}

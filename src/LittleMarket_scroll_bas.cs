@@ -1,0 +1,62 @@
+using UnityEngine;
+using MyProject.Common2;
+
+/// <summary>
+/// Held over this button, scrolls "liste" up by 0.04 local units per 60 fps frame, clamped to the
+/// shared range.
+/// </summary>
+public class LittleMarket_scroll_bas: MonoBehaviour
+{
+	public Camera 	m_ViewCamera;
+	public GameObject obj;
+	public RaycastHit hitInfo;
+	public Ray ray;
+	public float yd;
+	
+	void Start()
+	{
+		m_ViewCamera=GameObject.Find("Main Camera").GetComponent<Camera>();
+	   	obj=GameObject.Find("liste");
+	}
+
+
+	// Update is called per frame
+	void Update () 
+	{
+		// Scales the step by frame time so speed is the same at any frame rate: at 30 fps coef is
+		// 2, so 0.08 per frame.
+		float coef=Time.deltaTime*60.0f;
+
+		if(Input.GetMouseButton(0))
+		{
+			ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
+			
+			if(GetComponent<Collider>().Raycast(ray, out hitInfo,100000000.0F))
+			{
+					yd=0.04f*coef;
+					SetScroll(yd);
+			}
+		}
+	}
+
+	void SetScroll(float yd)
+	{
+		Vector3 vec=obj.transform.localPosition;
+		vec.y+=yd;
+
+		// The -18.43 to 15.763 range is repeated in all three scroll scripts; change them
+		// together.
+		if(vec.y< -18.43f)
+		{
+			vec.y=-18.43f;
+		}
+
+		if(vec.y> 15.763f)
+		{
+			vec.y=15.763f;
+		}
+
+		obj.transform.localPosition=vec;
+	}
+
+}

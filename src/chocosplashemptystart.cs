@@ -1,0 +1,14 @@
+using UnityEngine;
+using Batch;
+using Dalberix;
+
+public class chocosplashemptystart : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+        // The scene name must match a scene listed in the build settings.
+        Application.LoadLevel("chocoSplash");
+    }
+}
