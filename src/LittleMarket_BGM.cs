@@ -18,8 +18,8 @@ public class LittleMarket_BGM:MonoBehaviour
 	{
 		// The added AudioSource becomes the shared one other scripts use for click sounds.
 		audioSource = gameObject.AddComponent<AudioSource>();
-		soundbutton = seldenixUtils.LoadResource<AudioClip> ("SFX/click1");
-		soundreturn = seldenixUtils.LoadResource<AudioClip> ("SFX/clic_sfx");
+		soundbutton = chocoUtils.LoadResource<AudioClip> ("SFX/click1");
+		soundreturn = chocoUtils.LoadResource<AudioClip> ("SFX/clic_sfx");
 		gameObject.GetComponent<AudioSource>().Play();
 	}
 	public static void StopMusic()

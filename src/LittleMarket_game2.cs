@@ -21,12 +21,12 @@ public class LittleMarket_game2 : MonoBehaviour
     void Update()
     {
         // Taps are ignored while the child gate, a popup or the options are showing.
-        if (Dalberix.seldenixChildSecurity.IsVisible())
+        if (Dalberix.chocoChildSecurity.IsVisible())
         {
             return;
         }
         
-        if (Dalberix.seldenixPopupManager.GetInstance().IsOpen())
+        if (Dalberix.chocoPopupManager.GetInstance().IsOpen())
         {
             return;
         }
@@ -64,9 +64,9 @@ public class LittleMarket_game2 : MonoBehaviour
                 // Set before the load so the market scene knows it was entered from this menu.
                 LittleMarket_init_market.s_bLoadingLevel = true;
                 
-                Dalberix.seldenixPub_Button.GetInstance().Show(false);
-                Dalberix.seldenixPlugins.Instance().ShowGUI(false);
-                Dalberix.seldenixPub.GetInstance().Banner_Hide();
+                Dalberix.chocoPub_Button.GetInstance().Show(false);
+                Dalberix.chocoPlugins.Instance().ShowGUI(false);
+                Dalberix.chocoPub.GetInstance().Banner_Hide();
             }
         }
     }

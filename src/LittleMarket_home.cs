@@ -118,10 +118,10 @@ public class LittleMarket_home : MonoBehaviour
     /// </summary>
     System.Collections.IEnumerator coShowPub()
     {
-        Dalberix.seldenixPub.GetInstance().Interstitial_Show("BACK");
+        Dalberix.chocoPub.GetInstance().Interstitial_Show("BACK");
         yield return null;
         // bWait until interstitial is gone
-        while (Dalberix.seldenixPub.GetInstance().Interstitial_isVisible())
+        while (Dalberix.chocoPub.GetInstance().Interstitial_isVisible())
         {
             yield return null;
         }

@@ -149,12 +149,12 @@ public class LittleMarket_languagetreatment : MonoBehaviour
 			langfile = "strings_nl_little" ;
 		}
 
-		mytexts = seldenixUtils.LoadResource<TextAsset>(langfile);
+		mytexts = chocoUtils.LoadResource<TextAsset>(langfile);
 		
 		// Splitting on '\n' alone leaves a trailing '\r' in each value if the file has CRLF line
 		// ends.
 		myList= mytexts.text.Split('\n');
-		mytexts_credits = seldenixUtils.LoadResource<TextAsset>("credits");
+		mytexts_credits = chocoUtils.LoadResource<TextAsset>("credits");
 		
 		myList_credits= mytexts_credits.text.Split('\n');
 	}

@@ -88,7 +88,7 @@ public class LittleMarket_scrollliste: MonoBehaviour
 	/// Takes the lowest local y among visible children, never above 1.0. Child 0 is skipped.
 	/// </summary>
 	void CalculateYLimit(){
-		GameObject listGO = seldenixUtils.FindInChildren (gameObject, "liste", false);
+		GameObject listGO = chocoUtils.FindInChildren (gameObject, "liste", false);
 		Transform tr = listGO.transform;
 		int count = tr.childCount;
 		m_ylimit = 1.0f;

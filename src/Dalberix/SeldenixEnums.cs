@@ -2,7 +2,7 @@ namespace Dalberix {
 	/// <summary>
 	/// UNDEFINED at -1 stays outside the valid codes 0 to 11.
 	/// </summary>
-	public enum eSELDENIX_LANGUAGE {
+	public enum eCHOCO_LANGUAGE {
 		UNDEFINED = -1,
 		FR = 0,
 		EN = 1,
@@ -18,7 +18,7 @@ namespace Dalberix {
 		ZH_HANT = 11,
 	}
 
-	public enum eSELDENIX_POPUP {
+	public enum eCHOCO_POPUP {
 		NONE = -1,
 		POPUP_OK = 0,
 		POPUP_YES_NO = 1,
@@ -32,7 +32,7 @@ namespace Dalberix {
 		COUNT = 5,
 	}
 
-	public enum eSELDENIX_POPUP_BUTTON {
+	public enum eCHOCO_POPUP_BUTTON {
 		NONE = -1,
 		OK = 0,
 		YES = 1,
@@ -44,7 +44,7 @@ namespace Dalberix {
 		COUNT = 4,
 	}
 
-	public enum eSELDENIX_PREF {
+	public enum eCHOCO_PREF {
 		PUBLISHER = 0,
 		PRODUCTNAME = 1,
 		BUNDLE_IDENTIFIER = 2,
@@ -65,7 +65,7 @@ namespace Dalberix {
 		BATCH_APIKEY_ANDROID = 17,
 	}
 
-	public enum eSeldenixInappSubscriptionStatus {
+	public enum eChocoInappSubscriptionStatus {
 		NOT_YET_PURCHASED = 0,
 		VALID = 1,
 		EXPIRED = 2,
@@ -73,18 +73,22 @@ namespace Dalberix {
 		ERROR = 4,
 	}
 
-	public enum eSeldenixInapp_Billing_State {
+	public enum eChocoInapp_Billing_State {
 		/// <summary>
 		/// SUCCESS is 0, so an unset value reads as success.
 		/// </summary>
 		SUCCESS = 0,
 		SUCCESS_WITH_ERRORS = 1,
 		CRITICAL_ERROR = 2,
+		/// <summary>
+		/// READY is SUCCESS under the name the purchase manager tests for.
+		/// </summary>
+		READY = SUCCESS,
 	}
 
-	public enum eSeldenixInapp_Error {
+	public enum eChocoInapp_Error {
 		/// <summary>
-		/// Zero means no error, so default(eSeldenixInapp_Error) is CHOCOINAPP_NO_ERROR.
+		/// Zero means no error, so default(eChocoInapp_Error) is CHOCOINAPP_NO_ERROR.
 		/// </summary>
 		CHOCOINAPP_NO_ERROR = 0,
 		CHOCOINAPP_BILLER_NOT_READY = 1,
@@ -107,15 +111,16 @@ namespace Dalberix {
 		CHOCOINAPP_PURCHASE_FAILED = 18,
 		CHOCOINAPP_NOTHING_TO_RESTORE = 19,
 		CHOCOINAPP_EXPIRED_RECEIPT = 20,
+		CHOCOINAPP_RESTORE_FAILED = 21,
 	}
 
-	public enum eSeldenixInapp_Type {
+	public enum eChocoInapp_Type {
 		Consumable = 0,
 		NonConsumable = 1,
 		Subscription = 2,
 	}
 
-	public enum eSeldenixPub_AdStatus {
+	public enum eChocoPub_AdStatus {
 		SUCCESS = 0,
 		NOT_AVAILABLE = 1,
 		FAILED = 2,
@@ -123,7 +128,7 @@ namespace Dalberix {
 		CLOSED = 4,
 	}
 
-	public enum eSeldenixPub_BannerPosition {
+	public enum eChocoPub_BannerPosition {
 		/// <summary>
 		/// NONE at -1 lies outside the positions 0 to 6 and is the default for Banner_Show.
 		/// </summary>
@@ -137,12 +142,12 @@ namespace Dalberix {
 		BOTTOMRIGHT = 6,
 	}
 
-	public enum eSeldenixPub_BannerResizes {
+	public enum eChocoPub_BannerResizes {
 		EXPANDED = 0,
 		COLLAPSED = 1,
 	}
 
-	public enum eSeldenixPub_InterstitialScenario {
+	public enum eChocoPub_InterstitialScenario {
 		COUNT_FREQUENCY = 0,
 		SECONDS_FREQUENCY = 1,
 		ALWAYS = 2,
@@ -152,7 +157,7 @@ namespace Dalberix {
 	/// Each value is one bit; for example ALERT | SOUND is 10.
 	/// </summary>
 	[System.Flags]
-	public enum eSeldenixPush_NotificationFlags {
+	public enum eChocoPush_NotificationFlags {
 		NONE = 0,
 		BADGE = 1,
 		ALERT = 2,

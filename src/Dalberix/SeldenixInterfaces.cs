@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 namespace Dalberix {
-	public interface ISeldenixPlugins {
+	public interface IChocoPlugins {
 		void Init();
 		void RegisterListener(string name);
 		ulong GetFreeSpace();
@@ -29,22 +29,32 @@ namespace Dalberix {
 		bool Unzip(string filename);
 		void Ping(string ipAddr);
 		void ShowToast(string msg);
+		/// <summary>
+		/// Shows or hides the overlay GUI (e-mail field and the like) drawn over the game.
+		/// </summary>
+		void ShowGUI(bool bShow);
+		bool shouldHideGUI();
+		bool isWebViewDisplayed();
+		/// <summary>
+		/// True while the platform is busy with its own screen, so taps must not start anything.
+		/// </summary>
+		bool isSystemBusy();
 	}
 
 	/// <summary>
 	/// Internal, so it is visible only inside this assembly.
 	/// </summary>
-	internal interface ISeldenixPub {
+	internal interface IChocoPub {
 		/// <summary>
 		/// With no argument, NONE is passed.
 		/// </summary>
-		void Banner_Show(eSeldenixPub_BannerPosition position = eSeldenixPub_BannerPosition.NONE);
+		void Banner_Show(eChocoPub_BannerPosition position = eChocoPub_BannerPosition.NONE);
 		void Banner_Hide();
 		void Banner_Destroy();
 		/// <summary>
 		/// value defaults to 1 when left out.
 		/// </summary>
-		void SetScenario(string name, eSeldenixPub_InterstitialScenario scenarioType, int value = 1);
+		void SetScenario(string name, eChocoPub_InterstitialScenario scenarioType, int value = 1);
 		/// <summary>
 		/// A null scenarioName is passed when none is given.
 		/// </summary>
@@ -58,7 +68,7 @@ namespace Dalberix {
 		void StopPub(Action<bool> onStopPubFinished);
 	}
 
-	internal interface ISeldenixPub_NorlatroListener {
+	internal interface IChocoPub_NorlatroListener {
 		void onAdShown();
 		void onAdLoadedEventNorlatro(bool _isLoaded, string _status);
 		void onAdClickedEventNorlatro();

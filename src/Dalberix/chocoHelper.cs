@@ -158,17 +158,18 @@ namespace Dalberix
                 // returns to the base colour.
                 text = inlineColorStart + text.Replace("</color>", inlineColorStart);
 
-                for (int i = 0; i < m.Groups.Count; i += 6)
+                // One pass per colour tag in the text: NextMatch steps to the next tag.
+                for (; m.Success; m = m.NextMatch())
                 {
                     // byte.Parse throws for a component above 255, even though the pattern accepts
                     // any digit count.
-                    byte r = byte.Parse(m.Groups[i + 2].Value);
-                    byte g = byte.Parse(m.Groups[i + 3].Value);
-                    byte b = byte.Parse(m.Groups[i + 4].Value);
+                    byte r = byte.Parse(m.Groups[2].Value);
+                    byte g = byte.Parse(m.Groups[3].Value);
+                    byte b = byte.Parse(m.Groups[4].Value);
 
                     inlineColorStart = "^C" + r.ToString("X2") + g.ToString("X2") + b.ToString("X2") + "FF";
 
-                    text = text.Replace(m.Groups[i + 1].Value, inlineColorStart);
+                    text = text.Replace(m.Groups[1].Value, inlineColorStart);
                 }
 
                 textMesh.inlineStyling = true;

@@ -114,6 +114,11 @@ namespace Dalberix
             return m_Language;
         }
 
+        public static string GetCommonPrefix()
+        {
+            return kCommonPrefix;
+        }
+
         // Create and Register new dictionnary
         public static chocoI18N_Dictionary RegisterDictionary(string prefix, string pathPrefix, eCHOCO_LANGUAGE defaultLanguage)
         {

@@ -135,7 +135,7 @@ namespace Dalberix
 
             if (m_onReadyForPurchaseCB != null)
             {
-                m_onReadyForPurchaseCB(_state);
+                m_onReadyForPurchaseCB((eChocoInapp_Billing_State)_state);
             }
         }
 

@@ -224,7 +224,7 @@ namespace Dalberix
             m_Name = item.name;
             m_Title = item.localizedTitle;
             m_Description = item.localizedDescription;
-            m_Type = item.PurchaseType;
+            m_Type = (eChocoInapp_Type)item.PurchaseType;
             m_Currency = item.isoCurrencySymbol;
             m_Price = (float)item.priceInLocalCurrency;
 

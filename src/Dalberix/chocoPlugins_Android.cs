@@ -157,5 +157,25 @@ public class chocoPlugins_Android : IChocoPlugins {
 	{
 		jChocoWebView.CallStatic("showToast", msg);
 	}
+
+	public void ShowGUI(bool bShow)
+	{
+		jChocoWebView.CallStatic("showGUI", bShow);
+	}
+
+	public bool shouldHideGUI()
+	{
+		return jChocoWebView.CallStatic<bool>("shouldHideGUI");
+	}
+
+	public bool isWebViewDisplayed()
+	{
+		return jChocoWebView.CallStatic<bool>("isWebViewDisplayed");
+	}
+
+	public bool isSystemBusy()
+	{
+		return jChocoWebView.CallStatic<bool>("isSystemBusy");
+	}
 }
 }

@@ -6,6 +6,10 @@ namespace Dalberix {
 /// Application.OpenURL.
 /// </summary>
 public class chocoPlugins_OSX : IChocoPlugins {
+
+	// No native layer here: the overlay GUI and web view flags are kept in this object.
+	bool m_bShowGUI = true;
+	bool m_bWebViewDisplayed = false;
 	
 	public void Init()
     {
@@ -81,10 +85,12 @@ public class chocoPlugins_OSX : IChocoPlugins {
 
     public void ShowWebView()
     {
+        m_bWebViewDisplayed = true;
     }
 
     public void CloseWebView()
     {
+        m_bWebViewDisplayed = false;
     }
 
     public void GoBack()
@@ -129,6 +135,27 @@ public class chocoPlugins_OSX : IChocoPlugins {
 
 	public void ShowToast(string msg)
 	{
+	}
+
+	public void ShowGUI(bool bShow)
+	{
+		m_bShowGUI = bShow;
+	}
+
+	public bool shouldHideGUI()
+	{
+		return !m_bShowGUI;
+	}
+
+	public bool isWebViewDisplayed()
+	{
+		return m_bWebViewDisplayed;
+	}
+
+	public bool isSystemBusy()
+	{
+		// The only screen of its own this side has is the web view.
+		return m_bWebViewDisplayed;
 	}
 }
 }

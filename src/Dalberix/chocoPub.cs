@@ -170,7 +170,7 @@ namespace Dalberix
 				}
 			}
 
-			MoPub.createBanner(bannerKey, position);
+			MoPub.createBanner(bannerKey, (MoPubAdPosition)position);
 			m_BannerPosition = position;
 		}
 		public void Banner_Show(eChocoPub_BannerPosition position = eChocoPub_BannerPosition.NONE)

@@ -66,7 +66,7 @@ namespace Dalberix
 		{
 			bool isAsset = url.StartsWith("file://");
 			if (isAsset) {
-				url = url.Substring(6);
+				url = url.Substring("file://".Length);
 			}
 			
 			// Times are truncated to whole units by the long casts, e.g. 12.9 becomes 12.
@@ -120,7 +120,7 @@ namespace Dalberix
 		{
 			bool isAsset = url.StartsWith("file://");
 			if (isAsset) {
-				url = url.Substring(6);
+				url = url.Substring("file://".Length);
 			}
 			
 			// A progress message is shown before PlayVideo so it is up while the video prepares.
