@@ -48,6 +48,8 @@ public static class MoPub
 public class MoPubManager : MonoBehaviour
 {
 	public static event Action<float> onAdLoadedEvent;
+	// Failures, clicks and resizes never happen here: those events are never raised.
+#pragma warning disable 67
 	public static event Action onAdFailedEvent;
 	public static event Action onAdClickedEvent;
 	public static event Action onAdExpandedEvent;
@@ -57,6 +59,7 @@ public class MoPubManager : MonoBehaviour
 	public static event Action onInterstitialShownEvent;
 	public static event Action onInterstitialClickedEvent;
 	public static event Action onInterstitialDismissedEvent;
+#pragma warning restore 67
 
 	/// <summary>
 	/// Height in points reported for a loaded banner.

@@ -118,6 +118,7 @@ namespace UnityEngine
 			GUI.Clear();
 			TouchScreenKeyboard.Clear();
 			PlayerPrefs.Forget();
+			AndroidJavaObject.Calls.Clear();
 		}
 
 		// ---- components and messages ----

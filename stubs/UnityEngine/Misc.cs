@@ -64,8 +64,8 @@ namespace UnityEngine
 		internal static Object Placeholder(Type type, string path)
 		{
 			if (type == typeof(TextAsset) || type == typeof(Object) || type.IsAbstract || typeof(Component).IsAssignableFrom(type)
-				|| type == typeof(GameObject) || type.GetConstructor(Type.EmptyTypes) == null) return null;
-			Object o = (Object)Activator.CreateInstance(type);
+				|| type == typeof(GameObject) || type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+			Object o = (Object)Activator.CreateInstance(type, true);
 			o.name = path;
 			return o;
 		}
@@ -219,7 +219,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
 		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Write(); }
-		public static void Save() { }
 		internal static void Forget() { s_Values = null; s_File = null; }
 	}
 
