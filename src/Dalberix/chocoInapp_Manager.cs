@@ -324,7 +324,7 @@ public class chocoInapp_Manager : MonoBehaviour
             chocoI18N_String text = new chocoI18N_String(chocoI18N.GetCommonPrefix(),"INAPP_MSG_STORE_FAILED");
             chocoPopupManager.GetInstance().ShowPopup(eCHOCO_POPUP.POPUP_OK, text, onPopupPurchaseClosed, null,null,null);
         }
-        else if(popupSuccessKey!=null)
+        else if(popupSuccessKey!=null && error == eChocoInapp_Error.CHOCOINAPP_NO_ERROR)
         {
             chocoI18N_String text = new chocoI18N_String(chocoI18N.GetCommonPrefix(),popupSuccessKey);            
             chocoPopupManager.GetInstance().ShowPopup(eCHOCO_POPUP.POPUP_OK, text, onPopupPurchaseClosed, null, null,null);
