@@ -3,7 +3,7 @@
 //   dotnet run --project host                  the game, from build index 0
 //   dotnet run --project host -- <Component>   e.g. enteremailmodule, chocoPubDemoGUI, chocoBundleLoader
 // Commands: tap <obj> | press <obj> | release [<obj>] | drag <from> <to> | click <GUI label> | type <text>
-//           | enter | back | touches <n> | wait <seconds> | show [all] | quit
+//           | enter | back | touches <n> | wait <seconds> | show [all] | call <Type.Method> [args] | quit
 using System;
 using System.Globalization;
 using System.Linq;
@@ -27,6 +27,8 @@ namespace LittleMarketHost
 					return 2;
 				}
 				first = Scenes.InstallComponent(type);
+				if (type == typeof(Dalberix.enteremailmodule))
+					StartSignup();
 			}
 			else
 			{
@@ -71,6 +73,21 @@ namespace LittleMarketHost
 			for (int i = 0; i < 60 * 30 && !Done && Engine.Scenes.IndexOf(Engine.CurrentScene) < 2; i++)
 				Engine.Frame();
 			Frames(60);
+		}
+
+		/// <summary>
+		/// The e-mail module's sign-up service and mailing list: the stand-in on 127.0.0.1, its hosts sent
+		/// to it through WWW.HostMap, unless UNITY_HOST_MAP already maps them (then null).
+		/// </summary>
+		public static SignupServer StartSignup()
+		{
+			string[] hosts = { "www.publisher.example", "lists.example" };
+			if (hosts.All(WWW.HostMap.ContainsKey))
+				return null;
+			var server = SignupServer.Start();
+			foreach (string h in hosts)
+				WWW.HostMap.TryAdd(h, server.Address);
+			return server;
 		}
 
 		/// <summary>One input command (as typed after the prompt); tests can drive the game with it too.</summary>
@@ -123,6 +140,7 @@ namespace LittleMarketHost
 					Engine.Frame();
 				break;
 			case "show": Show(arg == "all"); break;
+			case "call": Call(a); Frames(3); break;
 			default: Console.WriteLine("[host] unknown command " + cmd); break;
 			}
 		}
@@ -131,6 +149,50 @@ namespace LittleMarketHost
 		{
 			for (int i = 0; i < n && !Done; i++)
 				Engine.Frame();
+		}
+
+		/// <summary>
+		/// `call Type.Method[<T>] args`: one public method of a project or engine class, for the framework jobs that
+		/// no scene or GUI of this game reaches (tags, input lock, video player...). An instance method runs on
+		/// the scene's object of that type, else on its GetInstance(). Each argument (no spaces) is converted to
+		/// the parameter's type: a GameObject or component by object name, a Color as "r,g,b". Prints the result.
+		/// </summary>
+		static void Call(string[] a)
+		{
+			var types = new[] { typeof(LittleMarket_tools2).Assembly, typeof(GameObject).Assembly }.SelectMany(x => x.GetTypes()).ToList();
+			string[] n = a.Length > 0 ? a[0].Split('.', '<', '>') : new string[0];	// Type.Method or Type.Method<T>
+			var type = n.Length > 1 ? types.FirstOrDefault(t => t.Name == n[0]) : null;
+			var m = type?.GetMethods().FirstOrDefault(x => x.Name == n[1] && x.IsGenericMethod == n.Length > 2
+				&& x.GetParameters().Count(p => !p.IsOptional) <= a.Length - 1 && x.GetParameters().Length >= a.Length - 1);
+			if (m == null)
+			{
+				Console.WriteLine("[host] usage: call Type.Method[<T>] args (a public method of a project or engine class)");
+				return;
+			}
+			if (m.IsGenericMethod)
+				m = m.MakeGenericMethod(types.First(t => t.Name == n[2]));
+			var args = m.GetParameters().Select((p, i) => i + 1 >= a.Length ? p.DefaultValue : Arg(a[i + 1], p.ParameterType)).ToArray();
+			object target = m.IsStatic ? null : UnityEngine.Object.FindObjectOfType(type) ?? type.GetMethod("GetInstance")?.Invoke(null, null);
+			object r;
+			try { r = m.Invoke(target, args); }
+			catch (System.Reflection.TargetInvocationException e) { throw e.InnerException; }
+			if (m.ReturnType != typeof(void))
+				Console.WriteLine("[host] " + a[0] + " -> " + (r is UnityEngine.Object o ? o.name : r is UnityEngine.Object[] all ? string.Join(", ", all.Select(x => x.name)) : r ?? "null"));
+		}
+
+		static object Arg(string s, Type t)
+		{
+			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+			{
+				var go = GameObject.Find(s) ?? Engine.Objects().FirstOrDefault(o => o.name == s);
+				return t == typeof(GameObject) ? go : go?.GetComponent(t);
+			}
+			if (t == typeof(Color))
+			{
+				var c = s.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+				return new Color(c[0], c[1], c[2]);
+			}
+			return t.IsEnum ? Enum.Parse(t, s) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>The screen point of a named object (an active one first), through the scene's camera.</summary>

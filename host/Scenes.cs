@@ -280,6 +280,7 @@ namespace LittleMarketHost
 			Obj("ancrage_fruits", 0, 0.45f, K.Plain, drawer);
 			for (int i = 0; i < 9; i++)
 				Obj("posfruits" + i, -0.12f + 0.03f * i, 0.47f, K.Plain, drawer);
+			Obj("textpoids", 0, 0.25f, T, drawer);
 			Obj("pelle", 4, 4);
 			Script<LittleMarket_caisse_market>(Obj("caisse", -4, -4));
 			Script<LittleMarket_dedans>(Obj("caba", 0.42f, 0.55f, C));
@@ -287,18 +288,26 @@ namespace LittleMarketHost
 
 			// List: the panel rests at x -0.244 with its content off the right edge and slides by -1.157.
 			Script<LittleMarket_panier>(Obj("iconeliste", -0.6f, 0.85f, C));
-			Script<LittleMarket_reessayer>(Obj("iconeliste2", -0.35f, 0.85f, C));
+			var retry = Obj("iconeliste2", -0.35f, 0.85f, C);
+			Script<LittleMarket_reessayer>(retry);
 			Obj("texteiconeliste", -0.6f, 0.72f, T);
-			Obj("texteliste2", -0.35f, 0.72f, T);
+			Obj("texteliste2", 0, -0.13f, T, retry);
 			var panel = Obj("listegauche", -0.244f, -0.013f, K.Plain);
 			Script<LittleMarket_retourliste>(Obj("retourliste", 2.5f, 0.85f, C, panel));
-			var liste = Obj("liste", 1.8f, 0, C, panel);
+			// The lines rest at y -18.43, the top of the scroll range (new rounds put it back there);
+			// its collider covers the lines in view, for dragging; the buttons scroll it too.
+			var liste = Obj("liste", 1.8f, -18.43f, C, panel);
+			liste.GetComponent<BoxCollider>().center = new Vector3(0.45f, 18.43f, 0);
+			liste.GetComponent<BoxCollider>().size = new Vector3(0.9f, 1.7f, 0.15f);
 			Script<LittleMarket_scrollliste>(liste);
 			for (int i = 1; i <= 60; i++)
 			{
-				Script<LittleMarket_croixliste>(Obj("croix" + i, 0.8f, 0.8f - 0.12f * (i - 1), C, liste));
-				Obj("textcroix" + i, 0.3f, 0.8f - 0.12f * (i - 1), T, liste);
+				Script<LittleMarket_croixliste>(Obj("croix" + i, 0.8f, 19.23f - 0.12f * (i - 1), C, liste));
+				Obj("textcroix" + i, 0.3f, 19.23f - 0.12f * (i - 1), T, liste);
 			}
+			MainCamera("Main Camera").tag = "Untagged";
+			Script<LittleMarket_scroll_haut>(Obj("scroll_haut", 2.45f, 0.5f, C, panel));
+			Script<LittleMarket_scroll_bas>(Obj("scroll_bas", 2.45f, -0.5f, C, panel));
 			Obj("Textprix", 2.1f, -0.85f, T, panel);
 			Script<LittleMarket_payerliste>(Obj("payerliste", 2.5f, -0.85f, C, panel));
 
@@ -320,7 +329,8 @@ namespace LittleMarketHost
 				for (int j = 1; j <= 5; j++)
 					Obj(p + j, 4, 4, C);
 			Script<LittleMarket_cartebleue>(Obj("cartebleue", 0.46f, -1.725f, C));
-			Obj("panierback", 0.79f, 0.8f);
+			// The basket opens the list too: in mode 0 the list icon is hidden.
+			Script<LittleMarket_panier>(Obj("panierback", 0.79f, 0.8f, C));
 			Obj("icone_porte_monnaie", 1.05f, 0.88f);
 			Obj("totaldollars", -0.5f, -0.95f, T);
 			Obj("prixmarchandises", 0, -0.95f, T);
@@ -356,6 +366,18 @@ namespace LittleMarketHost
 				chocoPub.GetInstance();
 				PopupManager();
 				PubButton();
+			}
+			if (type == typeof(chocoI18N_Debug))
+			{
+				// A registered text (common strings) that the menu's language buttons redraw.
+				Script<chocoI18N_UIText>(Obj("txt_store_failed", 0, 0.5f, K.Tmp), t => { t.m_Prefix = chocoI18N.GetCommonPrefix(); t.m_Key = "INAPP_MSG_STORE_FAILED"; });
+			}
+			if (type == typeof(LittleMarket_backtooxybul))
+			{
+				// The back button: its camera is "Main Camera", it is tapped on its collider, it clicks through the "BGM" player.
+				GameObject.Find("Camera").name = "Main Camera";
+				go.AddComponent<BoxCollider>().size = new Vector3(0.15f, 0.15f, 0.15f);
+				Script<LittleMarket_BGM>(Obj("BGM", 0, 0, K.Plain));
 			}
 			var c = go.AddComponent(type);
 			// Textures left to the Inspector (enteremailmodule's four): blank placeholders.

@@ -106,21 +106,8 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 				scale.y = 0.6f ;
 				scale.z = 1.0f ;
 
-				n=0 ;
-				// Items dropped by the previous click are removed. Each one is renamed first
-				// because Destroy is deferred to the end of the frame, so Find would otherwise
-				// return the same object again and loop forever.
-				while (true)
-				{
-					obj_toto = GameObject.Find ( "toto" + n ) ;
-					if ( obj_toto == null )
-					{
-						break ;
-					}
-					obj_toto.name = "titi" + n ;
-					Destroy ( obj_toto ) ;
-					n++ ;
-				}
+				// Items dropped by the previous click are removed, whatever slots are empty.
+				LittleMarket_tools2.clear_toto () ;
 				LittleMarket_tools2.Play_sfx ( "sfx_go_basket" );
 
 				// Each case differs only in the id offset: 15 per state_game. State 2 with balance

@@ -38,7 +38,7 @@ public class LittleMarket_clavier_little : MonoBehaviour
 			ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
 			if (GetComponent<Collider>().Raycast(ray, out hitInfo, 1E+08f))
 			{
-				clavier = TouchScreenKeyboard.Open(playerName, TouchScreenKeyboardType.Default, false, false, false, false, string.Empty);
+				clavier = TouchScreenKeyboard.Open(LittleMarket_globales2.name_player, TouchScreenKeyboardType.Default, false, false, false, false, string.Empty);
 			}
 		}
 		if (clavier != null)

@@ -121,21 +121,8 @@ public class LittleMarket_dedans : MonoBehaviour
 
                 long i;
 
-                // Clears fruit left from the previous tap; each one is renamed before Destroy so
-                // the next Find cannot return an object still waiting to be destroyed, which would
-                // loop forever.
-                i = 0;
-                while (true)
-                {
-                    obj_toto = GameObject.Find("toto" + i);
-                    if (obj_toto == null)
-                    {
-                        break;
-                    }
-                    obj_toto.name = "titi" + i;
-                    Destroy(obj_toto);
-                    i++;
-                }
+                // Clears fruit left from the previous tap, whatever slots are empty.
+                LittleMarket_tools2.clear_toto();
 
                 LittleMarket_tools2.Play_sfx("sfx_go_basket");
                 // The four cases differ only in the id offset: 0, 15, 30 or 45 added to the scale

@@ -64,12 +64,11 @@ public class LittleMarket_little_flecheg : MonoBehaviour
 					break;
 				case 2:
 					LittleMarket_tools2.Play_sfx("clic_sfx");
-					// Coming back from the last page, which hid the right arrow; it is not shown
-					// again here.
+					// Coming back from the last page, which hid the right arrow: it is shown again.
 					LittleMarket_tools2.Place_objet("bulle_options_little_aide4", 8f, -0.921f);
 					LittleMarket_globales2.move = 1;
 					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide3", -1.099f, -0.921f, 24f * num, true, false));
-					this.obj = GameObject.Find("aide_flecheg");
+					this.obj = GameObject.Find("aide_fleched");
 					LittleMarket_Helper.SetVisible(this.obj, true);
 					break;
 				}

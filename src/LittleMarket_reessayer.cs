@@ -61,6 +61,7 @@ public class LittleMarket_reessayer : MonoBehaviour {
 				// The tap only starts the slide and sets re; the reset itself runs on a later
 				// frame.
 				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("listegauche",1.157f,0.0f,24.0f*delta));
+				StartCoroutine(LittleMarket_fade2.Fade(0.000f,1));
 				LittleMarket_tools2.Play_sfx("pop_up_sfx");
 				re=1;
 			}
@@ -95,16 +96,8 @@ public class LittleMarket_reessayer : MonoBehaviour {
 		MyProject.Common2.LittleMarket_globales2.nb_items_valide_tab3=0;
 		MyProject.Common2.LittleMarket_globales2.nb_items_valide_tab4=0;
 
-		i=0;
-		// Removes toto0, toto1 and so on in order and stops at the first gap, so an object after a
-		// missing index stays in the scene.
-		while(true)
-		{
-			item = GameObject.Find("toto" + i);
-			if (item==null) break;
-			Destroy(item);
-			i++;
-		}
+		// Removes the basket's goods, whatever slots are empty.
+		LittleMarket_tools2.clear_toto();
 
 		for(i=0;i<60;i++){
 			MyProject.Common2.LittleMarket_globales2.tb_id[i]=0;

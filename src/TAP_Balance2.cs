@@ -504,6 +504,7 @@ public class LittleMarket_retourmonaie : MonoBehaviour {
 			}
 				StartCoroutine("MoveTab");
 			
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand1", -1.6f , 0.0f, 16.0f * frametime));
 				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_marchands("marchand1", 1.5f , 0.0f, 16.0f * frametime));
 			
 			

@@ -31,6 +31,7 @@ namespace UnityEngine
 		static bool s_Held, s_Down, s_Up;
 		static KeyCode s_KeyDown, s_KeyUp;
 		static int s_PendingTouches, s_Touches;
+		static Vector3 s_Delta;
 
 		public static Vector3 mousePosition { get; private set; }
 
@@ -54,6 +55,7 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			s_Down = s_Up = false;
+			Vector3 before = mousePosition;
 			while (s_Pending.Count > 0)
 			{
 				var (kind, pos) = s_Pending.Peek();
@@ -63,8 +65,10 @@ namespace UnityEngine
 				mousePosition = pos;
 				if (kind == 1) { s_Down = !s_Held; s_Held = true; }
 			}
+			s_Delta = mousePosition - before;
 			s_KeyUp = s_KeyDown;
 			s_KeyDown = s_PendingKeys.Count > 0 ? s_PendingKeys.Dequeue() : KeyCode.None;
+			if (s_KeyDown == KeyCode.Escape && AndroidJavaObject.BackKey()) s_KeyDown = KeyCode.None;	// a video in front takes it
 			s_Touches = s_PendingTouches;
 			s_PendingTouches = 0;
 		}
@@ -78,7 +82,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
 		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && s_KeyDown == key; }
 		public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && s_KeyUp == key; }
-		public static float GetAxis(string axisName) { return 0f; }
+		// "Mouse X" / "Mouse Y": the pointer's move this frame in pixels times Unity's default sensitivity 0.1.
+		public static float GetAxis(string axisName) { return axisName == "Mouse X" ? s_Delta.x * 0.1f : axisName == "Mouse Y" ? s_Delta.y * 0.1f : 0f; }
 		public static int touchCount { get { return s_Touches; } }
 		public static Touch[] touches
 		{
@@ -139,13 +144,14 @@ namespace UnityEngine
 			this.text = text ?? "";
 			type = keyboardType;
 			active = m_Visible = true;
+			// as in Unity, making one opens it (Open only calls this)
+			s_Last = this;
+			Engine.Log("[keyboard] open \"" + this.text + "\"");
 		}
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
 		{
-			s_Last = new TouchScreenKeyboard(text, keyboardType, autocorrection, multiline, secure, alert, textPlaceholder);
-			Engine.Log("[keyboard] open \"" + s_Last.text + "\"");
-			return s_Last;
+			return new TouchScreenKeyboard(text, keyboardType, autocorrection, multiline, secure, alert, textPlaceholder);
 		}
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
 		{

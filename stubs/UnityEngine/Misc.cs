@@ -102,7 +102,11 @@ namespace UnityEngine
 			m_End = loop ? float.PositiveInfinity : Time.time + clip.length / Math.Max(Math.Abs(pitch), 0.01f);
 			Engine.Log("[audio] play " + clip.name);
 		}
-		public void Stop() { m_End = -1; }
+		public void Stop()
+		{
+			if (isPlaying) Engine.Log("[audio] stop " + clip.name);
+			m_End = -1;
+		}
 	}
 
 	public class Animation : Behaviour
