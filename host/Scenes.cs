@@ -239,7 +239,8 @@ namespace LittleMarketHost
 		static void PubButton()
 		{
 			var go = Obj("chocoPub_Button", 0, 0, K.Plain);
-			var btn = Obj("btn", -0.3f, -0.12f, S, go);
+			// Left of options_little (1.15, 0.82): a tap there must not reach this button too.
+			var btn = Obj("btn", -0.55f, -0.12f, S, go);
 			btn.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.15f);
 			var text = Obj("text", 0, 0, K.Tmp, btn, -0.1f);
 			text.AddComponent<TMPro.TextContainer>();

@@ -55,7 +55,8 @@ public class AdsTests
 		Play.Do("tap game2", "wait 4");
 		Assert.Equal("fruitsmarket", Engine.CurrentScene);
 		Assert.Contains("[ads] banner hidden", Log);
-		// List 1 (3 apples, 5 carrots) paid by card, at the unlock step the game shows its ad at.
+		// List 1 (3 apples, 5 carrots) paid by card. The game shows GAME_OVER only for a list paid at
+		// unlock step 1 (TAP_Balance2.cs:119), which the chosen unlock order steps over (0 -> 2).
 		LittleMarket_globales2.index_unloker = 1;
 		Play.Do("drag elem0 balance1", "drag elem0 balance1", "drag elem0 balance1", "wait 1", "tap big_caba", "wait 2");
 		for (int i = 0; i < 5; i++)
@@ -198,6 +199,7 @@ public class AdsTests
 		Assert.Equal(0, LittleMarket_globales2.options);
 		Assert.Equal(0, LittleMarket_globales2.state_tirette_menu);
 		Assert.Equal("Title", Engine.CurrentScene);
+		Assert.DoesNotContain("[store]", Log);
 		Play.Do("click Cancel", "tap game1", "wait 2");
 		Assert.False(chocoChildSecurity.IsVisible());
 		Assert.Equal("fruitsmarket", Engine.CurrentScene);
