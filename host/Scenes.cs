@@ -112,7 +112,8 @@ namespace LittleMarketHost
 		{
 			var go = new GameObject(name);
 			go.tag = "MainCamera";
-			go.transform.position = new Vector3(0, 0, -10);
+			// Behind every z the scripts give their sprites (down to -16.1 for a dragged coin or card).
+			go.transform.position = new Vector3(0, 0, -20);
 			var cam = go.AddComponent<Camera>();
 			cam.orthographic = true;
 			cam.orthographicSize = 1;

@@ -56,14 +56,15 @@ public class AdsTests
 		Assert.Equal("fruitsmarket", Engine.CurrentScene);
 		Assert.Contains("[ads] banner hidden", Log);
 		// List 1 (3 apples, 5 carrots) paid by card. The game shows GAME_OVER only for a list paid at
-		// unlock step 1 (TAP_Balance2.cs:119), which the chosen unlock order steps over (0 -> 2).
+		// unlock step 1 (TAP_Balance2.cs:119), the second list of a new player: start at that step.
 		LittleMarket_globales2.index_unloker = 1;
 		Play.Do("drag elem0 balance1", "drag elem0 balance1", "drag elem0 balance1", "wait 1", "tap big_caba", "wait 2");
 		for (int i = 0; i < 5; i++)
 			Play.Do("drag elem4 balance1");
 		Play.Do("wait 1", "tap big_caba", "wait 3", "drag cartebleue mainouverte", "wait 1");
 		Assert.Equal(1, Count("[ads] interstitial shown"));
-		Play.Do("wait 3", "tap cercle", "wait 3");
+		// The reward at step 1 is a stall, chained with its first good: two taps.
+		Play.Do("wait 3", "tap cercle", "wait 1", "tap cercle", "wait 3");
 		// Home: the BACK ad is up, the market waits for it to go before the menu.
 		Play.Do("tap home", "wait 1", "tap home", "wait 1");
 		Assert.Equal(2, Count("[ads] interstitial shown"));

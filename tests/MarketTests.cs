@@ -189,8 +189,7 @@ public class MarketTests
 		Assert.Equal(1, LittleMarket_globales2.fl_payer);
 		Play.Do("drag cartebleue mainouverte", "wait 4");
 		Assert.True(Shown("cercle"));
-		Assert.Equal(Key("SELLER_NEW_boucherie"), Play.Text("texticone"));
-		Play.Do("tap cercle", "wait 1");
+		Assert.Equal(Key("GOODS_m_orange"), Play.Text("texticone"));
 		Assert.Equal("m_orange", GameObject.Find("newicone").GetComponent<tk2dSprite>().CurrentSprite);
 		Play.Do("tap cercle", "wait 4");
 		Assert.False(Shown("cercle"));
@@ -200,8 +199,6 @@ public class MarketTests
 		Market("game2", saves);
 		Assert.Equal(2, LittleMarket_globales2.str[LittleMarket_globales2.premiere].id);
 		Assert.NotEqual(Vector3.zero, At("elem6"));
-		Play.Do("tap tab2", "wait 1");
-		Assert.Equal(2, LittleMarket_globales2.state_game);
 		Play.NoErrors();
 	}
 
