@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 using Unibill;
 
@@ -258,46 +257,13 @@ namespace Unibill
 namespace Unibill.Impl
 {
 	/// <summary>
-	/// JSON decoding through System.Text.Json: objects as Dictionary&lt;string, object&gt;, arrays
-	/// as List&lt;object&gt;, numbers as double, plus string, bool and null; null for bad JSON.
+	/// Unibill's own copy of MiniJSON: hands on to the MiniJSON stand-in.
 	/// </summary>
 	public static class MiniJSON
 	{
 		public static object jsonDecode(string json)
 		{
-			if (json == null)
-				return null;
-			try
-			{
-				using (JsonDocument doc = JsonDocument.Parse(json))
-					return Convert(doc.RootElement);
-			}
-			catch (JsonException)
-			{
-				return null;
-			}
-		}
-
-		static object Convert(JsonElement e)
-		{
-			switch (e.ValueKind)
-			{
-			case JsonValueKind.Object:
-				Dictionary<string, object> obj = new Dictionary<string, object>();
-				foreach (JsonProperty p in e.EnumerateObject())
-					obj[p.Name] = Convert(p.Value);
-				return obj;
-			case JsonValueKind.Array:
-				List<object> list = new List<object>();
-				foreach (JsonElement item in e.EnumerateArray())
-					list.Add(Convert(item));
-				return list;
-			case JsonValueKind.String: return e.GetString();
-			case JsonValueKind.Number: return e.GetDouble();
-			case JsonValueKind.True: return true;
-			case JsonValueKind.False: return false;
-			default: return null;
-			}
+			return global::MiniJSON.Json.Deserialize(json);
 		}
 	}
 }
