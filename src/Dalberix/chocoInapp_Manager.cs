@@ -331,7 +331,7 @@ public class chocoInapp_Manager : MonoBehaviour
         }
         else
         {
-            // A null key shows no popup and finishes at once. Callbacks are always given false,
+            // A null key or a failed operation shows no popup and finishes at once. Callbacks are always given false,
             // even when the purchase succeeded.
             OperationFinished(false);
         }
