@@ -417,7 +417,6 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static string loadedLevelName { get { return Engine.CurrentScene; } }
 
 		public static SystemLanguage systemLanguage
 		{

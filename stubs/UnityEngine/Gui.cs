@@ -44,7 +44,6 @@ namespace UnityEngine
 	{
 		public GUIStyle button { get; set; } = new GUIStyle();
 		public GUIStyle label { get; set; } = new GUIStyle();
-		public GUIStyle textField { get; set; } = new GUIStyle();
 	}
 
 	public sealed class GUILayoutOption

@@ -80,11 +80,9 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
-		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && s_KeyDown == key; }
 		public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && s_KeyUp == key; }
 		// "Mouse X" / "Mouse Y": the pointer's move this frame in pixels times Unity's default sensitivity 0.1.
 		public static float GetAxis(string axisName) { return axisName == "Mouse X" ? s_Delta.x * 0.1f : axisName == "Mouse Y" ? s_Delta.y * 0.1f : 0f; }
-		public static int touchCount { get { return s_Touches; } }
 		public static Touch[] touches
 		{
 			get

@@ -93,7 +93,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool isPlaying { get { return clip != null && (m_End == float.PositiveInfinity || Time.time < m_End); } }
 
 		public void Play()
@@ -176,7 +175,6 @@ namespace UnityEngine
 	{
 		Mesh m_Mesh;
 		public Mesh mesh { get { return m_Mesh ?? (m_Mesh = new Mesh()); } set { m_Mesh = value; } }
-		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
 	}
 
 	public static class PlayerPrefs
@@ -254,7 +252,6 @@ namespace UnityEngine
 	{
 		public Vector3 position;
 		public Color32 color;
-		public Vector2 uv0;
 	}
 }
 

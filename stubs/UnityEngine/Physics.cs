@@ -10,7 +10,6 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 1f;
 		public bool orthographic { get; set; } = true;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public RenderTexture targetTexture { get; set; }
 		public Rect pixelRect
 		{
