@@ -2,7 +2,7 @@
 // (Dalberix/webservice_put.cs SOWS_RegisterEmail, Dalberix/enteremailmodule.cs SendText), served on 127.0.0.1 only.
 //   GET  /in-game/register-email.php?email=..&first-name=..&last-name=..&lang=..&app=..&app-version=..&device-model=..&system-version=..&gender=&birthdate=
 //        records the sign-up and answers "OK"; "ERROR" when it can't be recorded (no address, or an address without '@').
-//   POST /subscribe/post  form u, id, EMAIL (url-encoded or multipart): records EMAIL in Subscriptions, answers "OK" ("ERROR" without EMAIL).
+//   POST /subscribe/post  form u, id, EMAIL (url-encoded): records EMAIL in Subscriptions, answers "OK" ("ERROR" without EMAIL).
 // Each request is logged as one line "[signup] ..." on Console.Out. Read the lists under lock(list) while it runs.
 using System;
 using System.Collections.Generic;
@@ -89,8 +89,8 @@ public sealed class SignupServer : IDisposable
 					reply = Subscribe(ReadForm(stream, headers));
 				else
 				{
-					status = path == "/in-game/register-email.php" || path == "/subscribe/post" ? 405 : 404;
-					reply = status == 404 ? "Not Found" : "Method Not Allowed";
+					status = 404;
+					reply = "Not Found";
 					Console.Out.WriteLine("[signup] " + method + " " + path + " -> " + status);
 				}
 				byte[] body = Encoding.UTF8.GetBytes(reply);
@@ -156,47 +156,13 @@ public sealed class SignupServer : IDisposable
 		return f;
 	}
 
+	// the url-encoded body that WWWForm sends
 	private static Dictionary<string, string> ReadForm(NetworkStream stream, Dictionary<string, string> headers)
 	{
-		string expect, type, length, chunked;
-		if (headers.TryGetValue("Expect", out expect) && expect.Equals("100-continue", StringComparison.OrdinalIgnoreCase))
-			stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
-		MemoryStream body = new MemoryStream();
-		if (headers.TryGetValue("Transfer-Encoding", out chunked) && chunked.Contains("chunked"))
-		{
-			for (int n = Convert.ToInt32(ReadLine(stream).Split(';')[0], 16); n > 0; n = Convert.ToInt32(ReadLine(stream).Split(';')[0], 16))
-			{
-				Copy(stream, body, n);
-				ReadLine(stream);
-			}
-		}
-		else if (headers.TryGetValue("Content-Length", out length))
-			Copy(stream, body, int.Parse(length));
-		string text = Encoding.UTF8.GetString(body.ToArray());
-		headers.TryGetValue("Content-Type", out type);
-		int b = type == null ? -1 : type.IndexOf("boundary=");
-		if (b < 0)
-			return ParseForm(text);
-		// multipart/form-data: each part "Content-Disposition: form-data; name="k"" then a blank line then the value
-		Dictionary<string, string> f = new Dictionary<string, string>();
-		string boundary = "--" + type.Substring(b + 9).Trim('"');
-		foreach (string part in text.Split(boundary))
-		{
-			int n = part.IndexOf("name=\""), end = part.IndexOf("\r\n\r\n");
-			if (n < 0 || end < 0)
-				continue;
-			string name = part.Substring(n + 6, part.IndexOf('"', n + 6) - n - 6);
-			string v = part.Substring(end + 4);
-			f[name] = v.EndsWith("\r\n") ? v.Substring(0, v.Length - 2) : v;
-		}
-		return f;
-	}
-
-	private static void Copy(Stream from, Stream to, int count)
-	{
-		byte[] buf = new byte[count];
-		from.ReadExactly(buf, 0, count);
-		to.Write(buf, 0, count);
+		string length;
+		byte[] body = new byte[headers.TryGetValue("Content-Length", out length) ? int.Parse(length) : 0];
+		stream.ReadExactly(body, 0, body.Length);
+		return ParseForm(Encoding.UTF8.GetString(body));
 	}
 
 	private static string ReadLine(Stream stream)
