@@ -147,6 +147,10 @@ public class MarketTests
 		Assert.Equal(0f, GameObject.Find("spritefade").GetComponent<tk2dSprite>().color.a);
 		Play.Do("tap iconeliste", "wait 1");
 		Assert.Equal(4, Lines);
+		// The crates keep their ticks after the retry: the list's exact weight ticks its good.
+		Play.Do("tap retourliste", "wait 1");
+		Drop(0, 7);
+		Assert.Single(Enumerable.Range(1, 15), k => Shown("paneauvalide" + k));
 		Play.NoErrors();
 	}
 
