@@ -152,7 +152,7 @@ namespace LittleMarketHost
 		}
 
 		/// <summary>
-		/// `call Type.Method[<T>] args`: one public method of a project or engine class, for the framework jobs that
+		/// `call Type.Method[<T>] args`: one public method of a project class (the game assembly), for the framework jobs that
 		/// no scene or GUI of this game reaches (tags, input lock, video player...). An instance method runs on
 		/// the scene's object of that type, else on its GetInstance(). Each argument (no spaces) is converted to
 		/// the parameter's type: a GameObject or component by object name, a Color as "r,g,b". Prints the result.
@@ -161,12 +161,12 @@ namespace LittleMarketHost
 		{
 			var types = new[] { typeof(LittleMarket_tools2).Assembly, typeof(GameObject).Assembly }.SelectMany(x => x.GetTypes()).ToList();
 			string[] n = a.Length > 0 ? a[0].Split('.', '<', '>') : new string[0];	// Type.Method or Type.Method<T>
-			var type = n.Length > 1 ? types.FirstOrDefault(t => t.Name == n[0]) : null;
+			var type = n.Length > 1 ? typeof(LittleMarket_tools2).Assembly.GetTypes().FirstOrDefault(t => t.Name == n[0]) : null;
 			var m = type?.GetMethods().FirstOrDefault(x => x.Name == n[1] && x.IsGenericMethod == n.Length > 2
 				&& x.GetParameters().Count(p => !p.IsOptional) <= a.Length - 1 && x.GetParameters().Length >= a.Length - 1);
 			if (m == null)
 			{
-				Console.WriteLine("[host] usage: call Type.Method[<T>] args (a public method of a project or engine class)");
+				Console.WriteLine("[host] usage: call Type.Method[<T>] args (a public method of a project class)");
 				return;
 			}
 			if (m.IsGenericMethod)

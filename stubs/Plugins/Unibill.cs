@@ -142,7 +142,7 @@ public static class Unibiller
 	/// <summary>
 	/// Test-only: the store now counts the item as bought once.
 	/// </summary>
-	public static void MarkOwnedForTest(string id)
+	internal static void MarkOwnedForTest(string id)
 	{
 		s_Owned[id] = 1;
 	}
@@ -150,7 +150,7 @@ public static class Unibiller
 	/// <summary>
 	/// Test-only: back to a fresh launch (nothing owned, not initialised, no listeners).
 	/// </summary>
-	public static void ResetForTest()
+	internal static void ResetForTest()
 	{
 		s_Owned.Clear();
 		s_Items = new PurchasableItem[0];
