@@ -1,7 +1,7 @@
 // The start: runs the game on the stand-in engine from its first scene (or one framework component
 // alone), one frame of 1/60 s at a time, with commands read as lines from standard input.
 //   dotnet run --project host                  the game, from build index 0
-//   dotnet run --project host -- <Component>   e.g. enteremailmodule, chocoPubDemoGUI, chocoBundleLoader
+//   dotnet run --project host -- <Component>   e.g. enteremailmodule, chocoPub_Norlatro, chocoPubDemoGUI, chocoBundleLoader
 // Commands: tap <obj> | press <obj> | release [<obj>] | drag <from> <to> | click <GUI label> | type <text>
 //           | enter | back | touches <n> | wait <seconds> | show [all] | call <Type.Method> [args] | quit
 using System;
@@ -29,6 +29,8 @@ namespace LittleMarketHost
 				first = Scenes.InstallComponent(type);
 				if (type == typeof(Dalberix.enteremailmodule))
 					StartSignup();
+				if (type == typeof(Dalberix.chocoPub_Norlatro))
+					StartAdServer();
 			}
 			else
 			{
@@ -87,6 +89,19 @@ namespace LittleMarketHost
 			var server = SignupServer.Start();
 			foreach (string h in hosts)
 				WWW.HostMap.TryAdd(h, server.Address);
+			return server;
+		}
+
+		/// <summary>
+		/// The Norlatro native ad's advert service: the stand-in on 127.0.0.1, its host sent to it through
+		/// WWW.HostMap, unless UNITY_HOST_MAP already maps it (then null).
+		/// </summary>
+		public static AdServer StartAdServer()
+		{
+			if (WWW.HostMap.ContainsKey("api.adserver.example"))
+				return null;
+			var server = AdServer.Start();
+			WWW.HostMap.TryAdd("api.adserver.example", server.Address);
 			return server;
 		}
 
@@ -155,7 +170,7 @@ namespace LittleMarketHost
 		/// `call Type.Method[<T>] args`: one public method of a project class (the game assembly), for the framework jobs that
 		/// no scene or GUI of this game reaches (tags, input lock, video player...). An instance method runs on
 		/// the scene's object of that type, else on its GetInstance(). Each argument (no spaces) is converted to
-		/// the parameter's type: a GameObject or component by object name, a Color as "r,g,b". Prints the result.
+		/// the parameter's type: a GameObject or component by object name, a Color as "r,g,b", "" an empty string. Prints the result.
 		/// </summary>
 		static void Call(string[] a)
 		{
@@ -192,6 +207,8 @@ namespace LittleMarketHost
 				var c = s.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
 				return new Color(c[0], c[1], c[2]);
 			}
+			if (s == "\"\"" && t == typeof(string))
+				return "";
 			return t.IsEnum ? Enum.Parse(t, s) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		}
 

@@ -381,6 +381,9 @@ namespace LittleMarketHost
 				go.AddComponent<BoxCollider>().size = new Vector3(0.15f, 0.15f, 0.15f);
 				Script<LittleMarket_BGM>(Obj("BGM", 0, 0, K.Plain));
 			}
+			// chocoPub_Norlatro.Initialize makes its own object, and starts the ad only when the scene has none.
+			if (type == typeof(chocoPub_Norlatro))
+				return;
 			var c = go.AddComponent(type);
 			// Textures left to the Inspector (enteremailmodule's four): blank placeholders.
 			foreach (var f in type.GetFields().Where(f => f.FieldType == typeof(Texture2D) && f.GetValue(c) == null))

@@ -256,4 +256,26 @@ public class AdsTests
 		Assert.Contains("[analytics] Bootup productName=", Log);
 		Play.NoErrors();
 	}
+
+	/// <summary>The Norlatro ad alone, as `-- chocoPub_Norlatro` runs it: initialised with the key, then loaded.</summary>
+	static void Norlatro(string key)
+	{
+		Engine.Reset();
+		Engine.LoadScene(Scenes.InstallComponent(Scenes.FindComponent("chocoPub_Norlatro")));
+		Play.Do("call chocoPub_Norlatro.Initialize " + key, "call chocoPub_Norlatro.LoadAd", "wait 1");
+	}
+
+	[Fact]
+	public void NorlatroAdLoadsFromTheAdServiceAndPassesClickAndCloseToItsListenerAndNoCampaignIsFalse()
+	{
+		Assert.NotNull(Program.StartAdServer());
+		Func<string, int> events = e => AndroidJavaObject.Calls.Count(c => c == "NorlatroMopubEvents." + e);
+		Norlatro("KEY1");
+		Play.Do("call chocoPub_Norlatro.ShowAd", "tap webview", "wait 1", "call chocoPub_Norlatro.ShowAd", "back", "wait 5");
+		// Loaded twice (the campaign, then its page); no timeout once the page is in.
+		Assert.Equal((2, 0, 1, 1), (events("onAdLoadedEvent(True)"), events("onAdLoadedEvent(False)"), events("onAdClickedEvent()"), events("onAdClosedEvent()")));
+		Norlatro("\"\"");
+		Assert.Equal(new[] { "NorlatroMopubEvents.onAdLoadedEvent(False)" }, AndroidJavaObject.Calls.Where(c => c.StartsWith("NorlatroMopubEvents.")));
+		Play.NoErrors();
+	}
 }

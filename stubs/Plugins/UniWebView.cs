@@ -1,6 +1,8 @@
 // Stand-in for the UniWebView plug-in: a web view that loads its url through the engine's WWW and
 // raises OnLoadComplete a frame or more later, shows and hides (logged), and takes messages from the
 // page the way the native side sends them (SendMessage "ReceivedMessage" / "WebViewShouldClose").
+// While shown it covers the screen less its insets: a tap there is a tap on the page's ad, which the
+// page reports as Norlatro's "AdClicked", and the Android back key asks it to close.
 using System.Collections;
 using UnityEngine;
 
@@ -17,6 +19,9 @@ public class UniWebView : MonoBehaviour
 	public event InsetsForScreenOrientationDelegate InsetsForScreenOreitation;
 
 	public string url;
+
+	bool m_Shown;
+	UniWebViewEdgeInsets m_Insets;
 
 	public void Load()
 	{
@@ -53,11 +58,25 @@ public class UniWebView : MonoBehaviour
 		UniWebViewOrientation orientation = Screen.width > Screen.height ? UniWebViewOrientation.LandScape : UniWebViewOrientation.Portrait;
 		UniWebViewEdgeInsets insets = InsetsForScreenOreitation != null ? InsetsForScreenOreitation(this, orientation) : null;
 		Debug.Log("[webview] show " + url + (insets == null ? "" : " insets " + insets.top + "," + insets.left + "," + insets.bottom + "," + insets.right));
+		m_Insets = insets ?? new UniWebViewEdgeInsets(0, 0, 0, 0);
+		m_Shown = true;
 	}
 
 	public void Hide()
 	{
 		Debug.Log("[webview] hide");
+		m_Shown = false;
+	}
+
+	void Update()
+	{
+		if (!m_Shown)
+			return;
+		Vector3 p = Input.mousePosition;
+		if (Input.GetKeyUp(KeyCode.Escape))
+			WebViewShouldClose();
+		else if (Input.GetMouseButtonUp(0) && p.x >= m_Insets.left && p.x < Screen.width - m_Insets.right && p.y >= m_Insets.bottom && p.y < Screen.height - m_Insets.top)
+			SendMessage("AdClicked", url);
 	}
 
 	public void SetTransparentBackground(bool transparent = true)
