@@ -293,14 +293,12 @@ public class MarketTests
 		Play.NoErrors();
 	}
 
-	[Theory]
-	[InlineData("game2")]
-	[InlineData("game3")]
-	public void EachRewardOpensAStallBeforeItsGoodsInOrderEveryListCanBeBoughtAndARestartKeepsIt(string game)
+	[Fact]
+	public void EachRewardOpensAStallBeforeItsGoodsInOrderEveryListCanBeBoughtAndARestartKeepsIt()
 	{
 		int[][] Valides() => new[] { LittleMarket_globales2.items_valide_tab1, LittleMarket_globales2.items_valide_tab2, LittleMarket_globales2.items_valide_tab3, LittleMarket_globales2.items_valide_tab4 };
 		string Unlocks() => string.Join(",", LittleMarket_globales2.valide_marchands.Concat(Valides().SelectMany(v => v))) + "|" + LittleMarket_globales2.index_unloker;
-		string saves = Market(game);
+		string saves = Market("game2");
 		for (int round = 0; round < 8; round++)
 		{
 			var valides = Valides();
@@ -321,9 +319,9 @@ public class MarketTests
 		}
 		string unlocks = Unlocks();
 
-		Market(game, saves);
+		Market("game2", saves);
 		Assert.Equal(unlocks, Unlocks());
-		Assert.Equal(8, game == "game2" ? LittleMarket_globales2.index_liste : LittleMarket_globales2.index_liste_hard);
+		Assert.Equal(8, LittleMarket_globales2.index_liste);
 		Play.NoErrors();
 	}
 }

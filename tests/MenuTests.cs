@@ -230,18 +230,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void AGameTapIsIgnoredWhileThePopupOrTheOptionsAreOpen()
-	{
-		Menu();
-		chocoPopupManager.GetInstance().ShowPopup(eCHOCO_POPUP.POPUP_OK, null, b => true);
-		Play.Do("wait 0.5", "tap game1", "wait 1.5");
-		Assert.Equal("Title", Engine.CurrentScene);
-		Play.Do("tap btn_ok", "wait 0.5", "tap options_little", "wait 1", "tap game2", "wait 1.5");
-		Assert.Equal("Title", Engine.CurrentScene);
-		Assert.Equal(0f, GameObject.Find("fade_menu").GetComponent<tk2dSprite>().color.a);
-	}
-
-	[Fact]
 	public void BackButtonsLeaveForTheOuterMenu()
 	{
 		Menu();

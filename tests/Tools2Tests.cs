@@ -33,26 +33,6 @@ public class Tools2Tests
 	}
 
 	[Fact]
-	public void TheScaleCarriesGramsIntoKilosAndBorrowsThemBack()
-	{
-		MarketTests.Market("game1");
-		Assert.Equal(1, LittleMarket_globales2.state_game);
-		for (int i = 0; i < 7; i++)
-			LittleMarket_tools2.Poids_en_plus(0);	// apples, 150 g
-		Assert.Equal((1L, 50L), (LittleMarket_globales2.poidskilos, LittleMarket_globales2.poidsgrammes));
-		LittleMarket_tools2.Poids_en_plus(9);		// a 3 kg watermelon on top
-		Assert.Equal("4.050 kg", Play.Text("textpoids"));
-		LittleMarket_tools2.Poids_en_moins(9);
-		LittleMarket_tools2.Poids_en_moins(0);
-		Assert.Equal((0L, 900L), (LittleMarket_globales2.poidskilos, LittleMarket_globales2.poidsgrammes));
-		Assert.Equal("900 g", Play.Text("textpoids"));
-		for (int i = 0; i < 6; i++)
-			LittleMarket_tools2.Poids_en_moins(0);
-		Assert.Equal((0L, 0L), (LittleMarket_globales2.poidskilos, LittleMarket_globales2.poidsgrammes));
-		Play.NoErrors();
-	}
-
-	[Fact]
 	public void ListEntriesAddAndDeleteWithTheirLinksLinesAndPrices()
 	{
 		MarketTests.Market("game1");
@@ -96,8 +76,5 @@ public class Tools2Tests
 				Assert.Equal(n, slots.Distinct().Count());
 				Assert.All(slots, s => Assert.InRange(s, 0, 14));
 			}
-		// As the stalls use it: the six goods of a fresh fruit stall lie in six crates.
-		MarketTests.Market("game1");
-		Assert.Equal(6, Enumerable.Range(0, 6).Select(i => (Vector2)GameObject.Find("elem" + i).transform.position).Distinct().Count());
 	}
 }

@@ -17,7 +17,7 @@ public sealed class SignUp
 	public string Email, FirstName, LastName, Lang, App, AppVersion, Device, SystemVersion, Gender, Birthdate;
 }
 
-public sealed class SignupServer : IDisposable
+public sealed class SignupServer
 {
 	public readonly List<SignUp> SignUps = new List<SignUp>();
 	public readonly List<string> Subscriptions = new List<string>();
@@ -25,37 +25,25 @@ public sealed class SignupServer : IDisposable
 	public string Address { get { return "127.0.0.1:" + Port; } }
 
 	private TcpListener m_Listener;
-	private Thread m_Thread;
-	private volatile bool m_Stopped;
 
-	public static SignupServer Start(int port = 0)
+	public static SignupServer Start()
 	{
 		SignupServer s = new SignupServer();
-		s.m_Listener = new TcpListener(IPAddress.Loopback, port);
+		s.m_Listener = new TcpListener(IPAddress.Loopback, 0);
 		s.m_Listener.Start();
 		s.Port = ((IPEndPoint)s.m_Listener.LocalEndpoint).Port;
-		s.m_Thread = new Thread(s.AcceptLoop) { IsBackground = true, Name = "SignupServer" };
-		s.m_Thread.Start();
+		new Thread(s.AcceptLoop) { IsBackground = true, Name = "SignupServer" }.Start();
 		Console.Out.WriteLine("[signup] listening on " + s.Address);
 		return s;
 	}
 
-	public void Dispose()
-	{
-		if (m_Stopped)
-			return;
-		m_Stopped = true;
-		m_Listener.Stop();
-		m_Thread.Join(2000);
-	}
-
 	private void AcceptLoop()
 	{
-		while (!m_Stopped)
+		while (true)
 		{
 			TcpClient client;
 			try { client = m_Listener.AcceptTcpClient(); }
-			catch (Exception) { if (m_Stopped) return; continue; }
+			catch (Exception) { continue; }
 			ThreadPool.QueueUserWorkItem(_ => Serve(client));
 		}
 	}

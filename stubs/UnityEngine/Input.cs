@@ -173,13 +173,6 @@ namespace UnityEngine
 			k.m_Visible = false;
 			Engine.Log("[keyboard] done \"" + k.text + "\"");
 		}
-		public static void Cancel()
-		{
-			TouchScreenKeyboard k = Current;
-			if (k == null) return;
-			k.wasCanceled = true;
-			k.m_Visible = k.active = false;
-		}
 		internal static void Clear() { s_Last = null; }
 	}
 }

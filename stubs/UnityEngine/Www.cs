@@ -135,7 +135,7 @@ namespace UnityEngine
 			{
 				Wait();
 				if (m_Bundle == null && m_Error == null && m_Bytes != null)
-					m_Bundle = new AssetBundle(Path.GetFileNameWithoutExtension(new Uri(url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri(url).LocalPath : url), m_Bytes);
+					m_Bundle = new AssetBundle(Path.GetFileNameWithoutExtension(new Uri(url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri(url).LocalPath : url));
 				return m_Bundle;
 			}
 		}
@@ -174,14 +174,12 @@ namespace UnityEngine
 	/// </summary>
 	public class AssetBundle : Object
 	{
-		readonly byte[] m_Bytes;
 		readonly List<Object> m_Loaded = new List<Object>();
 		bool m_Unloaded;
 
-		internal AssetBundle(string name, byte[] bytes)
+		internal AssetBundle(string name)
 		{
 			this.name = name;
-			m_Bytes = bytes;
 		}
 
 		public T LoadAsset<T>(string name) where T : Object
