@@ -174,7 +174,6 @@ namespace LittleMarketHost
 		/// </summary>
 		static void Call(string[] a)
 		{
-			var types = new[] { typeof(LittleMarket_tools2).Assembly, typeof(GameObject).Assembly }.SelectMany(x => x.GetTypes()).ToList();
 			string[] n = a.Length > 0 ? a[0].Split('.', '<', '>') : new string[0];	// Type.Method or Type.Method<T>
 			var type = n.Length > 1 ? typeof(LittleMarket_tools2).Assembly.GetTypes().FirstOrDefault(t => t.Name == n[0]) : null;
 			var m = type?.GetMethods().FirstOrDefault(x => x.Name == n[1] && x.IsGenericMethod == n.Length > 2
@@ -185,7 +184,7 @@ namespace LittleMarketHost
 				return;
 			}
 			if (m.IsGenericMethod)
-				m = m.MakeGenericMethod(types.First(t => t.Name == n[2]));
+				m = m.MakeGenericMethod(new[] { type.Assembly, typeof(GameObject).Assembly }.SelectMany(x => x.GetTypes()).First(t => t.Name == n[2]));	// T may be an engine type
 			var args = m.GetParameters().Select((p, i) => i + 1 >= a.Length ? p.DefaultValue : Arg(a[i + 1], p.ParameterType)).ToArray();
 			object target = m.IsStatic ? null : UnityEngine.Object.FindObjectOfType(type) ?? type.GetMethod("GetInstance")?.Invoke(null, null);
 			object r;
