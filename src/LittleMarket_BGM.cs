@@ -49,7 +49,7 @@ public class LittleMarket_BGM:MonoBehaviour
 	public static void Resume()
 	{
 		Instance.StopAllCoroutines();
-		Instance.StartCoroutine(Instance.doFade(1, 0));
+		Instance.StartCoroutine(Instance.doFade(0, 1));
 	}
 	
 	public static void FadeIn(float duration = 0.2f)
@@ -91,7 +91,7 @@ public class LittleMarket_BGM:MonoBehaviour
 	
 	/// <summary>
 	/// Starts playback if stopped, then eases the volume from its current value to destVolume over
-	/// duration seconds. With a duration of 0 the loop never runs.
+	/// duration seconds; with a duration of 0 it is set at once.
 	/// </summary>
 	IEnumerator doFade(float duration, float destVolume)
 	{
@@ -114,7 +114,7 @@ public class LittleMarket_BGM:MonoBehaviour
 			
 			yield return null;
 		}
-		
+		gameObject.GetComponent<AudioSource>().volume = destVolume;
 	}
 	
 	/// <summary>

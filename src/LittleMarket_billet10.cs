@@ -180,7 +180,7 @@ public class LittleMarket_billet10 : MonoBehaviour {
 				{
 					MyProject.Common2.LittleMarket_globales2.fl_test = 1 ;
 					
-					bidon3.transform.parent = null ;
+					if ( MyProject.Common2.LittleMarket_globales2.indexp10 < 5 ) bidon3.transform.parent = null ;
 					
 					// Taking a note back refunds it at once. Dropping it in the hand again re-adds
 					// the 10.

@@ -164,7 +164,7 @@ public class LittleMarket_billet20 : MonoBehaviour
 				{
 					LittleMarket_globales2.fl_test = 1;
 					// Detaching from the arm stops the seller's animation from moving the note.
-					gameObject.transform.parent = null;
+					if (LittleMarket_globales2.indexp20 <= 4) gameObject.transform.parent = null;
 					LittleMarket_globales2.totaldollars -= 20f;
 					LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars, LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);
 					LittleMarket_globales2.prix_marchandises += 20f;

@@ -58,6 +58,8 @@ public class LittleMarket_caisse_market : MonoBehaviour
 			localPosition2.z = -16f;
 			localPosition2.x += 0.37f;
 			localPosition2.y -= 0.17f;
+			// Placed beside the scale in the scale's own parent, then attached to it.
+			gameObject.transform.parent = GameObject.Find(text).transform.parent;
 			gameObject.transform.localPosition = localPosition2;
 			gameObject.transform.parent = GameObject.Find(text).transform;
 			break;

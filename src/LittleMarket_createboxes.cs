@@ -902,6 +902,7 @@ public class LittleMarket_createboxes : MonoBehaviour
                         LittleMarket_globales2.nb_fruits++;
                         if (LittleMarket_globales2.fruits < 8)
                         {
+                            LittleMarket_tools2.Play_sfx("sfx_go_scale");
                             LittleMarket_globales2.fruits++;
                             int    nxt = LittleMarket_tools2.GetTarget();
                             if (LittleMarket_globales2.fruits == 0)
@@ -962,6 +963,7 @@ public class LittleMarket_createboxes : MonoBehaviour
                     }
                     else
                     {
+                        LittleMarket_tools2.Play_sfx("sfx_drop_object");
                         LittleMarket_globales2.pickitems[mypickup].SetActive(false);
                         mypickup = -1;
                         if (LittleMarket_globales2.checkpelle == 1)

@@ -185,7 +185,7 @@ public class LittleMarket_piece1 : MonoBehaviour
                     if(LittleMarket_globales2.fl_test==0)
                     {
                         LittleMarket_globales2.fl_test = 1;
-                        pi.transform.parent = null;
+                        if (LittleMarket_globales2.indexp1 < 5) pi.transform.parent = null;
 
                         // The total and the price shown are changed as soon as the coin is lifted,
                         // and both are restored if it is dropped back into the hand.

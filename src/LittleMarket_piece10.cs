@@ -168,7 +168,7 @@ public class LittleMarket_piece10 : MonoBehaviour
                     if(LittleMarket_globales2.fl_test==0)
                     {
                         LittleMarket_globales2.fl_test = 1;
-                        pi.transform.parent = null;
+                        if (LittleMarket_globales2.indexp010 < 5) pi.transform.parent = null;
 
                         // The take-back is booked at pick-up time; dropping outside the hand
                         // leaves it taken back.

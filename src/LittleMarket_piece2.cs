@@ -181,7 +181,7 @@ public class LittleMarket_piece2 : MonoBehaviour
 				    LittleMarket_globales2.fl_test == 0)
 				{
 					LittleMarket_globales2.fl_test = 1;
-					gameObject.transform.parent = null;
+					if (LittleMarket_globales2.indexp2 < 5) gameObject.transform.parent = null;
 					LittleMarket_globales2.totaldollars -= 2f;
 					LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars,
 						LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);

@@ -161,7 +161,7 @@ public class LittleMarket_piece50 : MonoBehaviour
 				    LittleMarket_globales2.fl_test == 0)
 				{
 					LittleMarket_globales2.fl_test = 1;
-					gameObject.transform.parent = null;
+					if (LittleMarket_globales2.indexp050 < 5) gameObject.transform.parent = null;
 					// Taking the coin out reverses its payment now. Dropping it back then adds the
 					// 0.5 again.
 					LittleMarket_globales2.totaldollars -= 0.5f;

@@ -112,13 +112,13 @@ public class LittleMarket_tab1: MonoBehaviour
 				// Blocks further taps until the last crate animation clears it.
 				LittleMarket_globales2.Flags=1;
 
-				// Slides the previously open tab back out before this one moves in.
-				if(LittleMarket_globales2.TAB!=null)
+				// Slides the previously open tab back out before this one moves in; an open tab stays.
+				if(LittleMarket_globales2.TAB!=null && LittleMarket_globales2.TAB!=gameObject)
 				{
 					StartCoroutine("MoveTab2");
 				}
 
-				StartCoroutine("MoveTab");
+				if(LittleMarket_globales2.TAB!=gameObject) StartCoroutine("MoveTab");
 				
 
 				if(LittleMarket_globales2.MARCHAND!=null)
@@ -408,6 +408,9 @@ public class LittleMarket_tab1: MonoBehaviour
 			yield return new WaitForSeconds (0.03f);
 			time=Time.time;
 		}
+		// The eased steps stop short of the slot, so the crate and its panel are set on it.
+		LittleMarket_globales2.boxes[index].transform.localPosition=new Vector3(targetx,targety,0.0f);
+		obj.transform.localPosition=new Vector3(targetx,targety,-9.95f);
 
 		// Releases the tap lock when the crate matching the last shown item finishes.
 		if(index==LittleMarket_globales2.nb_Items_tab1-1)
@@ -461,6 +464,8 @@ public class LittleMarket_tab1: MonoBehaviour
 			yield return new WaitForSeconds (0.03f);
 			time=Time.time;
 		}
+		// The eased steps stop short of the slot, so the item is set on it.
+		LittleMarket_globales2.items[index].transform.localPosition=new Vector3(targetx,targety,-0.5f);
 
 		// The last item to finish also clears the tap lock.
 		if(pos== LittleMarket_globales2.nb_Items_tab1-1)

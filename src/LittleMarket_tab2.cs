@@ -149,11 +149,11 @@ public class LittleMarket_tab2 : MonoBehaviour
 				
 				// The previous counter slides back out before this one is stored in TAB by
 				// MoveTab. The order depends on MoveTab2 reading TAB when it starts, before
-				// MoveTab overwrites it.
-				if(MyProject.Common2.LittleMarket_globales2.TAB != null)
+				// MoveTab overwrites it. An open counter stays.
+				if(MyProject.Common2.LittleMarket_globales2.TAB != null && MyProject.Common2.LittleMarket_globales2.TAB != gameObject)
 	        		StartCoroutine("MoveTab2");
 
-				StartCoroutine("MoveTab");
+				if(MyProject.Common2.LittleMarket_globales2.TAB != gameObject) StartCoroutine("MoveTab");
 					
 				// The previous shopkeeper leaves only if one was shown before.
 				if(MyProject.Common2.LittleMarket_globales2.MARCHAND != null)
@@ -315,6 +315,9 @@ public class LittleMarket_tab2 : MonoBehaviour
 
             time = Time.time;
         }
+        // The eased steps stop short of the slot, so the crate and its panel are set on it.
+        MyProject.Common2.LittleMarket_globales2.boxes[index].transform.localPosition = new Vector3(targetx, targety, 0.0f);
+        obj.transform.localPosition = new Vector3(targetx, targety, -9.95f);
 
         // When the crate index matches the last goods position, input is unlocked again even if
         // other tweens are still running.
@@ -365,6 +368,8 @@ public class LittleMarket_tab2 : MonoBehaviour
 
             time = Time.time;
         }
+        // The eased steps stop short of the slot, so the item is set on it.
+        MyProject.Common2.LittleMarket_globales2.items[index].transform.localPosition = new Vector3(targetx, targety, -0.5f);
 
         if (pos == MyProject.Common2.LittleMarket_globales2.nb_Items_tab2 - 1)
         {

@@ -138,11 +138,11 @@ public class LittleMarket_tab3 : MonoBehaviour
 				
 				MyProject.Common2.LittleMarket_globales2.Flags = 1;
 				
-	        	// The old counter has to be read from TAB before MoveTab replaces it with tab3.
-	        	if(MyProject.Common2.LittleMarket_globales2.TAB!=null)
+	        	// The old counter has to be read from TAB before MoveTab replaces it with tab3; an open tab3 stays.
+	        	if(MyProject.Common2.LittleMarket_globales2.TAB!=null && MyProject.Common2.LittleMarket_globales2.TAB!=gameObject)
 	        		StartCoroutine("MoveTab2");
 
-				StartCoroutine("MoveTab");
+				if(MyProject.Common2.LittleMarket_globales2.TAB!=gameObject) StartCoroutine("MoveTab");
 					
 				if(MyProject.Common2.LittleMarket_globales2.MARCHAND!=null)
 					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand4",-1.6f, 0.0f, 16*changeValue));
@@ -289,6 +289,9 @@ public class LittleMarket_tab3 : MonoBehaviour
             yield return new WaitForSeconds(0.03f);
 			time = Time.time;
 		}
+		// The eased steps stop short of the slot, so the crate and its panel are set on it.
+		MyProject.Common2.LittleMarket_globales2.boxes[index].transform.localPosition = new Vector3(targetx, targety, 0.0f);
+		obj.transform.localPosition = new Vector3(targetx, targety, -9.95f);
         
         // When the crate index reaches nb_Items_tab3-1, input is unlocked.
         if(index==MyProject.Common2.LittleMarket_globales2.nb_Items_tab3-1)
@@ -339,6 +342,8 @@ public class LittleMarket_tab3 : MonoBehaviour
             yield return new WaitForSeconds(0.03f);
             time = Time.time;
         }
+        // The eased steps stop short of the slot, so the item is set on it.
+        MyProject.Common2.LittleMarket_globales2.items[index].transform.localPosition = new Vector3(targetx, targety, -0.5f);
 
         if (pos == MyProject.Common2.LittleMarket_globales2.nb_Items_tab3 - 1)
         {

@@ -132,10 +132,11 @@ public class LittleMarket_tab4 : MonoBehaviour
       MyProject.Common2.LittleMarket_globales2.Flags = 1;
       // MoveTab2 must be started before MoveTab. StartCoroutine runs each routine up to its first
       // yield, so MoveTab2 reads the previously open tab before MoveTab overwrites TAB with this
-      // one.
-      if ((Object) MyProject.Common2.LittleMarket_globales2.TAB != (Object) null)
+      // one. An open tab4 stays.
+      if ((Object) MyProject.Common2.LittleMarket_globales2.TAB != (Object) null && (Object) MyProject.Common2.LittleMarket_globales2.TAB != (Object) this.gameObject)
         this.StartCoroutine("MoveTab2");
-      this.StartCoroutine("MoveTab");
+      if ((Object) MyProject.Common2.LittleMarket_globales2.TAB != (Object) this.gameObject)
+        this.StartCoroutine("MoveTab");
       if (MyProject.Common2.LittleMarket_globales2.MARCHAND != null)
         this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand2", -1.6f, 0.0f, 16f * num));
       this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_marchands("marchand2", 1.5f, 0.0f, 16f * num));
@@ -248,6 +249,9 @@ public class LittleMarket_tab4 : MonoBehaviour
       yield return (object) new WaitForSeconds(0.03f);
       time = Time.time;
     }
+    // The eased steps stop short of the slot, so the crate and its panel are set on it.
+    MyProject.Common2.LittleMarket_globales2.boxes[index].transform.localPosition = new Vector3(targetx, targety, 0.0f);
+    obj.transform.localPosition = new Vector3(targetx, targety, -9.95f);
     // Only the crate whose index equals nb_Items_tab4 - 1 clears Flags.
     if (index == MyProject.Common2.LittleMarket_globales2.nb_Items_tab4 - 1L)
       MyProject.Common2.LittleMarket_globales2.Flags = 0;
@@ -286,6 +290,8 @@ public class LittleMarket_tab4 : MonoBehaviour
       yield return (object) new WaitForSeconds(0.03f);
       time = Time.time;
     }
+    // The eased steps stop short of the slot, so the item is set on it.
+    MyProject.Common2.LittleMarket_globales2.items[index].transform.localPosition = new Vector3(targetx, targety, -0.5f);
     // The item at position nb_Items_tab4 - 1 also clears Flags, so input may come back as soon as
     // either that crate or that item finishes.
     if (pos == MyProject.Common2.LittleMarket_globales2.nb_Items_tab4 - 1L)

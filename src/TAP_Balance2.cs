@@ -286,6 +286,8 @@ public class LittleMarket_retourmonaie : MonoBehaviour {
 			
 			time = Time.time;
 		}
+		// The eased steps stop short of the slot, so the item is set on it.
+		MyProject.Common2.LittleMarket_globales2.items[index].transform.localPosition = new Vector3(targetx, targety, -0.5f);
 		// Only the last item's coroutine clears Flags; all start together with the same 0.5 s
 		// length, so it ends with the others.
 		if(pos == MyProject.Common2.LittleMarket_globales2.nb_Items_tab1 - 1L)
@@ -321,6 +323,9 @@ public class LittleMarket_retourmonaie : MonoBehaviour {
 			
 			time = Time.time;
 		}
+		// The eased steps stop short of the slot, so the crate and its panel are set on it.
+		MyProject.Common2.LittleMarket_globales2.boxes[index].transform.localPosition = new Vector3(targetx, targety, 0.0f);
+		obj.transform.localPosition = new Vector3(targetx, targety, -9.95f);
 		
 		LittleMarket_Helper.SetVisible(obj, false);
 	}
@@ -497,11 +502,12 @@ public class LittleMarket_retourmonaie : MonoBehaviour {
 			MyProject.Common2.LittleMarket_globales2.state_game = 1;
 			
 			MyProject.Common2.LittleMarket_globales2.sbalance = "balance1";
-			// A tab moved out in an earlier round is moved back first; then it slides out again.
-			if(MyProject.Common2.LittleMarket_globales2.TAB != null)
+			// A tab moved out in an earlier round is moved back first; then tab1 slides out, unless it is still out.
+			if(MyProject.Common2.LittleMarket_globales2.TAB != null && MyProject.Common2.LittleMarket_globales2.TAB != GameObject.Find("tab1"))
 			{
 				StartCoroutine("MoveTab2");
 			}
+			if(MyProject.Common2.LittleMarket_globales2.TAB != GameObject.Find("tab1"))
 				StartCoroutine("MoveTab");
 			
 				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand1", -1.6f , 0.0f, 16.0f * frametime));

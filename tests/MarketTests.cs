@@ -56,6 +56,9 @@ public class MarketTests
 		Play.Do("tap tab1", "wait 1", "tap tab1", "wait 1");
 		Assert.Equal(-1f, At("marchand1").x, 3);
 		Assert.True(At("marchand3").x < -2.4f);
+		// The open stall's tab stays where it is, with nothing left sliding it.
+		Assert.Equal(0.64f, At("tab1").x, 3);
+		Assert.DoesNotContain(Play.Running(), n => n.Contains("MoveTab"));
 		Play.NoErrors();
 	}
 
@@ -163,6 +166,9 @@ public class MarketTests
 		Drop(0, 3);
 		Play.Do("tap caba", "wait 2", "tap payer", "wait 0.5", "tap payer", "wait 1");
 		Assert.Equal(-0.72f, At("mainouverte").x, 2);
+		// The till stands beside the scale, frame after frame.
+		Vector3 till = GameObject.Find("caisse").transform.position - GameObject.Find("balance1").transform.position;
+		Assert.Equal((0.37f, -0.17f), ((float)System.Math.Round(till.x, 2), (float)System.Math.Round(till.y, 2)));
 		Play.Do("drag piece50 mainouverte", "drag piece10 mainouverte");
 		Assert.Equal("0.60 £", Play.Text("totaldollars"));
 		Play.Do("drag piecefree101 portemonaie");
@@ -199,6 +205,8 @@ public class MarketTests
 		Assert.False(Shown("cercle"));
 		Assert.Equal(2, LittleMarket_globales2.str[LittleMarket_globales2.premiere].id);	// list 2: bananas first
 		Assert.NotEqual(Vector3.zero, At("elem6"));
+		// The next list begins at the fruit stall, whose tab is still out.
+		Assert.DoesNotContain(Play.Running(), n => n.Contains("MoveTab"));
 
 		Market("game2", saves);
 		Assert.Equal(2, LittleMarket_globales2.str[LittleMarket_globales2.premiere].id);

@@ -243,6 +243,11 @@ public class MenuTests
 		Input.Move(new Vector3(10, 10, 0));
 		Play.Do("release", "wait 0.5");
 		Assert.False(Scenes.LeftForOuterMenu);
+		// The music player it clicks through pauses and resumes at once.
+		Play.Do("call LittleMarket_BGM.Pause");
+		Assert.Equal(0f, GameObject.Find("BGM").GetComponent<AudioSource>().volume);
+		Play.Do("call LittleMarket_BGM.Resume");
+		Assert.Equal(1f, GameObject.Find("BGM").GetComponent<AudioSource>().volume);
 		Play.Do("tap LittleMarket_backtooxybul", "wait 0.5");
 		Assert.Equal("oxybulmenu", Engine.CurrentScene);
 		Play.NoErrors();

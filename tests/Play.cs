@@ -1,4 +1,7 @@
+using System.Collections;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using LittleMarketHost;
 using UnityEngine;
 using Xunit;
@@ -28,6 +31,14 @@ static class Play
 	public static string Text(string name)
 	{
 		return GameObject.Find(name).GetComponent<tk2dTextMesh>().CommittedText;
+	}
+
+	/// <summary>The coroutines still running, by their outer method (read from the engine's private list).</summary>
+	public static string[] Running()
+	{
+		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+		var running = (IEnumerable)typeof(Engine).GetField("s_Coroutines", Hidden).GetValue(null);
+		return running.Cast<object>().Select(c => ((IEnumerable)c.GetType().GetField("m_Stack", Hidden).GetValue(c)).Cast<object>().Last().GetType().Name).ToArray();
 	}
 
 	public static void NoErrors()
