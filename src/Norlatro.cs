@@ -166,8 +166,7 @@ public class Norlatro {
     webview.url = campaign.url;
     webview.Load();
 
-    if (callbackOnLoad != null)
-      callbackOnLoad(true, campaign.statusMessage);
+    // The load is reported by OnLoadComplete, or by the time-out.
     monoBehaviour.StartCoroutine(TimeOut());
   }
 
@@ -178,6 +177,7 @@ public class Norlatro {
     loadCompleted = false;
 
     try {
+      monoBehaviour.StopAllCoroutines(); // an earlier request and its time-out
       monoBehaviour.StartCoroutine(GetAd());
 		} catch(Exception e) {
       if (callbackOnLoad != null)

@@ -170,7 +170,7 @@ public class chocoSplash_Mobile : MonoBehaviour
         m_Material.SetTexture("texture", texture);
         mr.sharedMaterial = m_Material;
 
-        go.GetComponent<Renderer>().material.mainTexture = texture;
+        m_Material.mainTexture = texture;
 
         go.transform.parent = m_Camera.gameObject.transform;
         go.transform.localRotation = Quaternion.identity;

@@ -115,6 +115,13 @@ public class AdsTests
 		Assert.True(Active("btn"));
 		Assert.DoesNotContain("[ads] banner destroyed", Log);
 		Play.NoErrors();
+
+		// A scene without the button: asking for it gives an idle one.
+		Engine.Reset();
+		Engine.LoadScene(Scenes.InstallComponent(typeof(chocoAnalytics)));
+		Play.Do("call chocoPub_Button.GetInstance", "wait 0.1");
+		Assert.False(Active("chocoPub_Button"));
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -271,8 +278,10 @@ public class AdsTests
 		Assert.NotNull(Program.StartAdServer());
 		Func<string, int> events = e => AndroidJavaObject.Calls.Count(c => c == "NorlatroMopubEvents." + e);
 		Norlatro("KEY1");
+		// A second ad asked for: the first one's time-out is dropped; each is loaded once, when its page is in.
+		Play.Do("call chocoPub_Norlatro.LoadAd", "wait 1");
+		Assert.Single(Play.Running(), n => n.Contains("TimeOut"));
 		Play.Do("call chocoPub_Norlatro.ShowAd", "tap webview", "wait 1", "call chocoPub_Norlatro.ShowAd", "back", "wait 5");
-		// Loaded twice (the campaign, then its page); no timeout once the page is in.
 		Assert.Equal((2, 0, 1, 1), (events("onAdLoadedEvent(True)"), events("onAdLoadedEvent(False)"), events("onAdClickedEvent()"), events("onAdClosedEvent()")));
 		Norlatro("\"\"");
 		Assert.Equal(new[] { "NorlatroMopubEvents.onAdLoadedEvent(False)" }, AndroidJavaObject.Calls.Where(c => c.StartsWith("NorlatroMopubEvents.")));

@@ -64,6 +64,7 @@ public class EmailTests
 
 		Enter("kid@example.com");
 		Assert.Contains("Thank you!", GUI.Labels);
+		Assert.StartsWith("https://", Dalberix.webservice_put.s_mailURL);
 		lock (s_Server.SignUps)
 		{
 			SignUp s = s_Server.SignUps.Last();

@@ -14,5 +14,8 @@ public class I18NTests
 		chocoI18N.SetLanguage(eCHOCO_LANGUAGE.RU);
 		Assert.Equal("The store is not available.\nPlease try again later.", chocoI18N.GetTextWithKey(chocoI18N.GetCommonPrefix(), "INAPP_MSG_STORE_FAILED"));
 		chocoI18N.SetLanguage(eCHOCO_LANGUAGE.EN);
+		// A dictionary with no fonts of its own (the e-mail module's) is let go.
+		chocoI18N.RegisterDictionary("chocoEnterEmail", "chocoEnterEmail/text/email_", eCHOCO_LANGUAGE.EN);
+		chocoI18N.UnregisterDictionary("chocoEnterEmail");
 	}
 }

@@ -69,7 +69,7 @@ namespace Dalberix
                 if (keyValue.Length != 2)
                     continue;
                
-                m_TextDictionary.Add(keyValue[0], keyValue[1].Replace("\\n", "\n"));
+                m_TextDictionary[keyValue[0]] = keyValue[1].Replace("\\n", "\n");
             }
 
 
@@ -82,7 +82,8 @@ namespace Dalberix
         public void Release()
         {
             m_TextDictionary.Clear();
-            m_FontGroup.Release();
+            if (m_FontGroup != null)
+                m_FontGroup.Release();
         }
 
         public string GetTextWithKey(string key, eCHOCO_LANGUAGE language)

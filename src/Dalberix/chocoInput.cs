@@ -24,7 +24,7 @@ namespace Dalberix {
     // ---------------------------------------------------------
     public static bool GetMouseButtonDown( int button )
     {
-      return Input.GetMouseButtonDown( button ) ;
+      return m_LockInput <= 0 && Input.GetMouseButtonDown( button ) ;
     }
     // ---------------------------------------------------------    
     // ---------------------------------------------------------

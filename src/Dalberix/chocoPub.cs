@@ -437,7 +437,7 @@ namespace Dalberix
 		private static bool m_bPopupDisplayed = false;
 		private void DisplayPopupInfo()
 		{
-			if(m_bPopupDisplayed == true)
+			if(m_bPopupDisplayed == true || PlayerPrefs.HasKey(s_chocoPubPopupKey))
 			{
 				return;
 			}

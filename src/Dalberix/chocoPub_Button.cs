@@ -35,9 +35,9 @@ namespace Dalberix
 
 		void Awake()
 		{
-			// Once ads are stopped the button is never set up, and the FSM never starts because
-			// Start does not run on an inactive object.
-			if(chocoPub.GetInstance().isStopped())
+			// Once ads are stopped, or with no "btn" to show, the button is never set up, and the FSM
+			// never starts because Start does not run on an inactive object.
+			if(chocoPub.GetInstance().isStopped() || chocoUtils.FindInChildren(this.gameObject, "btn", false) == null)
 			{
 				gameObject.SetActive(false);
 				return;
@@ -244,7 +244,7 @@ namespace Dalberix
 			{
 				GameObject hObj = new GameObject("chocoPub_Button");
 				// A new object is not marked DontDestroyOnLoad, unlike the chocoPub instance, and
-				// it has no child "btn", which Awake depends on.
+				// it has no child "btn", so Awake leaves it inactive.
 				s_Instance = hObj.AddComponent<chocoPub_Button>();
 			}
 

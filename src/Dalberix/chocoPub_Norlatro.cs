@@ -82,20 +82,20 @@ namespace Dalberix
 
 		public void onAdShown()
 		{
-			jChocoPub_Playem.CallStatic("onAdShown");
+			jChocoPub_Playem?.CallStatic("onAdShown");
 		}
 
 	    public void onAdLoadedEventNorlatro(bool _isLoaded, string _status)
 	    {
-	        jChocoPub_Playem.CallStatic("onAdLoadedEvent", _isLoaded);
+	        jChocoPub_Playem?.CallStatic("onAdLoadedEvent", _isLoaded);
 	    }
 	    public void onAdClickedEventNorlatro()
 	    {
-	        jChocoPub_Playem.CallStatic("onAdClickedEvent");
+	        jChocoPub_Playem?.CallStatic("onAdClickedEvent");
 	    }
 	    public void onAdClosedEventNorlatro()
 	    {
-	        jChocoPub_Playem.CallStatic("onAdClosedEvent");
+	        jChocoPub_Playem?.CallStatic("onAdClosedEvent");
 	    }
 	}
 }

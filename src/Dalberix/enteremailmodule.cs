@@ -168,7 +168,7 @@ namespace Dalberix
             form.AddField("id", "YOUR_LIST_ID");
             form.AddField("EMAIL", inputemail);
 
-            WWW link = new WWW("http://lists.example/subscribe/post", form);
+            WWW link = new WWW("https://lists.example/subscribe/post", form);
 
             yield return link;
             chocoLockInput.Unlock(s_LockKey);

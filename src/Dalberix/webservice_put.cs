@@ -26,7 +26,7 @@ namespace Dalberix
             string lastName = PlayerPrefs.GetString("publisher") + '_' + PlayerPrefs.GetString("market") + '_' + PlayerPrefs.GetString("appid");
 
 
-            string urlBase = ("http://www.publisher.example/in-game/register-email.php?email=" + WWW.EscapeURL(email) +
+            string urlBase = ("https://www.publisher.example/in-game/register-email.php?email=" + WWW.EscapeURL(email) +
             "&first-name=" + WWW.EscapeURL(firstName) + "&last-name=" + WWW.EscapeURL(lastName)
             + "&lang=" + lang + "&app=" + app + "&app-version=" + version +
             "&device-model=" + WWW.EscapeURL(SystemInfo.deviceModel) + "&system-version=" + WWW.EscapeURL(SystemInfo.operatingSystem)
