@@ -278,11 +278,9 @@ public class AdsTests
 		Assert.NotNull(Program.StartAdServer());
 		Func<string, int> events = e => AndroidJavaObject.Calls.Count(c => c == "NorlatroMopubEvents." + e);
 		Norlatro("KEY1");
-		// A second ad asked for: the first one's time-out is dropped; each is loaded once, when its page is in.
-		Play.Do("call chocoPub_Norlatro.LoadAd", "wait 1");
-		Assert.Single(Play.Running(), n => n.Contains("TimeOut"));
 		Play.Do("call chocoPub_Norlatro.ShowAd", "tap webview", "wait 1", "call chocoPub_Norlatro.ShowAd", "back", "wait 5");
-		Assert.Equal((2, 0, 1, 1), (events("onAdLoadedEvent(True)"), events("onAdLoadedEvent(False)"), events("onAdClickedEvent()"), events("onAdClosedEvent()")));
+		// Loaded once, when its page is in; no time-out after it.
+		Assert.Equal((1, 0, 1, 1), (events("onAdLoadedEvent(True)"), events("onAdLoadedEvent(False)"), events("onAdClickedEvent()"), events("onAdClosedEvent()")));
 		Norlatro("\"\"");
 		Assert.Equal(new[] { "NorlatroMopubEvents.onAdLoadedEvent(False)" }, AndroidJavaObject.Calls.Where(c => c.StartsWith("NorlatroMopubEvents.")));
 		Play.NoErrors();

@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW, WWWForm, AssetBundle and Caching: downloads run on a background task
 // (HttpClient for http/https, the file system for file:// and plain paths) and a coroutine waits
-// for isDone. Host names are rewritten through WWW.HostMap; other hosts are unreachable, as on a
+// for isDone. Host names are rewritten through WWW.HostMap (to plain http on this machine); other hosts are unreachable, as on a
 // device without network, so no run calls a real server.
 using System;
 using System.Collections.Generic;
