@@ -503,11 +503,12 @@ public class LittleMarket_retourmonaie : MonoBehaviour {
 			
 			MyProject.Common2.LittleMarket_globales2.sbalance = "balance1";
 			// A tab moved out in an earlier round is moved back first; then tab1 slides out, unless it is still out.
-			if(MyProject.Common2.LittleMarket_globales2.TAB != null && MyProject.Common2.LittleMarket_globales2.TAB != GameObject.Find("tab1"))
+			obj = GameObject.Find("tab1");
+			if(MyProject.Common2.LittleMarket_globales2.TAB != null && MyProject.Common2.LittleMarket_globales2.TAB != obj)
 			{
 				StartCoroutine("MoveTab2");
 			}
-			if(MyProject.Common2.LittleMarket_globales2.TAB != GameObject.Find("tab1"))
+			if(MyProject.Common2.LittleMarket_globales2.TAB != obj)
 				StartCoroutine("MoveTab");
 			
 				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand1", -1.6f , 0.0f, 16.0f * frametime));

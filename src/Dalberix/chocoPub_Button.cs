@@ -37,7 +37,8 @@ namespace Dalberix
 		{
 			// Once ads are stopped, or with no "btn" to show, the button is never set up, and the FSM
 			// never starts because Start does not run on an inactive object.
-			if(chocoPub.GetInstance().isStopped() || chocoUtils.FindInChildren(this.gameObject, "btn", false) == null)
+			var hBtnTransform = chocoUtils.FindInChildren(this.gameObject, "btn", false);
+			if(chocoPub.GetInstance().isStopped() || hBtnTransform == null)
 			{
 				gameObject.SetActive(false);
 				return;
@@ -50,7 +51,6 @@ namespace Dalberix
 
 			m_bShow = false;
 
-			var hBtnTransform = chocoUtils.FindInChildren(this.gameObject, "btn", false);
 			m_BtnTransform = hBtnTransform.transform;
 			m_v3ShowPosition = m_BtnTransform.localPosition;
 			m_v3HidePosition = m_v3ShowPosition;
