@@ -16,7 +16,6 @@ namespace TMPro
 	public class TextMeshPro : MonoBehaviour
 	{
 		string m_Text = string.Empty;
-		Color m_Color = Color.white;
 
 		public float fontSize = 36f;
 		public TextMeshProFont font;
@@ -27,11 +26,7 @@ namespace TMPro
 			set { m_Text = value ?? string.Empty; }
 		}
 
-		public Color color
-		{
-			get { return m_Color; }
-			set { m_Color = value; }
-		}
+		public Color color { get; set; } = Color.white;
 
 		void Awake()
 		{

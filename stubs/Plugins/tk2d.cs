@@ -13,8 +13,6 @@ public class tk2dFontData : MonoBehaviour
 
 public class tk2dBaseSprite : MonoBehaviour
 {
-	Color m_Color = Color.white;
-
 	/// <summary>
 	/// The collection the sprite is drawn from; the host sets it when it builds the scene.
 	/// </summary>
@@ -25,11 +23,7 @@ public class tk2dBaseSprite : MonoBehaviour
 	/// </summary>
 	public string CurrentSprite { get; private set; }
 
-	public Color color
-	{
-		get { return m_Color; }
-		set { m_Color = value; }
-	}
+	public Color color { get; set; } = Color.white;
 
 	protected void Awake()
 	{
@@ -59,7 +53,6 @@ public class tk2dSprite : tk2dBaseSprite
 public class tk2dTextMesh : MonoBehaviour
 {
 	string m_Text = string.Empty;
-	Color m_Color = Color.white;
 
 	/// <summary>
 	/// Text shown since the last Commit, cut at maxChars as the mesh has no room for more.
@@ -79,11 +72,7 @@ public class tk2dTextMesh : MonoBehaviour
 		set { m_Text = value ?? string.Empty; }
 	}
 
-	public Color color
-	{
-		get { return m_Color; }
-		set { m_Color = value; }
-	}
+	public Color color { get; set; } = Color.white;
 
 	void Awake()
 	{
