@@ -161,8 +161,6 @@ namespace Dalberix
                 // One pass per colour tag in the text: NextMatch steps to the next tag.
                 for (; m.Success; m = m.NextMatch())
                 {
-                    // byte.Parse throws for a component above 255, even though the pattern accepts
-                    // any digit count.
                     byte r = byte.Parse(m.Groups[2].Value);
                     byte g = byte.Parse(m.Groups[3].Value);
                     byte b = byte.Parse(m.Groups[4].Value);

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Dalberix
 {
     /// <summary>
-    /// Localization manager to be placed attach to any GameObject with TextMesh component
+    /// Localization manager to be placed attach to any GameObject with TextMeshPro component
     /// It will load the correct text according to the current language.
     /// If you don't specify the key the current asset will be used with the key.
     /// and it's making your asset's as red color.

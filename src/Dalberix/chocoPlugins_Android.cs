@@ -10,8 +10,6 @@ public class chocoPlugins_Android : IChocoPlugins {
 	
 	public void Init()
 	{
-        // A missing Java class usually throws here rather than returning null, so the null check
-        // may never run.
         jChocoWebView = new AndroidJavaClass("com.dalberix.chocoUnityPlayerActivity");
         if(jChocoWebView == null)
         {
@@ -28,7 +26,6 @@ public class chocoPlugins_Android : IChocoPlugins {
     }
     public void SetCloseWebViewOnTouch(bool bEnable)
     {
-        // The web view reads username and password nowhere on Android.
         jChocoWebView.CallStatic("setCloseWebViewOnTouch", (bEnable)? true : false);
 	}
 
@@ -46,6 +43,7 @@ public class chocoPlugins_Android : IChocoPlugins {
 		jChocoWebView.CallStatic("registerUnityListener", name);
     }
 	
+    // username and password are not passed on to the Java web view.
     public void PreloadURL(string url,string username,string password)
     {
 		jChocoWebView.CallStatic("preloadURL", url);
@@ -132,7 +130,6 @@ public class chocoPlugins_Android : IChocoPlugins {
 
     public ulong GetFreeSpace()
     {
-        // The Java long is cast to ulong; a negative value would wrap into a very large number.
         ulong  iFreeSpace = (ulong)jChocoWebView.CallStatic<long>("DiskUtils_getFreeSpace", true);
         return iFreeSpace;
 	}

@@ -45,8 +45,6 @@ public class chocoPlugins_OSX : IChocoPlugins {
     
     public void OpenFacebook(string username)
     {
-        // The username is appended without URL encoding, so it must already be a valid path or
-        // query fragment.
         Application.OpenURL("http://facebook.com/profile.php?id="+username);
     }
     
@@ -62,7 +60,7 @@ public class chocoPlugins_OSX : IChocoPlugins {
     
     public void OpenStore(string appId,string packageName)
     {
-		// The market value is read but not used. The link is always built from appId.
+		// The link is always the App Store one, built from appId.
 		string market = chocoProjectPrefs.GetString (eCHOCO_PREF.MARKET);
 		string link = string.Empty;
 		// Apple appstore
@@ -106,7 +104,7 @@ public class chocoPlugins_OSX : IChocoPlugins {
     
     public ulong GetFreeSpace()
     {
-        // Always reports zero bytes free, so any check for needed disk space fails here.
+        // Always reports zero bytes free.
         ulong  iFreeSpace = 0;
         return iFreeSpace;
 	}

@@ -26,11 +26,11 @@ namespace Dalberix
         /// The order must match eCHOCO_POPUP, because coShowPopup indexes m_Popup with (int)popup.
         /// </summary>
         private static readonly string[] s_PopupName = new string[] {
-            "popup_ok",                             // CHOCO_POPUP_OK   
-            "popup_yes_no",                         // CHOCO_POPUP_YES_NO
-            "popup_yes_no_cancel",                  // CHOCO_POPUP_YES_NO_CANCEL
-            "popup_wait",                           // CHOCO_POPUP_WAIT (채널서버에 접속 실패시 연결을 계속 시도하기 때문에 어차피 강제로 닫아줌) 
-            "popup_chocopub_msg",                   // CHOCO_POPUP_CHOCOPUBLISHER_MSG (기본 팝업이 없고 서버에서 데이터를 굳이 저장안할듯)         
+            "popup_ok",                             // eCHOCO_POPUP.POPUP_OK
+            "popup_yes_no",                         // eCHOCO_POPUP.POPUP_YES_NO
+            "popup_yes_no_cancel",                  // eCHOCO_POPUP.POPUP_YES_NO_CANCEL
+            "popup_wait",                           // eCHOCO_POPUP.POPUP_WAIT (채널서버에 접속 실패시 연결을 계속 시도하기 때문에 어차피 강제로 닫아줌) 
+            "popup_chocopub_msg",                   // eCHOCO_POPUP.POPUP_CHOCOPUB_MSG (기본 팝업이 없고 서버에서 데이터를 굳이 저장안할듯)         
         };
 
         private static chocoPopupManager s_Instance = null;
@@ -174,9 +174,9 @@ namespace Dalberix
          * @param popup - 오픈할 팝업 종류 
          * @param strMessage - 팝업의 메세지
          * @param popupCallback - 팝업 종료 후 호출될 콜백함수
-         * @param strYesOK - eCHOCO_POPUP_OK or eCHOCO_POPUP_YES_NO or eCHOCO_POPUP_YES_NO_CANCEL (Yes/OK 버튼에 표시될 텍스트)
-         * @param strNo - eCHOCO_POPUP_YES_NO or eCHOCO_POPUP_YES_NO_CANCEL (No 버튼에 표시될 텍스트)
-         * @param strCancel - eCHOCO_POPUP_YES_NO_CANCEL (Cancel 버튼에 표시될 텍스트)
+         * @param strYesOK - eCHOCO_POPUP.POPUP_OK or eCHOCO_POPUP.POPUP_YES_NO or eCHOCO_POPUP.POPUP_YES_NO_CANCEL (Yes/OK 버튼에 표시될 텍스트)
+         * @param strNo - eCHOCO_POPUP.POPUP_YES_NO or eCHOCO_POPUP.POPUP_YES_NO_CANCEL (No 버튼에 표시될 텍스트)
+         * @param strCancel - eCHOCO_POPUP.POPUP_YES_NO_CANCEL (Cancel 버튼에 표시될 텍스트)
          */
         public void ShowPopup(eCHOCO_POPUP popup, chocoI18N_String strMessage, Func<eCHOCO_POPUP_BUTTON, bool> popupCallback
                             , chocoI18N_String strYesOK = null, chocoI18N_String strNo = null, chocoI18N_String strCancel = null)

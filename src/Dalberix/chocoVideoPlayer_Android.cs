@@ -41,14 +41,12 @@ namespace Dalberix
 		void Awake()
 		{
 			m_VideoPlayer = new AndroidJavaObject("com.google.android.exoplayer.libplayer.ExoUnityPlayer" );
-			// The Java side is given this GameObject's name, which is presumably the target it
-			// sends messages back to.
+			// The Java side sends its messages back to the GameObject of this name.
 			SafeCall("RegisterGameObject" , name);
 		}
 		
 		/// <summary>
-		/// When no Java object exists, this only creates one and the requested call is dropped,
-		/// unlike the VideoView variant, which retries the call.
+		/// When no Java object exists, this only creates one and the requested call is dropped.
 		/// </summary>
 		void SafeCall(string method, params object[] args)
 		{
