@@ -1,7 +1,4 @@
 namespace Dalberix {
-	/// <summary>
-	/// UNDEFINED at -1 stays outside the valid codes 0 to 11.
-	/// </summary>
 	public enum eCHOCO_LANGUAGE {
 		UNDEFINED = -1,
 		FR = 0,
@@ -38,9 +35,6 @@ namespace Dalberix {
 		YES = 1,
 		NO = 2,
 		CANCEL = 3,
-		/// <summary>
-		/// COUNT is 4, the number of real buttons.
-		/// </summary>
 		COUNT = 4,
 	}
 
@@ -153,9 +147,6 @@ namespace Dalberix {
 		ALWAYS = 2,
 	}
 
-	/// <summary>
-	/// Each value is one bit; for example ALERT | SOUND is 10.
-	/// </summary>
 	[System.Flags]
 	public enum eChocoPush_NotificationFlags {
 		NONE = 0,

@@ -13,9 +13,6 @@ namespace Dalberix {
 		void CloseWebView();
 		void GoBack();
 		bool IsVideoPlaying();
-		/// <summary>
-		/// Credentials default to empty strings, so callers may leave them out.
-		/// </summary>
 		void PreloadURL(string url, string username = "", string password = "");
 		void OpenURL(string url, string username = "", string password = "");
 		void OpenHtml(string html);
@@ -41,30 +38,15 @@ namespace Dalberix {
 		bool isSystemBusy();
 	}
 
-	/// <summary>
-	/// Internal, so it is visible only inside this assembly.
-	/// </summary>
 	internal interface IChocoPub {
-		/// <summary>
-		/// With no argument, NONE is passed.
-		/// </summary>
 		void Banner_Show(eChocoPub_BannerPosition position = eChocoPub_BannerPosition.NONE);
 		void Banner_Hide();
 		void Banner_Destroy();
-		/// <summary>
-		/// value defaults to 1 when left out.
-		/// </summary>
 		void SetScenario(string name, eChocoPub_InterstitialScenario scenarioType, int value = 1);
-		/// <summary>
-		/// A null scenarioName is passed when none is given.
-		/// </summary>
 		void Interstitial_Show(string scenarioName = null);
 		bool Interstitial_isVisible();
 		bool Interstitial_isReady();
 		bool isStopped();
-		/// <summary>
-		/// The result comes through the callback, not a return value.
-		/// </summary>
 		void StopPub(Action<bool> onStopPubFinished);
 	}
 

@@ -3,9 +3,6 @@ using chocotv;
 
 namespace Dalberix
 {
-    /// <summary>
-    /// Every method body is empty, so calls compile but write nothing.
-    /// </summary>
     public class chocoDebug
     {
 

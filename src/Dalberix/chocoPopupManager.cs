@@ -133,7 +133,6 @@ namespace Dalberix
                 return;
             }
             m_AudioSource.Stop();
-            // A random pitch between 0.95 and 1.05 keeps repeated clicks from sounding identical.
             m_AudioSource.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
             m_AudioSource.Play();
         }

@@ -67,7 +67,7 @@ namespace Dalberix
 				url = url.Substring("file://".Length);
 			}
 			
-			// Times are truncated to whole units by the long casts, e.g. 12.9 becomes 12.
+			// Times are truncated to whole units by the long casts.
 			SafeCall ("PlayVideo", url, isAsset, (long)startTime, (long)timeOutDuration);
 		}
 
