@@ -35,7 +35,7 @@ namespace Dalberix
 			}
 		}
 
-		private GoogleAnalyticsV3 m_Analytlics;
+		private GoogleAnalyticsV3 m_Analytics;
 		public GoogleAnalyticsV3.DebugMode m_LogLevel = GoogleAnalyticsV3.DebugMode.WARNING;
 		private string m_Category = "android";
 		// Use this for initialization
@@ -66,18 +66,18 @@ namespace Dalberix
 		/// </summary>
 		void InitializeGA()
 		{
-			m_Analytlics = gameObject.AddComponent<GoogleAnalyticsV3>();
-			m_Analytlics.productName = chocoProjectPrefs.GetString( eCHOCO_PREF.PRODUCTNAME ); 
-			m_Analytlics.bundleIdentifier = chocoProjectPrefs.GetString( eCHOCO_PREF.BUNDLE_IDENTIFIER );
-			m_Analytlics.bundleVersion = chocoProjectPrefs.GetString( eCHOCO_PREF.BUNDLE_VERSION ); 
-			m_Analytlics.sendLaunchEvent = true;
-			m_Analytlics.logLevel = m_LogLevel;
+			m_Analytics = gameObject.AddComponent<GoogleAnalyticsV3>();
+			m_Analytics.productName = chocoProjectPrefs.GetString( eCHOCO_PREF.PRODUCTNAME ); 
+			m_Analytics.bundleIdentifier = chocoProjectPrefs.GetString( eCHOCO_PREF.BUNDLE_IDENTIFIER );
+			m_Analytics.bundleVersion = chocoProjectPrefs.GetString( eCHOCO_PREF.BUNDLE_VERSION ); 
+			m_Analytics.sendLaunchEvent = true;
+			m_Analytics.logLevel = m_LogLevel;
 			// One key serves as the tracking code on Android, iOS and every other platform.
-			m_Analytlics.androidTrackingCode = m_Analytlics.IOSTrackingCode = m_Analytlics.otherTrackingCode = chocoProjectPrefs.GetString( eCHOCO_PREF.GOOGLE_ANALYTICS_KEY );
+			m_Analytics.androidTrackingCode = m_Analytics.IOSTrackingCode = m_Analytics.otherTrackingCode = chocoProjectPrefs.GetString( eCHOCO_PREF.GOOGLE_ANALYTICS_KEY );
 		}
 		public void LogEvent( string category, string action, string label, long value )
 		{
-			m_Analytlics.LogEvent( category, action, label, value );
+			m_Analytics.LogEvent( category, action, label, value );
 		}
 	}
 }

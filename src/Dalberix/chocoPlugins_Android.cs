@@ -116,7 +116,7 @@ public class chocoPlugins_Android : IChocoPlugins {
 	{
 	}
 
-	public void PrefetchIntestitial(string appId,string udid,string tag, bool bLite)
+	public void PrefetchInterstitial(string appId,string udid,string tag, bool bLite)
 	{
 		// The market preference is sent with the request. bLite is passed as the string "1" or
 		// "0".

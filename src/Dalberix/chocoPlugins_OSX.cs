@@ -113,7 +113,7 @@ public class chocoPlugins_OSX : IChocoPlugins {
 	{
 	}
 
-	public void PrefetchIntestitial(string appId,string udid,string tag, bool bLite)
+	public void PrefetchInterstitial(string appId,string udid,string tag, bool bLite)
 	{
     }
     

@@ -98,11 +98,11 @@ namespace Dalberix
 			var pushInstance = chocoPush.GetInstance();
 
 			// addons
-			InitNorlaTro();
+			InitNorlatro();
 			InitUnityAds();
 			InitMoPub();
 
-			Intersitial_Closed();
+			Interstitial_Closed();
 
 			// GUI
 			DisplayPopupInfo();
@@ -116,7 +116,7 @@ namespace Dalberix
 		private void InitUnityAds()
 		{
 		}
-		private void InitNorlaTro()
+		private void InitNorlatro()
 		{
 			string norlatroKey = chocoProjectPrefs.GetString(eCHOCO_PREF.ADS_NORLATRO_KEY);
 			if(string.IsNullOrEmpty(norlatroKey) == false)
@@ -307,7 +307,7 @@ namespace Dalberix
 		{
 			return m_bInterstitial_Ready;
 		}
-		private void Intersitial_Closed()
+		private void Interstitial_Closed()
 		{
 			m_bInterstitial_Visible = false;
 			m_bInterstitial_Ready = false;
@@ -364,7 +364,7 @@ namespace Dalberix
 				chocoPub.OnInterstitialLoaded(eChocoPub_AdStatus.FAILED);
 			}
 
-			Intersitial_Closed();
+			Interstitial_Closed();
 		}
 		private void onInterstitialShownEvent()
 		{
@@ -382,7 +382,7 @@ namespace Dalberix
 				chocoPub.OnInterstitialTouched(eChocoPub_AdStatus.CLICKED);
 			}
 
-			Intersitial_Closed();
+			Interstitial_Closed();
 		}
 		private void onInterstitialDismissedEvent()
 		{
@@ -391,7 +391,7 @@ namespace Dalberix
 				chocoPub.OnInterstitialTouched(eChocoPub_AdStatus.CLOSED);
 			}
 
-			Intersitial_Closed();
+			Interstitial_Closed();
 		}
 
 		private static readonly string s_chocoPubPopupKey = "s_ChocoPubPopup";

@@ -37,8 +37,8 @@ namespace Dalberix
 		{
 			// Once ads are stopped, or with no "btn" to show, the button is never set up, and the FSM
 			// never starts because Start does not run on an inactive object.
-			var hBtnTransform = chocoUtils.FindInChildren(this.gameObject, "btn", false);
-			if(chocoPub.GetInstance().isStopped() || hBtnTransform == null)
+			var hBtn = chocoUtils.FindInChildren(this.gameObject, "btn", false);
+			if(chocoPub.GetInstance().isStopped() || hBtn == null)
 			{
 				gameObject.SetActive(false);
 				return;
@@ -51,7 +51,7 @@ namespace Dalberix
 
 			m_bShow = false;
 
-			m_BtnTransform = hBtnTransform.transform;
+			m_BtnTransform = hBtn.transform;
 			m_v3ShowPosition = m_BtnTransform.localPosition;
 			m_v3HidePosition = m_v3ShowPosition;
 			// The hidden position mirrors the shown one across x = 0, so the button slides in from

@@ -104,7 +104,7 @@ namespace Dalberix
         {
             // Launches between prompts; 0 means never prompt. Example with 3: launches one and two
             // store 1 and 2, launch three resets to 0 and shows the alert.
-            int s_iBatchPush = chocoGAM.GetPushLaunchCount();
+            int iPushLaunchCount = chocoGAM.GetPushLaunchCount();
             eChocoPush_NotificationFlags eflags = (eChocoPush_NotificationFlags)(chocoGAM.GetPushFlags());
             Config conf = new Config(BatchConst.BATCH_API_KEY);
 
@@ -118,11 +118,11 @@ namespace Dalberix
             bool bPush = PlayerPrefs.GetInt(chocoPush_GetPushKey()) == 1;
             if (bPush == false)
             {
-                if (s_iBatchPush > 0)
+                if (iPushLaunchCount > 0)
                 {
                     int iLaunch = PlayerPrefs.GetInt(chocoPush_GetLaunchKey());
                     ++iLaunch;
-                    if (iLaunch >= s_iBatchPush)
+                    if (iLaunch >= iPushLaunchCount)
                     {
                         PlayerPrefs.SetInt(chocoPush_GetLaunchKey(), 0);
                         chocoApple.AppleAlert.DisplayAlert("Notification", "Do you wanna get Notice?", new string[] { "OK", "NO" }, chocoPush_onPopupNotification);
@@ -137,7 +137,7 @@ namespace Dalberix
             {
                 // With a launch count of 0 after the prompt is done, both platforms get no
                 // notification types and the Default category is disabled.
-                if (s_iBatchPush == 0)
+                if (iPushLaunchCount == 0)
                 {
                     conf.IOSPushOptionFlags = Batch.IOSNotificationType.None;
                     conf.AndroidPushNotificationType = Batch.AndroidNotificationType.None;

@@ -60,9 +60,9 @@ namespace Dalberix
 		/// Takes the resume time as a string and saves it before notifying close, so the save
 		/// callback runs first.
 		/// </summary>
-		void ClosePlayer(string strResumeTmeInSecond)
+		void ClosePlayer(string strResumeTimeInSeconds)
 		{
-			SaveResumeTime (strResumeTmeInSecond);
+			SaveResumeTime (strResumeTimeInSeconds);
 			if(m_ClosePlayerCB != null)
 				m_ClosePlayerCB();
 		}
@@ -73,10 +73,10 @@ namespace Dalberix
 			m_SaveResumeTimeParam = param;
 		}
 		
-		void SaveResumeTime(string strResumeTmeInSecond)
+		void SaveResumeTime(string strResumeTimeInSeconds)
 		{
 			if(m_SaveResumeTimeCB != null)
-				m_SaveResumeTimeCB(int.Parse(strResumeTmeInSecond) , m_SaveResumeTimeParam);
+				m_SaveResumeTimeCB(int.Parse(strResumeTimeInSeconds) , m_SaveResumeTimeParam);
 		}
 	
 		public void LoadVideo(string url, double startTime, double timeOutDuration)

@@ -18,8 +18,8 @@ namespace Dalberix
             Debug.Log("Webservice launched");
 
             string lang = SOWS_GetLanguageCode(Application.systemLanguage);
-            string gend = "";
-            string bd = "";
+            string gender = "";
+            string birthdate = "";
 
             string firstName = "Android - ";
             firstName += SystemInfo.deviceModel;
@@ -30,7 +30,7 @@ namespace Dalberix
             "&first-name=" + WWW.EscapeURL(firstName) + "&last-name=" + WWW.EscapeURL(lastName)
             + "&lang=" + lang + "&app=" + app + "&app-version=" + version +
             "&device-model=" + WWW.EscapeURL(SystemInfo.deviceModel) + "&system-version=" + WWW.EscapeURL(SystemInfo.operatingSystem)
-            + "&gender=" + gend + "&birthdate=" + bd);
+            + "&gender=" + gender + "&birthdate=" + birthdate);
             Debug.Log(urlBase);
 
 
