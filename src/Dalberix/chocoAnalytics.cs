@@ -6,9 +6,6 @@ namespace Dalberix
 {
 	public class chocoAnalytics : MonoBehaviour
 	{
-		public chocoAnalytics()
-		{
-		}
 		private static chocoAnalytics s_Instance = null;
 
 		/// <summary>

@@ -145,12 +145,11 @@ namespace Dalberix
                 textMesh.inlineStyling = true;
                 textMesh.color = Color.white;
 
-                Color c = baseCol;
                 // Example: a base colour of (1, 0.5, 0) floors to 255,127,0, which becomes
                 // "^CFF7F00FF".
-                int iRed = Mathf.FloorToInt(c.r * 255f);
-                int iGreen = Mathf.FloorToInt(c.g * 255f);
-                int iBlue = Mathf.FloorToInt(c.b * 255f);
+                int iRed = Mathf.FloorToInt(baseCol.r * 255f);
+                int iGreen = Mathf.FloorToInt(baseCol.g * 255f);
+                int iBlue = Mathf.FloorToInt(baseCol.b * 255f);
 
                 string inlineColorStart = "^C" + iRed.ToString("X2") + iGreen.ToString("X2") + iBlue.ToString("X2") + "FF";
 

@@ -49,9 +49,7 @@ namespace Dalberix
                 m_Font = null;
             }
 
-            TextMeshProFont font = Resources.Load<TextMeshProFont>(fontName);
-
-            m_Font = font;
+            m_Font = Resources.Load<TextMeshProFont>(fontName);
         }
 
         public TextMeshProFont GetFont(eCHOCO_LANGUAGE language)

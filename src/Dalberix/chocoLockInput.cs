@@ -54,8 +54,7 @@ namespace Dalberix
         {
             // Also locked while a web view or the child security screen is shown, whatever the
             // key. The holder of the key passes only when neither is visible.
-            bool bReturn = chocoPlugins.Instance().isWebViewDisplayed() || chocoChildSecurity.IsVisible() || ( !string.IsNullOrEmpty(s_LockKey) && s_LockKey != lockKey);
-            return bReturn;
+            return chocoPlugins.Instance().isWebViewDisplayed() || chocoChildSecurity.IsVisible() || ( !string.IsNullOrEmpty(s_LockKey) && s_LockKey != lockKey);
         }
         // ---------------------------------------------------------
         // ---------------------------------------------------------

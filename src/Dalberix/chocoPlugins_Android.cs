@@ -26,7 +26,7 @@ public class chocoPlugins_Android : IChocoPlugins {
     }
     public void SetCloseWebViewOnTouch(bool bEnable)
     {
-        jChocoWebView.CallStatic("setCloseWebViewOnTouch", (bEnable)? true : false);
+        jChocoWebView.CallStatic("setCloseWebViewOnTouch", bEnable);
 	}
 
     public void EnableChildSecurity(bool bEnable)
@@ -130,8 +130,7 @@ public class chocoPlugins_Android : IChocoPlugins {
 
     public ulong GetFreeSpace()
     {
-        ulong  iFreeSpace = (ulong)jChocoWebView.CallStatic<long>("DiskUtils_getFreeSpace", true);
-        return iFreeSpace;
+        return (ulong)jChocoWebView.CallStatic<long>("DiskUtils_getFreeSpace", true);
 	}
 
 	public bool HasStoreAccount()

@@ -105,8 +105,7 @@ public class chocoPlugins_OSX : IChocoPlugins {
     public ulong GetFreeSpace()
     {
         // Always reports zero bytes free.
-        ulong  iFreeSpace = 0;
-        return iFreeSpace;
+        return 0;
 	}
 
 	public void Ping(string ipAddr)

@@ -278,7 +278,6 @@ namespace Dalberix
             Transform trPopup = m_CurrentPopup.transform;
 
             // - 팝업이 나타나는 효과
-            float bgAlpha = m_BGAlpha;
             float t = 0f;   // time
             float b = 0f;   // begin
             float c = 1f;   // change
@@ -295,8 +294,7 @@ namespace Dalberix
                 }
 
                 var alpha = chocoTween.SineEaseOut(t, b, c, d);
-                bgAlpha = alpha *  m_BGAlpha;
-                m_BGMaterial.SetFloat("_Alpha", bgAlpha);
+                m_BGMaterial.SetFloat("_Alpha", alpha * m_BGAlpha);
 
 
                 var scale = chocoTween.BounceEaseOut(t, b, c, d);
@@ -343,7 +341,6 @@ namespace Dalberix
             Transform trPopup = m_CurrentPopup.transform;
 
             // - 팝업이 사라지는 효과
-            float bgAlpha = m_BGAlpha;
             float t = 0f;   // time
             // b = 1 and c = -1 run the tween from 1 down to 0, so the popup shrinks away and the
             // background fades out.
@@ -360,8 +357,7 @@ namespace Dalberix
                 }
 
                 var alpha = chocoTween.SineEaseIn(t, b, c, d);
-                bgAlpha = alpha * m_BGAlpha;
-                m_BGMaterial.SetFloat("_Alpha", bgAlpha);
+                m_BGMaterial.SetFloat("_Alpha", alpha * m_BGAlpha);
 
                 var scale = chocoTween.ExpoEaseOut(t, b, c, d);
                 trPopup.localScale = scale * Vector3.one;

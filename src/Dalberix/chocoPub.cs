@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Dalberix;
 
 namespace Dalberix
 {
@@ -95,7 +94,7 @@ namespace Dalberix
 			}
 
 			// push
-			var pushInstance = chocoPush.GetInstance();
+			chocoPush.GetInstance();
 
 			// addons
 			InitNorlatro();

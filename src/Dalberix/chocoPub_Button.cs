@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Dalberix;
 
 namespace Dalberix
 {
@@ -154,7 +153,6 @@ namespace Dalberix
 		{
 			float t = 0.0f;
 			var d = kSHOW_DURATION;
-			var p = m_v3ShowPosition;
 			while(m_State == state)
 			{
 				t += Time.deltaTime;
@@ -167,8 +165,7 @@ namespace Dalberix
 				}
 
 				var tween = chocoTween.BounceEaseOut(t, 0.0f, 1.0f, d);
-				p = Vector3.Lerp(m_v3HidePosition, m_v3ShowPosition, tween);
-				m_BtnTransform.localPosition = p;
+				m_BtnTransform.localPosition = Vector3.Lerp(m_v3HidePosition, m_v3ShowPosition, tween);
 
 				yield return null;
 			}
@@ -214,7 +211,6 @@ namespace Dalberix
 		{
 			float t = 0.0f;
 			var d = kHIDE_DURATION;
-			var p = m_v3ShowPosition;
 			while(m_State == state)
 			{
 				t += Time.deltaTime;
@@ -225,8 +221,7 @@ namespace Dalberix
 				}
 
 				var tween = chocoTween.ExpoEaseIn(t, 0.0f, 1.0f, d);
-				p = Vector3.Lerp(m_v3ShowPosition, m_v3HidePosition, tween);
-				m_BtnTransform.localPosition = p;
+				m_BtnTransform.localPosition = Vector3.Lerp(m_v3ShowPosition, m_v3HidePosition, tween);
 
 				yield return null;
 			}

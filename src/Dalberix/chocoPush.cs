@@ -1,7 +1,6 @@
 using UnityEngine;
 using Batch;
 using chocoApple;
-using Dalberix;
 
 namespace Dalberix
 {
@@ -38,9 +37,7 @@ namespace Dalberix
         /// </summary>
         string chocoPush_GetPushKey()
         {
-            string key = chocoProjectPrefs.GetString(eCHOCO_PREF.BUNDLE_IDENTIFIER);
-            key += "_PushFinished";
-            return key;
+            return chocoProjectPrefs.GetString(eCHOCO_PREF.BUNDLE_IDENTIFIER) + "_PushFinished";
         }
 
         /// <summary>
@@ -48,16 +45,12 @@ namespace Dalberix
         /// </summary>
         string chocoPush_GetLaunchKey()
         {
-            string key = chocoProjectPrefs.GetString(eCHOCO_PREF.BUNDLE_IDENTIFIER);
-            key += "_PushLaunch";
-            return key;
+            return chocoProjectPrefs.GetString(eCHOCO_PREF.BUNDLE_IDENTIFIER) + "_PushLaunch";
         }
 
         string chocoPush_GetTrigKey()
         {
-            string key = chocoProjectPrefs.GetString(eCHOCO_PREF.BUNDLE_IDENTIFIER);
-            key += "_PushTrig";
-            return key;
+            return chocoProjectPrefs.GetString(eCHOCO_PREF.BUNDLE_IDENTIFIER) + "_PushTrig";
         }
 
         /// <summary>
@@ -65,9 +58,7 @@ namespace Dalberix
         /// </summary>
         string chocoPush_GetShowKey()
         {
-            string key = chocoProjectPrefs.GetString(eCHOCO_PREF.BUNDLE_IDENTIFIER);
-            key += "_PushShow";
-            return key;
+            return chocoProjectPrefs.GetString(eCHOCO_PREF.BUNDLE_IDENTIFIER) + "_PushShow";
         }
 
         /// <summary>
