@@ -140,7 +140,7 @@ namespace Dalberix
         public static void SetColouredText(this tk2dTextMesh textMesh, string text, Color baseCol)
         {
             Match m = s_regexColor.Match(text);
-            if (m.Success == true)
+            if (m.Success)
             {
                 textMesh.inlineStyling = true;
                 textMesh.color = Color.white;

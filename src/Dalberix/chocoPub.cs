@@ -269,7 +269,7 @@ namespace Dalberix
 		}
 		private void Interstitial_Request()
 		{
-			if(m_bInterstitial_Ready == true)
+			if(m_bInterstitial_Ready)
 			{
 				return;
 			}
@@ -436,7 +436,7 @@ namespace Dalberix
 		private static bool m_bPopupDisplayed = false;
 		private void DisplayPopupInfo()
 		{
-			if(m_bPopupDisplayed == true || PlayerPrefs.HasKey(s_chocoPubPopupKey))
+			if(m_bPopupDisplayed || PlayerPrefs.HasKey(s_chocoPubPopupKey))
 			{
 				return;
 			}

@@ -140,7 +140,7 @@ namespace Dalberix
 					break;
 				}
 
-				if(m_bShow == true)
+				if(m_bShow)
 				{
 					m_State = eSTATE.fsmSHOW;
 				}
