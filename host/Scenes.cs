@@ -204,7 +204,7 @@ namespace LittleMarketHost
 
 		static GameObject Panel(string name) => Obj(name, 4, -0.921f);
 
-		/// <summary>chocoPopupManager (framework F7): popup camera, background filter, one chocoPopup per kind.</summary>
+		/// <summary>chocoPopupManager: popup camera, background filter, one chocoPopup per kind.</summary>
 		static void PopupManager()
 		{
 			var mgr = Obj("chocoPopupManager", 0, 0, K.Plain, null, -6);
@@ -236,7 +236,7 @@ namespace LittleMarketHost
 			Script<chocoPopupManager>(mgr);
 		}
 
-		/// <summary>chocoPub_Button (framework F4): top-right anchor with a "btn" holding a 2D collider and its "text".</summary>
+		/// <summary>chocoPub_Button: top-right anchor with a "btn" holding a 2D collider and its "text".</summary>
 		static void PubButton()
 		{
 			var go = Obj("chocoPub_Button", 0, 0, K.Plain);

@@ -9,7 +9,7 @@ using MyProject.Common2;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7: ads, the "remove ads" purchase, popups, child gate, plug-in GUI, push, analytics.</summary>
+/// <summary>Ads, the "remove ads" purchase, popups, child gate, plug-in GUI, push, analytics.</summary>
 public class AdsTests
 {
 	static StringWriter s_Log;
@@ -56,7 +56,7 @@ public class AdsTests
 		Assert.Equal("fruitsmarket", Engine.CurrentScene);
 		Assert.Contains("[ads] banner hidden", Log);
 		// List 1 (3 apples, 5 carrots) paid by card. The game shows GAME_OVER only for a list paid at
-		// unlock step 1 (TAP_Balance2.cs:119), the second list of a new player: start at that step.
+		// unlock step 1 (LittleMarket_retourmonaie.Update, index_unloker == 1), the second list of a new player: start at that step.
 		LittleMarket_globales2.index_unloker = 1;
 		Play.Do("drag elem0 balance1", "drag elem0 balance1", "drag elem0 balance1", "wait 1", "tap big_caba", "wait 2");
 		for (int i = 0; i < 5; i++)

@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The framework's media, loading and helper jobs (issue 9), each in the host's second form
+/// The framework's media, loading and helper jobs, each in the host's second form
 /// (`dotnet run --project host -- <Component>`): an empty scene with a camera and the component.
 /// </summary>
 public class MediaTests

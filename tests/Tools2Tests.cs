@@ -4,7 +4,7 @@ using MyProject.Common2;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rules of LittleMarket_tools2 as the market's scripts call it (issue 3).</summary>
+/// <summary>Rules of LittleMarket_tools2 as the market's scripts call it.</summary>
 public class Tools2Tests
 {
 	/// <summary>The goods of the list pool from premiere along the apres links, each link checked both ways.</summary>
