@@ -269,9 +269,8 @@ public class LittleMarket_billet10 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns true only when the payment would exceed the price. An exact match also returns
-	/// true... no: an exact match returns false, so the caller still counts the note, and it ends
-	/// the purchase.
+	/// Returns true only on overpayment. An exact total ends the sale and returns false, so the
+	/// caller still counts the note.
 	/// </summary>
 	public bool verif_depasse(float somme)
 	{

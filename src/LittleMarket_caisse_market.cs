@@ -50,8 +50,6 @@ public class LittleMarket_caisse_market : MonoBehaviour
 				text = string.Empty;
 				break;
 			}
-			// An unlisted state gives an empty name; the lookup must return an object, or the
-			// position read fails.
 			gameObject = GameObject.Find(text);
 			Vector3 localPosition2 = gameObject.transform.localPosition;
 			gameObject = GameObject.Find("caisse");

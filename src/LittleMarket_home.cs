@@ -120,7 +120,7 @@ public class LittleMarket_home : MonoBehaviour
     {
         Dalberix.chocoPub.GetInstance().Interstitial_Show("BACK");
         yield return null;
-        // bWait until interstitial is gone
+        // Wait until interstitial is gone
         while (Dalberix.chocoPub.GetInstance().Interstitial_isVisible())
         {
             yield return null;

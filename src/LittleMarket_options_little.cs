@@ -63,7 +63,7 @@ public class LittleMarket_options_little : MonoBehaviour
 		// The spin runs before the checks below, so it keeps turning while input is blocked.
 		Quaternion eulers = Quaternion.Euler(rotate);
 		objthis.transform.localRotation= eulers;
-		// on verifie que ChocoChildSecurity est actif !
+		// on verifie que chocoChildSecurity est actif !
 		if (Dalberix.chocoChildSecurity.IsVisible())
 		{
 			return;

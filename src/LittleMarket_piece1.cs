@@ -180,8 +180,8 @@ public class LittleMarket_piece1 : MonoBehaviour
                 ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
                 if (pi.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000))
                 {
-                    // fl_test is shared with the ten-cent coin, so only one coin can be lifted
-                    // from the hand until a drop resets it.
+                    // fl_test is shared by every coin and note, so only one can be lifted from
+                    // the hand until a drop resets it.
                     if(LittleMarket_globales2.fl_test==0)
                     {
                         LittleMarket_globales2.fl_test = 1;

@@ -184,8 +184,6 @@ public class LittleMarket_piece10 : MonoBehaviour
                         }
                         else
                         {
-                            // The speed here is a fixed 96, not scaled by frame time as it is for
-                            // the one-unit coin.
                             StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(LittleMarket_globales2.p010[(int)LittleMarket_globales2.indexp010], -4, -4, 96, false, false));
                             LittleMarket_globales2.indexp010--;
                         }
