@@ -22,7 +22,7 @@ public class LittleMarket_buttoneasyhard : MonoBehaviour
 		{
 			return;
 		}
-		float num = Time.deltaTime * 60f;
+		float delta = Time.deltaTime * 60f;
 		if (LittleMarket_globales2.move == 1)
 		{
 			return;
@@ -47,13 +47,13 @@ public class LittleMarket_buttoneasyhard : MonoBehaviour
 						return;
 					}
 					LittleMarket_tools2.Play_sfx("clic_sfx");
-					StartCoroutine(LittleMarket_tools2.MoveSpriteXY("tirette_menu_market", 0.421f, 1.074f, 8f * num, true, false));
+					StartCoroutine(LittleMarket_tools2.MoveSpriteXY("tirette_menu_market", 0.421f, 1.074f, 8f * delta, true, false));
 					LittleMarket_globales2.state_tirette_menu = 0;
 				}
 				else
 				{
 					LittleMarket_tools2.Play_sfx("clic_sfx");
-					StartCoroutine(LittleMarket_tools2.MoveSpriteXY("tirette_menu_market", -0.32f, 1.074f, 8f * num, true, false));
+					StartCoroutine(LittleMarket_tools2.MoveSpriteXY("tirette_menu_market", -0.32f, 1.074f, 8f * delta, true, false));
 					LittleMarket_globales2.state_tirette_menu = 1;
 				}
 			}

@@ -44,13 +44,12 @@ public class LittleMarket_dedans : MonoBehaviour
     {
 
         GameObject obj;
-        float loma_deltatime;
         Vector3 vs;
         Vector3 vs2;
 
         obj = GameObject.Find("caba");
         // Scales per-frame steps to a 60 fps baseline, so at 30 fps each step is doubled.
-        loma_deltatime = Time.deltaTime * 60;
+        float delta = Time.deltaTime * 60;
 
         // The bag is only live in the first game mode; any other mode stops here before the bag is
         // shown or rocked.
@@ -75,14 +74,14 @@ public class LittleMarket_dedans : MonoBehaviour
         switch (fl)
         {
             case 0:
-                vect.z += (1.5f * loma_deltatime);
+                vect.z += (1.5f * delta);
                 if (vect.z > 8)
                 {
                     fl = 1;
                 }
                 break;
             case 1:
-                vect.z -= (1.5f * loma_deltatime);
+                vect.z -= (1.5f * delta);
                 if (vect.z < -8)
                 {
                     fl = 0;
@@ -153,7 +152,7 @@ public class LittleMarket_dedans : MonoBehaviour
                                 obj_balance.transform.localScale = vs2;
                                 Quaternion rx = Quaternion.Euler(vs);
                                 obj_balance.transform.localRotation = rx;
-                                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("toto" + i, 0.791f, 0.804f, vt * loma_deltatime, true, false));
+                                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("toto" + i, 0.791f, 0.804f, vt * delta, true, false));
 
                                 vt -= 0.8f;
                                 // Each fruit after the first gets 0.8 less speed and 100 more
@@ -193,7 +192,7 @@ public class LittleMarket_dedans : MonoBehaviour
                                 obj_balance.transform.localScale = vs2;
                                 Quaternion rx = Quaternion.Euler(vs);
                                 obj_balance.transform.localRotation = rx;
-                                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("toto" + i, 0.791f, 0.804f, vt * loma_deltatime, true, false));
+                                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("toto" + i, 0.791f, 0.804f, vt * delta, true, false));
 
                                 vt -= 0.8f;
                                 vs.z = vs.z + 100.0f;
@@ -228,7 +227,7 @@ public class LittleMarket_dedans : MonoBehaviour
                                 obj_balance.transform.localScale = vs2;
                                 Quaternion rx = Quaternion.Euler(vs);
                                 obj_balance.transform.localRotation = rx;
-                                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("toto" + i, 0.791f, 0.804f, vt * loma_deltatime, true, false));
+                                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("toto" + i, 0.791f, 0.804f, vt * delta, true, false));
 
                                 vt -= 0.8f;
                                 vs.z = vs.z + 100.0f;
@@ -263,7 +262,7 @@ public class LittleMarket_dedans : MonoBehaviour
                                 obj_balance.transform.localScale = vs2;
                                 Quaternion rx = Quaternion.Euler(vs);
                                 obj_balance.transform.localRotation = rx;
-                                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("toto" + i, 0.791f, 0.804f, vt * loma_deltatime, true, false));
+                                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("toto" + i, 0.791f, 0.804f, vt * delta, true, false));
 
                                 vt -= 0.8f;
                                 vs.z = vs.z + 100.0f;

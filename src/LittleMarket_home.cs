@@ -31,9 +31,7 @@ public class LittleMarket_home : MonoBehaviour
 
         RaycastHit hitInfo;
         Ray ray;
-        float loma_deltatime;
-
-        loma_deltatime = Time.deltaTime * 60;
+        float delta = Time.deltaTime * 60;
 
         if (MyProject.Common2.LittleMarket_globales2.move == 1)
         {
@@ -80,12 +78,12 @@ public class LittleMarket_home : MonoBehaviour
                     case 1:
                         LittleMarket_tools2.Play_sfx("clic_sfx");
                         MyProject.Common2.LittleMarket_globales2.move = 1;
-                        StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("home", -0.15f, 0.0f, 8 * loma_deltatime));
+                        StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("home", -0.15f, 0.0f, 8 * delta));
                         break;
                     case 2:
                         LittleMarket_tools2.Play_sfx("clic_sfx");
                         MyProject.Common2.LittleMarket_globales2.move = 1;
-                        StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("home", 0.15f, 0.0f, 8 * loma_deltatime));
+                        StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("home", 0.15f, 0.0f, 8 * delta));
                         StartCoroutine(LittleMarket_fade_general2.Fade(1.0f, 0.0f));
                         MyProject.Common2.LittleMarket_globales2.state_tirette_menu = 0;
                         nextlevel = 1;

@@ -26,9 +26,7 @@ public class LittleMarket_icone_aide : MonoBehaviour
     void Update()
     {
 
-        float loma_deltatime;
-
-        loma_deltatime = Time.deltaTime * 60;
+        float delta = Time.deltaTime * 60;
 
         // Ignored while a bubble is moving, so two panels cannot animate at once.
         if (MyProject.Common2.LittleMarket_globales2.move == 1)
@@ -49,7 +47,7 @@ public class LittleMarket_icone_aide : MonoBehaviour
 
                 MyProject.Common2.LittleMarket_globales2.move = 1;
 
-                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide1", -1.099f, -0.921f, 24.0f * loma_deltatime, true, false));
+                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide1", -1.099f, -0.921f, 24.0f * delta, true, false));
 
                 obj = GameObject.Find("aide_fleched");
                 LittleMarket_Helper.SetVisible(obj, true);

@@ -29,9 +29,7 @@ public class LittleMarket_icone_avatar : MonoBehaviour
     void Update()
     {
 
-        float loma_deltatime;
-
-        loma_deltatime = Time.deltaTime * 60;
+        float delta = Time.deltaTime * 60;
 
         // Refreshed every frame, even while moving, so edits to the name show at once.
         LittleMarket_tools2.Change_Texte_Texte("texte_name_little", MyProject.Common2.LittleMarket_globales2.name_player);
@@ -53,7 +51,7 @@ public class LittleMarket_icone_avatar : MonoBehaviour
 
                 MyProject.Common2.LittleMarket_globales2.move = 1;
 
-                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_avatar", -1.099f, -0.921f, 24.0f * loma_deltatime, true, false));
+                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_avatar", -1.099f, -0.921f, 24.0f * delta, true, false));
 
                 // Loaded before reading the avatar, so the frame matches the saved choice.
                 LittleMarket_savefile.Load();

@@ -29,9 +29,7 @@ public class LittleMarket_icone_credits : MonoBehaviour
     void Update()
     {
 
-        float loma_deltatime;
-
-        loma_deltatime = Time.deltaTime * 60;
+        float delta = Time.deltaTime * 60;
 
         if (MyProject.Common2.LittleMarket_globales2.move == 1)
         {
@@ -45,7 +43,7 @@ public class LittleMarket_icone_credits : MonoBehaviour
             obj = GameObject.Find("texte_credits");
             LittleMarket_Helper.SetVisible(obj, true);
             vec = obj.transform.localPosition;
-            vec.y = vec.y + 0.004f * loma_deltatime;
+            vec.y = vec.y + 0.004f * delta;
             obj.transform.localPosition = vec;
             if (vec.y > 2.75)
             {
@@ -74,7 +72,7 @@ public class LittleMarket_icone_credits : MonoBehaviour
 
                 MyProject.Common2.LittleMarket_globales2.move = 1;
 
-                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_credits", -1.099f, -0.921f, 24.0f * loma_deltatime, true, false));
+                StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_credits", -1.099f, -0.921f, 24.0f * delta, true, false));
             }
         }
     }

@@ -35,7 +35,7 @@ public class LittleMarket_icone_langues : MonoBehaviour
 	{
 		// Frame-rate scale: 1.0 at 60 fps, 2.0 at 30 fps, so the slide speed below covers the same
 		// distance per second.
-		float num = Time.deltaTime * 60f;
+		float delta = Time.deltaTime * 60f;
 		// While another panel is sliding, taps are ignored so two animations cannot start at once.
 		if (LittleMarket_globales2.move == 1)
 		{
@@ -52,7 +52,7 @@ public class LittleMarket_icone_langues : MonoBehaviour
 				LittleMarket_tools2.Place_objet("bulle_options_little_choix", 8f, -0.921f);
 				// Set before the coroutine starts so the next frame's tap is already blocked.
 				LittleMarket_globales2.move = 1;
-				base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_langue", -1.099f, -0.921f, 24f * num, true, false));
+				base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_langue", -1.099f, -0.921f, 24f * delta, true, false));
 			}
 		}
 	}

@@ -24,7 +24,7 @@ public class LittleMarket_little_fleched : MonoBehaviour
 
 	private void Update()
 	{
-		float num = Time.deltaTime * 60f;
+		float delta = Time.deltaTime * 60f;
 		if (LittleMarket_globales2.move == 1)
 		{
 			return;
@@ -51,7 +51,7 @@ public class LittleMarket_little_fleched : MonoBehaviour
 					this.obj = GameObject.Find("aide_flecheg");
 					LittleMarket_Helper.SetVisible(this.obj, true);
 					LittleMarket_globales2.move = 1;
-					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide2", -1.099f, -0.921f, 24f * num, true, false));
+					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide2", -1.099f, -0.921f, 24f * delta, true, false));
 					break;
 				case 2:
 					LittleMarket_tools2.Play_sfx("clic_sfx");
@@ -59,7 +59,7 @@ public class LittleMarket_little_fleched : MonoBehaviour
 					this.obj = GameObject.Find("aide_flecheg");
 					LittleMarket_Helper.SetVisible(this.obj, true);
 					LittleMarket_globales2.move = 1;
-					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide3", -1.099f, -0.921f, 24f * num, true, false));
+					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide3", -1.099f, -0.921f, 24f * delta, true, false));
 					break;
 				// Last page: the right arrow hides itself so id_aide cannot go past 3 through this
 				// path.
@@ -71,7 +71,7 @@ public class LittleMarket_little_fleched : MonoBehaviour
 					this.obj = GameObject.Find("aide_fleched");
 					LittleMarket_Helper.SetVisible(this.obj, false);
 					LittleMarket_globales2.move = 1;
-					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide4", -1.099f, -0.921f, 24f * num, true, false));
+					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide4", -1.099f, -0.921f, 24f * delta, true, false));
 					break;
 				}
 			}

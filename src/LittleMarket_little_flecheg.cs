@@ -24,7 +24,7 @@ public class LittleMarket_little_flecheg : MonoBehaviour
 
 	private void Update()
 	{
-		float num = Time.deltaTime * 60f;
+		float delta = Time.deltaTime * 60f;
 		if (LittleMarket_globales2.move == 1)
 		{
 			return;
@@ -52,13 +52,13 @@ public class LittleMarket_little_flecheg : MonoBehaviour
 					this.obj = GameObject.Find("aide_fleched");
 					LittleMarket_Helper.SetVisible(this.obj, true);
 					LittleMarket_globales2.move = 1;
-					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide1", -1.099f, -0.921f, 24f * num, true, false));
+					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide1", -1.099f, -0.921f, 24f * delta, true, false));
 					break;
 				case 1:
 					LittleMarket_tools2.Play_sfx("clic_sfx");
 					LittleMarket_tools2.Place_objet("bulle_options_little_aide3", 8f, -0.921f);
 					LittleMarket_globales2.move = 1;
-					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide2", -1.099f, -0.921f, 24f * num, true, false));
+					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide2", -1.099f, -0.921f, 24f * delta, true, false));
 					this.obj = GameObject.Find("aide_flecheg");
 					LittleMarket_Helper.SetVisible(this.obj, true);
 					break;
@@ -67,7 +67,7 @@ public class LittleMarket_little_flecheg : MonoBehaviour
 					// Coming back from the last page, which hid the right arrow: it is shown again.
 					LittleMarket_tools2.Place_objet("bulle_options_little_aide4", 8f, -0.921f);
 					LittleMarket_globales2.move = 1;
-					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide3", -1.099f, -0.921f, 24f * num, true, false));
+					base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide3", -1.099f, -0.921f, 24f * delta, true, false));
 					this.obj = GameObject.Find("aide_fleched");
 					LittleMarket_Helper.SetVisible(this.obj, true);
 					break;

@@ -58,8 +58,8 @@ public class LittleMarket_options_little : MonoBehaviour
 
 		// Scaling by deltaTime*60 keeps the spin at 2 degrees per frame at 60 fps, whatever the
 		// frame rate.
-		float dif = Time.deltaTime * 60;
-		rotate.z -= (float)(2.0 * dif);
+		float delta = Time.deltaTime * 60;
+		rotate.z -= (float)(2.0 * delta);
 		// The spin runs before the checks below, so it keeps turning while input is blocked.
 		Quaternion eulers = Quaternion.Euler(rotate);
 		objthis.transform.localRotation= eulers;
@@ -88,7 +88,7 @@ public class LittleMarket_options_little : MonoBehaviour
 
 				// move=1 blocks the other buttons until the menu slide clears it.
 				MyProject.Common2.LittleMarket_globales2.move=1;
-				StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_choix",-1.099f,-0.921f,24.0f*dif,true,false));
+				StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_choix",-1.099f,-0.921f,24.0f*delta,true,false));
 				// on leve le drapeau options
 				MyProject.Common2.LittleMarket_globales2.options = 1;
 				// The GUI and ad button are hidden while the options menu is open.

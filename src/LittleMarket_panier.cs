@@ -33,7 +33,7 @@ public class LittleMarket_panier : MonoBehaviour
 	{
 		RaycastHit hitInfo;
 		Ray ray;
-		float dif = Time.deltaTime * 60;
+		float delta = Time.deltaTime * 60;
 		if(MyProject.Common2.LittleMarket_globales2.Flags != 0)
 			return;
 
@@ -76,7 +76,7 @@ public class LittleMarket_panier : MonoBehaviour
 				else
 				{
 					LittleMarket_tools2.Place_objet("listegauche",(float)-0.244, (float)-0.013);
-					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("listegauche",(float)(-1.157),(float)(0.0),24.0f*dif));
+					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("listegauche",(float)(-1.157),(float)(0.0),24.0f*delta));
 					LittleMarket_tools2.Play_sfx("pop_up_sfx");
 					StartCoroutine(LittleMarket_fade2.Fade((float)(0.7),(int)(1) ));
 				}

@@ -17,7 +17,7 @@ public class LittleMarket_payer : MonoBehaviour
 	{
 		RaycastHit hitInfo;
 		Ray ray;
-		float dif = Time.deltaTime * 60;
+		float delta = Time.deltaTime * 60;
 // on ne fait rien si liste est a 1
 		if(MyProject.Common2.LittleMarket_globales2.liste == 1)
 			return;
@@ -39,7 +39,7 @@ public class LittleMarket_payer : MonoBehaviour
 				switch(nb_touch)
 				{
 					case 1 :
-						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("payer",(float)(-0.1),(float)(0.0),16.0f*dif));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("payer",(float)(-0.1),(float)(0.0),16.0f*delta));
 						LittleMarket_tools2.Play_sfx("clic_sfx");
 						break;
 					case 2 :
@@ -49,8 +49,8 @@ public class LittleMarket_payer : MonoBehaviour
 							return;
 						StartCoroutine(LittleMarket_fade2.Fade((float)(0.7),(int)(1) ));
 
-						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("mainouverte",(float)(1.78),(float)(0.0),24.0f*dif));
-						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("portemonaie",(float)(-1.08),(float)(0.0),24.0f*dif));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("mainouverte",(float)(1.78),(float)(0.0),24.0f*delta));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("portemonaie",(float)(-1.08),(float)(0.0),24.0f*delta));
 
 						LittleMarket_tools2.Change_Sprites_Position("panierback","icone_porte_monnaie");
 
@@ -63,13 +63,13 @@ public class LittleMarket_payer : MonoBehaviour
 
 						// on tire la tirette balance
 
-						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance",(float)(-1.65),(float)(0.0),16.0f*dif));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance",(float)(-1.65),(float)(0.0),16.0f*delta));
 						// on donne les billets de la caisse
 						LittleMarket_tools2.InitCaisse();
 						// Only mode 1 brings in the bank card.
 						if(MyProject.Common2.LittleMarket_globales2.Mode_Game == 1)
 						{
-							StartCoroutine(LittleMarket_tools2.MoveSpriteXY("cartebleue",(float)0.439,(float)-0.873,16.0f*dif,true,false));
+							StartCoroutine(LittleMarket_tools2.MoveSpriteXY("cartebleue",(float)0.439,(float)-0.873,16.0f*delta,true,false));
 						}
 
 
