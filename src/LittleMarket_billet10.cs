@@ -82,11 +82,11 @@ public class LittleMarket_billet10 : MonoBehaviour {
 						{
 							indexp++ ;
 							MyProject.Common2.LittleMarket_globales2.indexp10++ ;
-							Vector3 bidon4 = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition ;
-							bidon4.x = LittleMarket_tools2.target10[(int)indexp*2+0] ;
-							bidon4.y = LittleMarket_tools2.target10[(int)indexp*2+1] ;
+							Vector3 poss = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition ;
+							poss.x = LittleMarket_tools2.target10[(int)indexp*2+0] ;
+							poss.y = LittleMarket_tools2.target10[(int)indexp*2+1] ;
 							
-							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition = bidon4 ;
+							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition = poss ;
 							
 							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.parent = GameObject.Find("bras").transform ;
 							
@@ -129,15 +129,15 @@ public class LittleMarket_billet10 : MonoBehaviour {
 	{
 		Vector3 origin;
 		
-		float cw = Screen.width ;
-		float ch = Screen.height ;
-		float wh = cw / ch ;
+		float width = Screen.width ;
+		float height = Screen.height ;
+		float aspect = width / height ;
 		
-		x = x - cw/2.0f ;
-		y = y - ch/2.0f ;
+		x = x - width/2.0f ;
+		y = y - height/2.0f ;
 		
-		origin.x = ( ( wh * 2.0f * x) / cw ) ;
-		origin.y = ( ( 2.0f * y ) / ch ) ;
+		origin.x = ( ( aspect * 2.0f * x) / width ) ;
+		origin.y = ( ( 2.0f * y ) / height ) ;
 		// This z keeps the dragged note in front of the scene.
 		origin.z = -16.1f;
 		
@@ -146,22 +146,22 @@ public class LittleMarket_billet10 : MonoBehaviour {
 
 	private void Verif_pieces_main()
 	{
-		float deltaTime = Time.deltaTime * 60f ;
+		float delta = Time.deltaTime * 60f ;
 		
 		if ( MyProject.Common2.LittleMarket_globales2.indexp10 < 0 )
 		{
 			return ;
 		}
 
-		GameObject bidon3 ;
+		GameObject billetmain ;
 		// With more than five notes the top visible sprite (slot 4) stands for all the extra ones.
 		if ( MyProject.Common2.LittleMarket_globales2.indexp10 < 5 )
 		{
-			bidon3 = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10] ;
+			billetmain = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10] ;
 		}
 		else
 		{
-			bidon3 = MyProject.Common2.LittleMarket_globales2.p1000[(int)4] ;
+			billetmain = MyProject.Common2.LittleMarket_globales2.p1000[(int)4] ;
 		}
 		
 		if ( mypickup == -1 )
@@ -174,13 +174,13 @@ public class LittleMarket_billet10 : MonoBehaviour {
 				}
 				ray = m_ViewCamera.ScreenPointToRay( Input.mousePosition ) ;     
 				// fl_test blocks a second pickup before the first note is dropped.
-				if ( bidon3.GetComponent<Collider>().Raycast (ray, out hitInfo, 100000000) 
+				if ( billetmain.GetComponent<Collider>().Raycast (ray, out hitInfo, 100000000) 
 					&& MyProject.Common2.LittleMarket_globales2.fl_test == 0 
 					) 
 				{
 					MyProject.Common2.LittleMarket_globales2.fl_test = 1 ;
 					
-					if ( MyProject.Common2.LittleMarket_globales2.indexp10 < 5 ) bidon3.transform.parent = null ;
+					if ( MyProject.Common2.LittleMarket_globales2.indexp10 < 5 ) billetmain.transform.parent = null ;
 					
 					// Taking a note back refunds it at once. Dropping it in the hand again re-adds
 					// the 10.
@@ -201,7 +201,7 @@ public class LittleMarket_billet10 : MonoBehaviour {
 					}
 					else
 					{
-						StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj( MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10] ,-4 , -4 ,96.0f*deltaTime , false ) );
+						StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj( MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10] ,-4 , -4 ,96.0f*delta , false ) );
 						MyProject.Common2.LittleMarket_globales2.indexp10-- ;
 					}
 				}
@@ -231,11 +231,11 @@ public class LittleMarket_billet10 : MonoBehaviour {
 						{
 							indexp++ ;
 							MyProject.Common2.LittleMarket_globales2.indexp10++ ;
-							Vector3 bidon4 = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition ;
-							bidon4.x = LittleMarket_tools2.target10[(int)indexp*2+0] ;
-							bidon4.y = LittleMarket_tools2.target10[(int)indexp*2+1] ;
+							Vector3 poss = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition ;
+							poss.x = LittleMarket_tools2.target10[(int)indexp*2+0] ;
+							poss.y = LittleMarket_tools2.target10[(int)indexp*2+1] ;
 							
-							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition = bidon4 ;
+							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition = poss ;
 							
 							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.parent = GameObject.Find("bras").transform ;
 							
@@ -274,10 +274,10 @@ public class LittleMarket_billet10 : MonoBehaviour {
 	/// </summary>
 	public bool verif_depasse(float somme)
 	{
-		float deltaTime = Time.deltaTime * 60f ;
+		float delta = Time.deltaTime * 60f ;
 
-		string message = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder") ;
-		string message2 = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye") ;
+		string rappel = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder") ;
+		string aurevoir = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye") ;
 
 		// Both sides are rounded to cents so float drift cannot break the equality test. For
 		// example, 29.999 rounds to 30.00.
@@ -290,8 +290,8 @@ public class LittleMarket_billet10 : MonoBehaviour {
 			// Overpaying locks pickups until the reminder bubble fades out, and sends the note
 			// back.
 			MyProject.Common2.LittleMarket_globales2.test_monnaie = 1 ;
-			StartCoroutine(Bulle_on( message , 2) );
-			StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "billet10p" ,  4.049f , -0.071f ,12*deltaTime ,true ) );
+			StartCoroutine(Bulle_on( rappel , 2) );
+			StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "billet10p" ,  4.049f , -0.071f ,12*delta ,true ) );
 			return true ;
 		}
 		else if ( avantvalue == apayer )
@@ -299,8 +299,8 @@ public class LittleMarket_billet10 : MonoBehaviour {
 			// gagne set to 1 stops new notes from taking hand slots.
 			MyProject.Common2.LittleMarket_globales2.gagne = 1 ;
 			MyProject.Common2.LittleMarket_globales2.test_monnaie = 1 ;
-			StartCoroutine(Bulle_on( message2 ,2) );
-			StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "billet10p" , 4.049f , -0.071f , 96*deltaTime , false) );
+			StartCoroutine(Bulle_on( aurevoir ,2) );
+			StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "billet10p" , 4.049f , -0.071f , 96*delta , false) );
 			Rammasse_argent() ;
 			LittleMarket_tools2.Play_sfx ( "sfx_new" ) ;
 			return false ;
@@ -318,56 +318,56 @@ public class LittleMarket_billet10 : MonoBehaviour {
 	IEnumerator Bulle_on( string texte , int time =0  )
 	{
 
-		GameObject obj0_1 ;
-		tk2dSprite sprt0_1 ;
-		var color0_1 = new Color();
+		GameObject obj ;
+		tk2dSprite sprt ;
+		var color = new Color();
 
-		GameObject obj0_2 ;
-		tk2dTextMesh textmesh0_2 ;
-		Color color0_2 = new Color();;
+		GameObject objt ;
+		tk2dTextMesh textmesh ;
+		Color colort = new Color();;
 		
-		obj0_1 = GameObject.Find ( "bulle" );
-		sprt0_1 = obj0_1.GetComponent<tk2dSprite>() ;
-		color0_1 = sprt0_1.color ;
+		obj = GameObject.Find ( "bulle" );
+		sprt = obj.GetComponent<tk2dSprite>() ;
+		color = sprt.color ;
 
-		obj0_2 = GameObject.Find ( "textbulle" );
-		textmesh0_2 = obj0_2.GetComponent<tk2dTextMesh>() ;
+		objt = GameObject.Find ( "textbulle" );
+		textmesh = objt.GetComponent<tk2dTextMesh>() ;
 
-		color0_2 = color0_1 ;
-		color0_2.r = 0 ;
-		color0_2.g = 0 ;
-		color0_2.b = 0 ;
+		colort = color ;
+		colort.r = 0 ;
+		colort.g = 0 ;
+		colort.b = 0 ;
 
 		float target = 1 ;
 
-		obj0_2.GetComponent<tk2dTextMesh>().text = texte ;
-		obj0_2.GetComponent<tk2dTextMesh>().Commit() ;
+		objt.GetComponent<tk2dTextMesh>().text = texte ;
+		objt.GetComponent<tk2dTextMesh>().Commit() ;
 
-		while ( color0_1.a != target ) 
+		while ( color.a != target ) 
 		{
-			if ( color0_1.a > target) 
+			if ( color.a > target) 
 			{
-				color0_1.a -= 0.08f ;
+				color.a -= 0.08f ;
 				// Clamping to the target makes the exact != test end the loop.
-				if ( color0_1.a < target) 
+				if ( color.a < target) 
 				{
-					color0_1.a = target;
+					color.a = target;
 				}
 			}
 			else
 			{
-				color0_1.a += 0.08f ;
-				if ( color0_1.a > target)
+				color.a += 0.08f ;
+				if ( color.a > target)
 				{
-					color0_1.a = target;
+					color.a = target;
 				}
 			}
 			
-			sprt0_1.color = color0_1 ;
+			sprt.color = color ;
 			
-			color0_2.a = color0_1.a ;
-			textmesh0_2.color = color0_2;
-			textmesh0_2.Commit() ;
+			colort.a = color.a ;
+			textmesh.color = colort;
+			textmesh.Commit() ;
 			
 			yield return new WaitForSeconds( 0.03f ) ;
 		}
@@ -384,53 +384,53 @@ public class LittleMarket_billet10 : MonoBehaviour {
 	IEnumerator Bulle_off()
 	{
 		
-		GameObject obj0_1 ;
-		tk2dSprite sprt0_1 ;
-		var color0_1 = new Color();
+		GameObject obj ;
+		tk2dSprite sprt ;
+		var color = new Color();
 		
-		GameObject obj0_2 ;
-		tk2dTextMesh textmesh0_2 ;
-		Color color0_2 = new Color();;
+		GameObject objt ;
+		tk2dTextMesh textmesh ;
+		Color colort = new Color();;
 		
-		obj0_1 = GameObject.Find ( "bulle" );
-		sprt0_1 = obj0_1.GetComponent<tk2dSprite>() ;
-		color0_1 = sprt0_1.color ;
+		obj = GameObject.Find ( "bulle" );
+		sprt = obj.GetComponent<tk2dSprite>() ;
+		color = sprt.color ;
 		
-		obj0_2 = GameObject.Find ( "textbulle" );
-		textmesh0_2 = obj0_2.GetComponent<tk2dTextMesh>() ;
+		objt = GameObject.Find ( "textbulle" );
+		textmesh = objt.GetComponent<tk2dTextMesh>() ;
 		
-		color0_2 = color0_1 ;
-		color0_2.r = 0 ;
-		color0_2.g = 0 ;
-		color0_2.b = 0 ;
+		colort = color ;
+		colort.r = 0 ;
+		colort.g = 0 ;
+		colort.b = 0 ;
 		
 		// The fade-out is half as fast as the fade-in, 0.04 per step.
 		float target = 0 ;
 
-		while ( color0_1.a != target ) 
+		while ( color.a != target ) 
 		{
-			if ( color0_1.a > target) 
+			if ( color.a > target) 
 			{
-				color0_1.a -= 0.04f ;
-				if ( color0_1.a < target) 
+				color.a -= 0.04f ;
+				if ( color.a < target) 
 				{
-					color0_1.a = target;
+					color.a = target;
 				}
 			}
 			else
 			{
-				color0_1.a += 0.04f ;
-				if ( color0_1.a > target)
+				color.a += 0.04f ;
+				if ( color.a > target)
 				{
-					color0_1.a = target;
+					color.a = target;
 				}
 			}
 			
-			sprt0_1.color = color0_1 ;
+			sprt.color = color ;
 			
-			color0_2.a = color0_1.a ;
-			textmesh0_2.color = color0_2;
-			textmesh0_2.Commit() ;
+			colort.a = color.a ;
+			textmesh.color = colort;
+			textmesh.Commit() ;
 			
 			yield return new WaitForSeconds( 0.03f ) ;
 		}
@@ -445,9 +445,9 @@ public class LittleMarket_billet10 : MonoBehaviour {
 	/// </summary>
 	private void Rammasse_argent()
 	{
-		float deltaTime = Time.deltaTime * 60f ;
+		float delta = Time.deltaTime * 60f ;
 		GameObject obj ;
-		Vector3 bidon ;
+		Vector3 localPosition ;
 
 		Vector3 save ;
 
@@ -455,12 +455,12 @@ public class LittleMarket_billet10 : MonoBehaviour {
 		LittleMarket_Helper.SetVisible ( obj , false ) ;
 
 		obj = GameObject.Find ( "mainfermee" ) ;
-		bidon = obj.transform.localPosition ;
-		save = bidon ;
-		bidon.x = -0.962f ;
-		bidon.y = -0.247f ;
-		obj.transform.localPosition = bidon ;							
-		StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "mainfermee" , save.x  , save.y , 4f*deltaTime , true ) );	
+		localPosition = obj.transform.localPosition ;
+		save = localPosition ;
+		localPosition.x = -0.962f ;
+		localPosition.y = -0.247f ;
+		obj.transform.localPosition = localPosition ;							
+		StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "mainfermee" , save.x  , save.y , 4f*delta , true ) );	
 		MyProject.Common2.LittleMarket_globales2.fl_porte_monnaie = 1 ;				
 
 	}

@@ -75,16 +75,16 @@ public class LittleMarket_billet20 : MonoBehaviour
 				// indexp20 is the top note of the stack in the hand, -1 when the hand holds none.
 				// Only the slots up to index 4 get a visible note; past that the count still
 				// rises.
-				long num = LittleMarket_globales2.indexp20;
-				if (num < 4L && LittleMarket_globales2.gagne == 0)
+				long indexp = LittleMarket_globales2.indexp20;
+				if (indexp < 4L && LittleMarket_globales2.gagne == 0)
 				{
-					num += 1L;
+					indexp += 1L;
 					LittleMarket_globales2.indexp20++;
 					Vector3 localPosition = LittleMarket_globales2.p2000[LittleMarket_globales2.indexp20].transform.localPosition;
 					// target20 holds x,y pairs per slot, so slot n reads entries 2n and 2n+1; slot
 					// 2 uses entries 4 and 5.
-					localPosition.x = LittleMarket_tools2.target20[num * 2L];
-					localPosition.y = LittleMarket_tools2.target20[num * 2L + 1L];
+					localPosition.x = LittleMarket_tools2.target20[indexp * 2L];
+					localPosition.y = LittleMarket_tools2.target20[indexp * 2L + 1L];
 					LittleMarket_globales2.p2000[LittleMarket_globales2.indexp20].transform.localPosition = localPosition;
 					// Parenting to "bras" makes the stacked note follow the seller's arm.
 					LittleMarket_globales2.p2000[LittleMarket_globales2.indexp20].transform.parent = GameObject.Find("bras").transform;
@@ -117,14 +117,14 @@ public class LittleMarket_billet20 : MonoBehaviour
 	/// </summary>
 	private void SetPosition(float x, float y)
 	{
-		float num = Screen.width;
-		float num2 = Screen.height;
-		float num3 = num / num2;
-		x -= num / 2f;
-		y -= num2 / 2f;
+		float width = Screen.width;
+		float height = Screen.height;
+		float aspect = width / height;
+		x -= width / 2f;
+		y -= height / 2f;
 		Vector3 localPosition;
-		localPosition.x = num3 * 2f * x / num;
-		localPosition.y = 2f * y / num2;
+		localPosition.x = aspect * 2f * x / width;
+		localPosition.y = 2f * y / height;
 		// Fixed depth keeps the dragged note in front of the other sprites.
 		localPosition.z = -16.1f;
 		objpiece.transform.localPosition = localPosition;
@@ -140,15 +140,15 @@ public class LittleMarket_billet20 : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject;
+		GameObject billetmain;
 		// Index is clamped to 4 because only five note objects exist in p2000.
 		if (LittleMarket_globales2.indexp20 <= 4)
 		{
-			gameObject = LittleMarket_globales2.p2000[LittleMarket_globales2.indexp20];
+			billetmain = LittleMarket_globales2.p2000[LittleMarket_globales2.indexp20];
 		}
 		else
 		{
-			gameObject = LittleMarket_globales2.p2000[4];
+			billetmain = LittleMarket_globales2.p2000[4];
 		}
 		if (mypickup == -1L)
 		{
@@ -160,11 +160,11 @@ public class LittleMarket_billet20 : MonoBehaviour
 				}
 				ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
 				// fl_test blocks a second pickup until the current drag ends.
-				if (gameObject.GetComponent<Collider>().Raycast(ray, out hitInfo, 1E+08f) && LittleMarket_globales2.fl_test == 0)
+				if (billetmain.GetComponent<Collider>().Raycast(ray, out hitInfo, 1E+08f) && LittleMarket_globales2.fl_test == 0)
 				{
 					LittleMarket_globales2.fl_test = 1;
 					// Detaching from the arm stops the seller's animation from moving the note.
-					if (LittleMarket_globales2.indexp20 <= 4) gameObject.transform.parent = null;
+					if (LittleMarket_globales2.indexp20 <= 4) billetmain.transform.parent = null;
 					LittleMarket_globales2.totaldollars -= 20f;
 					LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars, LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);
 					LittleMarket_globales2.prix_marchandises += 20f;
@@ -202,14 +202,14 @@ public class LittleMarket_billet20 : MonoBehaviour
 					return;
 				}
 				LittleMarket_tools2.Play_sfx("sfx_payment_bill");
-				long num = LittleMarket_globales2.indexp20;
-				if (num < 4L && LittleMarket_globales2.gagne == 0)
+				long indexp = LittleMarket_globales2.indexp20;
+				if (indexp < 4L && LittleMarket_globales2.gagne == 0)
 				{
-					num += 1L;
+					indexp += 1L;
 					LittleMarket_globales2.indexp20++;
 					Vector3 localPosition = LittleMarket_globales2.p2000[LittleMarket_globales2.indexp20].transform.localPosition;
-					localPosition.x = LittleMarket_tools2.target20[num * 2L];
-					localPosition.y = LittleMarket_tools2.target20[num * 2L + 1L];
+					localPosition.x = LittleMarket_tools2.target20[indexp * 2L];
+					localPosition.y = LittleMarket_tools2.target20[indexp * 2L + 1L];
 					LittleMarket_globales2.p2000[LittleMarket_globales2.indexp20].transform.localPosition = localPosition;
 					LittleMarket_globales2.p2000[LittleMarket_globales2.indexp20].transform.parent = GameObject.Find("bras").transform;
 				}
@@ -239,26 +239,26 @@ public class LittleMarket_billet20 : MonoBehaviour
 	public bool verif_depasse(float somme)
 	{
 		// Scales speeds by frame time, relative to 60 frames per second.
-		float num = Time.deltaTime * 60f;
-		string textWithKey = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
-		string textWithKey2 = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
+		float delta = Time.deltaTime * 60f;
+		string rappel = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
+		string aurevoir = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
 		// Both amounts are rounded to cents before the comparison, so float drift such as 19.999
 		// still counts as an exact payment.
-		float num2 = Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
-		float num3 = Mathf.Round((LittleMarket_globales2.totaldollars + somme) * 100f) / 100f;
-		if (num3 > num2)
+		float apayer = Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
+		float avantvalue = Mathf.Round((LittleMarket_globales2.totaldollars + somme) * 100f) / 100f;
+		if (avantvalue > apayer)
 		{
 			LittleMarket_globales2.test_monnaie = 1;
-			StartCoroutine(Bulle_on(textWithKey, 2));
-			StartCoroutine(LittleMarket_tools2.MoveSpriteXY("billet20p", 4.049f, -0.071f, 12f * num, true, false));
+			StartCoroutine(Bulle_on(rappel, 2));
+			StartCoroutine(LittleMarket_tools2.MoveSpriteXY("billet20p", 4.049f, -0.071f, 12f * delta, true, false));
 			return true;
 		}
-		if (num3 == num2)
+		if (avantvalue == apayer)
 		{
 			LittleMarket_globales2.gagne = 1;
 			LittleMarket_globales2.test_monnaie = 1;
-			StartCoroutine(Bulle_on(textWithKey2, 2));
-			StartCoroutine(LittleMarket_tools2.MoveSpriteXY("billet20p", 4.049f, -0.071f, 96f * num, false, false));
+			StartCoroutine(Bulle_on(aurevoir, 2));
+			StartCoroutine(LittleMarket_tools2.MoveSpriteXY("billet20p", 4.049f, -0.071f, 96f * delta, false, false));
 			Rammasse_argent();
 			LittleMarket_tools2.Play_sfx("sfx_new");
 		}
@@ -271,18 +271,18 @@ public class LittleMarket_billet20 : MonoBehaviour
 	/// </summary>
 	private IEnumerator Bulle_on(string texte, int time = 0)
 	{
-		GameObject gameObject = GameObject.Find("bulle");
-		tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
+		GameObject obj = GameObject.Find("bulle");
+		tk2dSprite sprite = obj.GetComponent<tk2dSprite>();
 		Color color = sprite.color;
-		GameObject gameObject2 = GameObject.Find("textbulle");
-		tk2dTextMesh textMesh = gameObject2.GetComponent<tk2dTextMesh>();
-		Color color2 = color;
-		color2.r = 0f;
-		color2.g = 0f;
-		color2.b = 0f;
+		GameObject objt = GameObject.Find("textbulle");
+		tk2dTextMesh textMesh = objt.GetComponent<tk2dTextMesh>();
+		Color colort = color;
+		colort.r = 0f;
+		colort.g = 0f;
+		colort.b = 0f;
 		float target = 1f;
-		gameObject2.GetComponent<tk2dTextMesh>().text = texte;
-		gameObject2.GetComponent<tk2dTextMesh>().Commit();
+		objt.GetComponent<tk2dTextMesh>().text = texte;
+		objt.GetComponent<tk2dTextMesh>().Commit();
 		while (color.a != target)
 		{
 			if (color.a > target)
@@ -304,8 +304,8 @@ public class LittleMarket_billet20 : MonoBehaviour
 				}
 			}
 			sprite.color = color;
-			color2.a = color.a;
-			textMesh.color = color2;
+			colort.a = color.a;
+			textMesh.color = colort;
 			textMesh.Commit();
 			yield return new WaitForSeconds(0.03f);
 		}
@@ -322,15 +322,15 @@ public class LittleMarket_billet20 : MonoBehaviour
 	/// </summary>
 	private IEnumerator Bulle_off()
 	{
-		GameObject gameObject = GameObject.Find("bulle");
-		tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
+		GameObject obj = GameObject.Find("bulle");
+		tk2dSprite sprite = obj.GetComponent<tk2dSprite>();
 		Color color = sprite.color;
-		GameObject gameObject2 = GameObject.Find("textbulle");
-		tk2dTextMesh textMesh = gameObject2.GetComponent<tk2dTextMesh>();
-		Color color2 = color;
-		color2.r = 0f;
-		color2.g = 0f;
-		color2.b = 0f;
+		GameObject objt = GameObject.Find("textbulle");
+		tk2dTextMesh textMesh = objt.GetComponent<tk2dTextMesh>();
+		Color colort = color;
+		colort.r = 0f;
+		colort.g = 0f;
+		colort.b = 0f;
 		float target = 0f;
 		while (color.a != target)
 		{
@@ -351,8 +351,8 @@ public class LittleMarket_billet20 : MonoBehaviour
 				}
 			}
 			sprite.color = color;
-			color2.a = color.a;
-			textMesh.color = color2;
+			colort.a = color.a;
+			textMesh.color = colort;
 			textMesh.Commit();
 			yield return new WaitForSeconds(0.03f);
 		}
@@ -366,16 +366,16 @@ public class LittleMarket_billet20 : MonoBehaviour
 	/// </summary>
 	private void Rammasse_argent()
 	{
-		float num = Time.deltaTime * 60f;
-		GameObject gameObject = GameObject.Find("mainouverte");
-		LittleMarket_Helper.SetVisible(gameObject, false);
-		gameObject = GameObject.Find("mainfermee");
-		Vector3 localPosition = gameObject.transform.localPosition;
-		Vector3 vector = localPosition;
+		float delta = Time.deltaTime * 60f;
+		GameObject obj = GameObject.Find("mainouverte");
+		LittleMarket_Helper.SetVisible(obj, false);
+		obj = GameObject.Find("mainfermee");
+		Vector3 localPosition = obj.transform.localPosition;
+		Vector3 save = localPosition;
 		localPosition.x = -0.962f;
 		localPosition.y = -0.247f;
-		gameObject.transform.localPosition = localPosition;
-		StartCoroutine(LittleMarket_tools2.MoveSpriteXY("mainfermee", vector.x, vector.y, 4f * num, true, false));
+		obj.transform.localPosition = localPosition;
+		StartCoroutine(LittleMarket_tools2.MoveSpriteXY("mainfermee", save.x, save.y, 4f * delta, true, false));
 		LittleMarket_globales2.fl_porte_monnaie = 1;
 	}
 }

@@ -69,14 +69,14 @@ public class LittleMarket_cartebleue : MonoBehaviour
 
 	private void SetPosition(float x, float y)
 	{
-		float num = Screen.width;
-		float num2 = Screen.height;
-		float num3 = num / num2;
-		x -= num / 2f;
-		y -= num2 / 2f;
+		float width = Screen.width;
+		float height = Screen.height;
+		float aspect = width / height;
+		x -= width / 2f;
+		y -= height / 2f;
 		Vector3 localPosition;
-		localPosition.x = num3 * 2f * x / num;
-		localPosition.y = 2f * y / num2;
+		localPosition.x = aspect * 2f * x / width;
+		localPosition.y = 2f * y / height;
 		localPosition.z = -16.1f;
 		objpiece.transform.localPosition = localPosition;
 	}
@@ -97,16 +97,16 @@ public class LittleMarket_cartebleue : MonoBehaviour
 
 	private void Rammasse_argent()
 	{
-		float num = Time.deltaTime * 60f;
-		GameObject gameObject = GameObject.Find("mainouverte");
-		LittleMarket_Helper.SetVisible(gameObject, false);
-		gameObject = GameObject.Find("mainfermee");
-		Vector3 localPosition = gameObject.transform.localPosition;
-		Vector3 vector = localPosition;
+		float delta = Time.deltaTime * 60f;
+		GameObject obj = GameObject.Find("mainouverte");
+		LittleMarket_Helper.SetVisible(obj, false);
+		obj = GameObject.Find("mainfermee");
+		Vector3 localPosition = obj.transform.localPosition;
+		Vector3 save = localPosition;
 		localPosition.x = -0.962f;
 		localPosition.y = -0.247f;
-		gameObject.transform.localPosition = localPosition;
-		StartCoroutine(LittleMarket_tools2.MoveSpriteXY("mainfermee", vector.x, vector.y, 4f * num, true, false));
+		obj.transform.localPosition = localPosition;
+		StartCoroutine(LittleMarket_tools2.MoveSpriteXY("mainfermee", save.x, save.y, 4f * delta, true, false));
 		LittleMarket_globales2.fl_porte_monnaie = 1;
 	}
 
@@ -115,18 +115,18 @@ public class LittleMarket_cartebleue : MonoBehaviour
 	/// </summary>
 	private IEnumerator Bulle_on(string texte, int time = 0)
 	{
-		GameObject gameObject = GameObject.Find("bulle");
-		tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
+		GameObject obj = GameObject.Find("bulle");
+		tk2dSprite sprite = obj.GetComponent<tk2dSprite>();
 		Color color = sprite.color;
-		GameObject gameObject2 = GameObject.Find("textbulle");
-		tk2dTextMesh textMesh = gameObject2.GetComponent<tk2dTextMesh>();
-		Color color2 = color;
-		color2.r = 0f;
-		color2.g = 0f;
-		color2.b = 0f;
+		GameObject objt = GameObject.Find("textbulle");
+		tk2dTextMesh textMesh = objt.GetComponent<tk2dTextMesh>();
+		Color colort = color;
+		colort.r = 0f;
+		colort.g = 0f;
+		colort.b = 0f;
 		float target = 1f;
-		gameObject2.GetComponent<tk2dTextMesh>().text = texte;
-		gameObject2.GetComponent<tk2dTextMesh>().Commit();
+		objt.GetComponent<tk2dTextMesh>().text = texte;
+		objt.GetComponent<tk2dTextMesh>().Commit();
 		while (color.a != target)
 		{
 			if (color.a > target)
@@ -146,8 +146,8 @@ public class LittleMarket_cartebleue : MonoBehaviour
 				}
 			}
 			sprite.color = color;
-			color2.a = color.a;
-			textMesh.color = color2;
+			colort.a = color.a;
+			textMesh.color = colort;
 			textMesh.Commit();
 			yield return new WaitForSeconds(0.03f);
 		}
@@ -164,15 +164,15 @@ public class LittleMarket_cartebleue : MonoBehaviour
 	/// </summary>
 	private IEnumerator Bulle_off()
 	{
-		GameObject gameObject = GameObject.Find("bulle");
-		tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
+		GameObject obj = GameObject.Find("bulle");
+		tk2dSprite sprite = obj.GetComponent<tk2dSprite>();
 		Color color = sprite.color;
-		GameObject gameObject2 = GameObject.Find("textbulle");
-		tk2dTextMesh textMesh = gameObject2.GetComponent<tk2dTextMesh>();
-		Color color2 = color;
-		color2.r = 0f;
-		color2.g = 0f;
-		color2.b = 0f;
+		GameObject objt = GameObject.Find("textbulle");
+		tk2dTextMesh textMesh = objt.GetComponent<tk2dTextMesh>();
+		Color colort = color;
+		colort.r = 0f;
+		colort.g = 0f;
+		colort.b = 0f;
 		float target = 0f;
 		while (color.a != target)
 		{
@@ -193,8 +193,8 @@ public class LittleMarket_cartebleue : MonoBehaviour
 				}
 			}
 			sprite.color = color;
-			color2.a = color.a;
-			textMesh.color = color2;
+			colort.a = color.a;
+			textMesh.color = colort;
 			textMesh.Commit();
 			yield return new WaitForSeconds(0.03f);
 		}

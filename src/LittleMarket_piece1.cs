@@ -121,14 +121,14 @@ public class LittleMarket_piece1 : MonoBehaviour
 	void SetPosition(float x,float y)
 	{
         Vector3 v3;
-        float src_w = Screen.width;
-        float src_h = Screen.height;
-        float src_ratio = ((float)src_w) / ((float)src_h);
+        float width = Screen.width;
+        float height = Screen.height;
+        float aspect = ((float)width) / ((float)height);
 
-        x -= (src_w / 2);
-        y -= (src_h / 2);
-        v3.x = (((src_ratio * 2) * x) / src_w);
-        v3.y = ((2 * y) / src_h);
+        x -= (width / 2);
+        y -= (height / 2);
+        v3.x = (((aspect * 2) * x) / width);
+        v3.y = ((2 * y) / height);
         // This fixed z keeps the dragged coin in front of the scene.
         v3.z = -16.1f;
 
@@ -151,19 +151,19 @@ public class LittleMarket_piece1 : MonoBehaviour
             return;
         }
         // This frame-rate factor scales the animation speed; it equals 1 at 60 fps.
-        float fr = Time.deltaTime * 60.0f;
+        float delta = Time.deltaTime * 60.0f;
 
-        GameObject pi;
+        GameObject piecemain;
 
         // Above slot 4 the coins are only counted, so the visible top coin p100[4] stands in for
         // all of them.
         if (LittleMarket_globales2.indexp1 < 5)
         {
-            pi = LittleMarket_globales2.p100[(int)LittleMarket_globales2.indexp1];
+            piecemain = LittleMarket_globales2.p100[(int)LittleMarket_globales2.indexp1];
         }
         else
         {
-            pi = LittleMarket_globales2.p100[4];
+            piecemain = LittleMarket_globales2.p100[4];
         }
 
 
@@ -178,14 +178,14 @@ public class LittleMarket_piece1 : MonoBehaviour
                     return;
                 }
                 ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
-                if (pi.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000))
+                if (piecemain.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000))
                 {
                     // fl_test is shared by every coin and note, so only one can be lifted from
                     // the hand until a drop resets it.
                     if(LittleMarket_globales2.fl_test==0)
                     {
                         LittleMarket_globales2.fl_test = 1;
-                        if (LittleMarket_globales2.indexp1 < 5) pi.transform.parent = null;
+                        if (LittleMarket_globales2.indexp1 < 5) piecemain.transform.parent = null;
 
                         // The total and the price shown are changed as soon as the coin is lifted,
                         // and both are restored if it is dropped back into the hand.
@@ -202,7 +202,7 @@ public class LittleMarket_piece1 : MonoBehaviour
                         }
                         else
                         {
-                            StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(LittleMarket_globales2.p100[(int)LittleMarket_globales2.indexp1], -4, -4, (96 * fr), false, false));
+                            StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(LittleMarket_globales2.p100[(int)LittleMarket_globales2.indexp1], -4, -4, (96 * delta), false, false));
                             LittleMarket_globales2.indexp1--;
                         }
                     }
@@ -265,35 +265,35 @@ public class LittleMarket_piece1 : MonoBehaviour
     /// </summary>
     public bool verif_depasse(float somme)
     {
-        float fr = Time.deltaTime * 60.0f;
+        float delta = Time.deltaTime * 60.0f;
 
-        string text1 = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
-        string text2 = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
+        string rappel = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
+        string aurevoir = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
 
         // Both sides are rounded to cents so that float drift from adding 0.1 several times still
         // matches the price. Example: 0.1+0.2 gives 0.3000001, which rounds to 0.30.
-        float fi = Mathf.Round((LittleMarket_globales2.prix_a_payer * 100)) / 100;
-        float ti = Mathf.Round(((LittleMarket_globales2.totaldollars + somme) * 100)) / 100;      
+        float apayer = Mathf.Round((LittleMarket_globales2.prix_a_payer * 100)) / 100;
+        float avantvalue = Mathf.Round(((LittleMarket_globales2.totaldollars + somme) * 100)) / 100;      
 
 
 
-        if (ti > fi)
+        if (avantvalue > apayer)
         {
             LittleMarket_globales2.test_monnaie = 1;
             // Shows the reminder for 2 seconds and sends the coin back. test_monnaie stays 1 until
             // the bubble has faded.
-            StartCoroutine(Bulle_on(text1, 2));
-            StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece1p", 4.049f, -0.071f, (12 * fr), true, false));
+            StartCoroutine(Bulle_on(rappel, 2));
+            StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece1p", 4.049f, -0.071f, (12 * delta), true, false));
             return true;
         }
-        else if (ti == fi)
+        else if (avantvalue == apayer)
         {
             // gagne = 1 stops later coins from taking hand slots. test_monnaie is never cleared
             // here after the fade, since Bulle_off resets it after the goodbye as well.
             LittleMarket_globales2.gagne = 1;
             LittleMarket_globales2.test_monnaie = 1;
-            StartCoroutine(Bulle_on(text2, 2));
-            StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece1p", 4.049f, -0.071f, (96 * fr), false, false));
+            StartCoroutine(Bulle_on(aurevoir, 2));
+            StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece1p", 4.049f, -0.071f, (96 * delta), false, false));
             Rammasse_argent();
 
             LittleMarket_tools2.Play_sfx("sfx_new");
@@ -405,16 +405,16 @@ public class LittleMarket_piece1 : MonoBehaviour
 	/// </summary>
 	void Rammasse_argent()
 	{
-		float fr = Time.deltaTime * 60.0f;
+		float delta = Time.deltaTime * 60.0f;
 		GameObject obj = GameObject.Find("mainouverte");
 		LittleMarket_Helper.SetVisible(obj,false);
 		obj = GameObject.Find("mainfermee");
 		Vector3 p=obj.transform.localPosition;
-		Vector3 p2=p;
+		Vector3 save=p;
 		p.x=-0.962f;
 		p.y=-0.247f;
         obj.transform.localPosition = p;
-        StartCoroutine(LittleMarket_tools2.MoveSpriteXY("mainfermee", p2.x ,p2.y, 4*fr, true, false));
+        StartCoroutine(LittleMarket_tools2.MoveSpriteXY("mainfermee", save.x ,save.y, 4*delta, true, false));
         LittleMarket_globales2.fl_porte_monnaie = 1;
 	}
 

@@ -113,14 +113,14 @@ public class LittleMarket_piece10 : MonoBehaviour
 	void SetPosition(float x,float y)
 	{
         Vector3 v3;
-        float src_w = Screen.width;
-        float src_h = Screen.height;
-        float src_ratio = ((float)src_w) / ((float)src_h);
+        float width = Screen.width;
+        float height = Screen.height;
+        float aspect = ((float)width) / ((float)height);
 
-        x -= (src_w / 2);
-        y -= (src_h / 2);
-        v3.x = (((src_ratio * 2) * x) / src_w);
-        v3.y = ((2*y) / src_h);
+        x -= (width / 2);
+        y -= (height / 2);
+        v3.x = (((aspect * 2) * x) / width);
+        v3.y = ((2*y) / height);
         v3.z = -16.1f;
 
         objpiece.transform.localPosition = v3;
@@ -138,16 +138,16 @@ public class LittleMarket_piece10 : MonoBehaviour
             return;
         }
 
-        GameObject pi;
+        GameObject piecemain;
 
         // Indices above 4 are counted-only coins, and the sprite at slot 4 represents them.
         if (LittleMarket_globales2.indexp010 < 5)
         {
-            pi = LittleMarket_globales2.p010[(int)LittleMarket_globales2.indexp010];
+            piecemain = LittleMarket_globales2.p010[(int)LittleMarket_globales2.indexp010];
         }
         else
         {
-            pi = LittleMarket_globales2.p010[4];
+            piecemain = LittleMarket_globales2.p010[4];
         }
 
 
@@ -162,13 +162,13 @@ public class LittleMarket_piece10 : MonoBehaviour
                     return;
                 }
                 ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
-                if (pi.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000))
+                if (piecemain.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000))
                 {
                     // The shared flag blocks a second lift until a drop resets it to 0.
                     if(LittleMarket_globales2.fl_test==0)
                     {
                         LittleMarket_globales2.fl_test = 1;
-                        if (LittleMarket_globales2.indexp010 < 5) pi.transform.parent = null;
+                        if (LittleMarket_globales2.indexp010 < 5) piecemain.transform.parent = null;
 
                         // The take-back is booked at pick-up time; dropping outside the hand
                         // leaves it taken back.
@@ -243,35 +243,35 @@ public class LittleMarket_piece10 : MonoBehaviour
 
     public bool verif_depasse(float somme)
     {
-        float fr = Time.deltaTime * 60.0f;
+        float delta = Time.deltaTime * 60.0f;
 
-        string text1 = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
-        string text2 = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
+        string rappel = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
+        string aurevoir = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
 
         // Rounding both values to cents makes sums like 0.1+0.1+0.1 compare equal to a price of
         // 0.30.
-        float fi = Mathf.Round((LittleMarket_globales2.prix_a_payer * 100)) / 100;
-        float ti = Mathf.Round(((LittleMarket_globales2.totaldollars+somme)  * 100)) / 100;      
+        float apayer = Mathf.Round((LittleMarket_globales2.prix_a_payer * 100)) / 100;
+        float avantvalue = Mathf.Round(((LittleMarket_globales2.totaldollars+somme)  * 100)) / 100;      
 
 
 
        
 
-        if (ti > fi)
+        if (avantvalue > apayer)
         {
             LittleMarket_globales2.test_monnaie = 1;
-            StartCoroutine(Bulle_on(text1, 2));
-            StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece10p", 4.049f, -0.071f, (12 * fr), true, false));
+            StartCoroutine(Bulle_on(rappel, 2));
+            StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece10p", 4.049f, -0.071f, (12 * delta), true, false));
             return true;
         }
-        else if (ti == fi)
+        else if (avantvalue == apayer)
         {
             // An exact payment ends the round: the bubble says goodbye, the hand closes, and slot
             // placement stops through gagne.
             LittleMarket_globales2.gagne = 1;
             LittleMarket_globales2.test_monnaie = 1;
-            StartCoroutine(Bulle_on(text2, 2));
-            StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece10p", 4.049f, -0.071f, (96 * fr), false, false));
+            StartCoroutine(Bulle_on(aurevoir, 2));
+            StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece10p", 4.049f, -0.071f, (96 * delta), false, false));
             Rammasse_argent();
             LittleMarket_tools2.Play_sfx("sfx_new");
             return false;
@@ -376,16 +376,16 @@ public class LittleMarket_piece10 : MonoBehaviour
 	/// </summary>
 	void Rammasse_argent()
 	{
-		float fr = Time.deltaTime * 60.0f;
+		float delta = Time.deltaTime * 60.0f;
 		GameObject obj = GameObject.Find("mainouverte");
 		LittleMarket_Helper.SetVisible(obj,false);
 		obj = GameObject.Find("mainfermee");
 		Vector3 p=obj.transform.localPosition;
-		Vector3 p2=p;
+		Vector3 save=p;
 		p.x=-0.962f;
 		p.y=-0.247f;
         obj.transform.localPosition = p;
-        StartCoroutine(LittleMarket_tools2.MoveSpriteXY("mainfermee", p2.x ,p2.y, 4*fr, true, false));
+        StartCoroutine(LittleMarket_tools2.MoveSpriteXY("mainfermee", save.x ,save.y, 4*delta, true, false));
         LittleMarket_globales2.fl_porte_monnaie = 1;
 	}
 

@@ -73,19 +73,19 @@ public class LittleMarket_piece2 : MonoBehaviour
 					}
 
 					LittleMarket_tools2.Play_sfx("sfx_payment_coin");
-					var num = LittleMarket_globales2.indexp2;
+					var indexp = LittleMarket_globales2.indexp2;
 					// Only five slots (0..4) show coins in the hand, and none are added once the
 					// round is won. Further coins only raise the index, so the amounts still add
 					// up.
-					if (num < 4 && LittleMarket_globales2.gagne == 0)
+					if (indexp < 4 && LittleMarket_globales2.gagne == 0)
 					{
-						num += 1;
+						indexp += 1;
 						LittleMarket_globales2.indexp2 += 1;
 						var localPosition= LittleMarket_globales2.p200[LittleMarket_globales2.indexp2].transform.localPosition;
 						// target2 holds x,y pairs per slot; for example slot 3 reads target2[6]
 						// and target2[7].
-						localPosition.x = LittleMarket_tools2.target2[num * 2];
-						localPosition.y = LittleMarket_tools2.target2[num * 2 + 1];
+						localPosition.x = LittleMarket_tools2.target2[indexp * 2];
+						localPosition.y = LittleMarket_tools2.target2[indexp * 2 + 1];
 						LittleMarket_globales2.p200[LittleMarket_globales2.indexp2].transform.localPosition =
 							localPosition;
 						// Parenting to "bras" makes the coin move with the arm.
@@ -133,10 +133,10 @@ public class LittleMarket_piece2 : MonoBehaviour
 		var localPosition = new Vector3();
 		float screenWidth = Screen.width;
 		float screenHeight = Screen.height;
-		var a = screenWidth / screenHeight;
+		var aspect = screenWidth / screenHeight;
 		x = x - screenWidth / 2;
 		y = y - screenHeight / 2;
-		localPosition.x = a * 2 * x / screenWidth;
+		localPosition.x = aspect * 2 * x / screenWidth;
 		localPosition.y = 2 * y / screenHeight;
 		// Fixed depth that keeps the dragged coin in front of the scene.
 		localPosition.z = -16.1f;
@@ -149,22 +149,22 @@ public class LittleMarket_piece2 : MonoBehaviour
 	/// </summary>
 	private void Verif_pieces_main()
 	{
-		var num = Time.deltaTime * 60f;
+		var delta = Time.deltaTime * 60f;
 		// indexp2 is -1 when the hand holds no 2-coins.
 		if (LittleMarket_globales2.indexp2 < 0)
 		{
 			return;
 		}
 
-		GameObject gameObject;
+		GameObject piecemain;
 		// Past index 4 only slot 4 has a sprite, so that sprite stands for every extra coin.
 		if (LittleMarket_globales2.indexp2 < 5)
 		{
-			gameObject = LittleMarket_globales2.p200[LittleMarket_globales2.indexp2];
+			piecemain = LittleMarket_globales2.p200[LittleMarket_globales2.indexp2];
 		}
 		else
 		{
-			gameObject = LittleMarket_globales2.p200[4];
+			piecemain = LittleMarket_globales2.p200[4];
 		}
 
 		if (mypickup == -1)
@@ -177,11 +177,11 @@ public class LittleMarket_piece2 : MonoBehaviour
 				}
 
 				ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
-				if (gameObject.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000f) &&
+				if (piecemain.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000f) &&
 				    LittleMarket_globales2.fl_test == 0)
 				{
 					LittleMarket_globales2.fl_test = 1;
-					if (LittleMarket_globales2.indexp2 < 5) gameObject.transform.parent = null;
+					if (LittleMarket_globales2.indexp2 < 5) piecemain.transform.parent = null;
 					LittleMarket_globales2.totaldollars -= 2f;
 					LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars,
 						LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);
@@ -201,7 +201,7 @@ public class LittleMarket_piece2 : MonoBehaviour
 						// Moves the shown coin away to (-4,-4). The step is scaled by
 						// deltaTime*60, which equals 1 at 60 fps.
 						StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(
-							LittleMarket_globales2.p200[LittleMarket_globales2.indexp2], -4f, -4f, 96f * num, false,
+							LittleMarket_globales2.p200[LittleMarket_globales2.indexp2], -4f, -4f, 96f * delta, false,
 							false));
 						LittleMarket_globales2.indexp2 -= 1;
 					}
@@ -211,7 +211,7 @@ public class LittleMarket_piece2 : MonoBehaviour
 		else if (Input.GetMouseButtonUp(0))
 		{
 			ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
-			long num2;
+			long indexp;
 			Vector3 localPosition;
 			if (mypickup != -1)
 			{
@@ -225,15 +225,15 @@ public class LittleMarket_piece2 : MonoBehaviour
 					}
 
 					LittleMarket_tools2.Play_sfx("sfx_payment_coin");
-					num2 = LittleMarket_globales2.indexp2;
-					if (num2 < 4 && LittleMarket_globales2.gagne == 0)
+					indexp = LittleMarket_globales2.indexp2;
+					if (indexp < 4 && LittleMarket_globales2.gagne == 0)
 					{
-						num2 += 1;
+						indexp += 1;
 						LittleMarket_globales2.indexp2 += 1;
 						localPosition =
 							LittleMarket_globales2.p200[LittleMarket_globales2.indexp2].transform.localPosition;
-						localPosition.x = LittleMarket_tools2.target2[num2 * 2];
-						localPosition.y = LittleMarket_tools2.target2[num2 * 2 + 1];
+						localPosition.x = LittleMarket_tools2.target2[indexp * 2];
+						localPosition.y = LittleMarket_tools2.target2[indexp * 2 + 1];
 						LittleMarket_globales2.p200[LittleMarket_globales2.indexp2].transform.localPosition =
 							localPosition;
 						LittleMarket_globales2.p200[LittleMarket_globales2.indexp2].transform.parent =
@@ -272,31 +272,31 @@ public class LittleMarket_piece2 : MonoBehaviour
 	/// </summary>
 	public bool verif_depasse(float somme)
 	{
-		var num = Time.deltaTime * 60f;
-		var textWithKey = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
-		var textWithKey2 = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
+		var delta = Time.deltaTime * 60f;
+		var rappel = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
+		var aurevoir = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
 		// Both sides are rounded to cents, so that float sums of 0.5 and 2 compare equal to the
 		// price.
-		var num2 = Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
-		var num3 = Mathf.Round((LittleMarket_globales2.totaldollars + somme) * 100f) / 100f;
-		if (num3 > num2)
+		var apayer = Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
+		var avantvalue = Mathf.Round((LittleMarket_globales2.totaldollars + somme) * 100f) / 100f;
+		if (avantvalue > apayer)
 		{
 			// Blocks new drags until the bubble has faded out.
 			LittleMarket_globales2.test_monnaie = 1;
-			StartCoroutine(Bulle_on(textWithKey, 2));
+			StartCoroutine(Bulle_on(rappel, 2));
 			StartCoroutine(
-				LittleMarket_tools2.MoveSpriteXY("piece2p", 4.049f, -0.071f, 12f * num, true, false));
+				LittleMarket_tools2.MoveSpriteXY("piece2p", 4.049f, -0.071f, 12f * delta, true, false));
 			return true;
 		}
 
-		if (num3 == num2)
+		if (avantvalue == apayer)
 		{
 			// gagne stops new coin sprites from going into the hand after the round is won.
 			LittleMarket_globales2.gagne = 1;
 			LittleMarket_globales2.test_monnaie = 1;
-			StartCoroutine(Bulle_on(textWithKey2, 2));
+			StartCoroutine(Bulle_on(aurevoir, 2));
 			StartCoroutine(
-				LittleMarket_tools2.MoveSpriteXY("piece2p", 4.049f, -0.071f, 96f * num, false, false));
+				LittleMarket_tools2.MoveSpriteXY("piece2p", 4.049f, -0.071f, 96f * delta, false, false));
 			Rammasse_argent();
 			LittleMarket_tools2.Play_sfx("sfx_new");
 			return false;
@@ -409,17 +409,17 @@ public class LittleMarket_piece2 : MonoBehaviour
 	/// </summary>
 	private void Rammasse_argent()
 	{
-		var num = Time.deltaTime * 60f;
-		var gameObject = GameObject.Find("mainouverte");
-		LittleMarket_Helper.SetVisible(gameObject, false);
-		gameObject = GameObject.Find("mainfermee");
-		var localPosition = gameObject.transform.localPosition;
-		var localPosition2 = localPosition;
+		var delta = Time.deltaTime * 60f;
+		var obj = GameObject.Find("mainouverte");
+		LittleMarket_Helper.SetVisible(obj, false);
+		obj = GameObject.Find("mainfermee");
+		var localPosition = obj.transform.localPosition;
+		var save = localPosition;
 		localPosition.x = -0.962f;
 		localPosition.y = -0.247f;
-		gameObject.transform.localPosition = localPosition;
+		obj.transform.localPosition = localPosition;
 		StartCoroutine(
-			LittleMarket_tools2.MoveSpriteXY("mainfermee", localPosition2.x, localPosition2.y, 4f * num, true, false));
+			LittleMarket_tools2.MoveSpriteXY("mainfermee", save.x, save.y, 4f * delta, true, false));
 		LittleMarket_globales2.fl_porte_monnaie = 1;
 	}
 }

@@ -65,18 +65,18 @@ public class LittleMarket_piece50 : MonoBehaviour
 					}
 
 					LittleMarket_tools2.Play_sfx("sfx_payment_coin");
-					var num = LittleMarket_globales2.indexp050;
+					var indexp = LittleMarket_globales2.indexp050;
 					// Five slots (0..4) hold visible coins. Beyond them, or after the win, only
 					// the count goes up.
-					if (num < 4 && LittleMarket_globales2.gagne == 0)
+					if (indexp < 4 && LittleMarket_globales2.gagne == 0)
 					{
-						num += 1;
+						indexp += 1;
 						LittleMarket_globales2.indexp050 += 1;
 						var localPosition =
 							LittleMarket_globales2.p050[LittleMarket_globales2.indexp050].transform.localPosition;
 						// target050 holds x,y pairs; slot 2 reads target050[4] and target050[5].
-						localPosition.x = LittleMarket_tools2.target050[num * 2];
-						localPosition.y = LittleMarket_tools2.target050[num * 2 + 1];
+						localPosition.x = LittleMarket_tools2.target050[indexp * 2];
+						localPosition.y = LittleMarket_tools2.target050[indexp * 2 + 1];
 						LittleMarket_globales2.p050[LittleMarket_globales2.indexp050].transform.localPosition =
 							localPosition;
 						LittleMarket_globales2.p050[LittleMarket_globales2.indexp050].transform.parent =
@@ -116,10 +116,10 @@ public class LittleMarket_piece50 : MonoBehaviour
 		var localPosition = new Vector3();
 		float screenWidth = Screen.width;
 		float screenHeight = Screen.height;
-		var a = screenWidth / screenHeight;
+		var aspect = screenWidth / screenHeight;
 		x = x - screenWidth / 2;
 		y = y - screenHeight / 2;
-		localPosition.x = a * 2 * x / screenWidth;
+		localPosition.x = aspect * 2 * x / screenWidth;
 		localPosition.y = 2 * y / screenHeight;
 		localPosition.z = -16.1f;
 		objpiece.transform.localPosition = localPosition;
@@ -127,8 +127,8 @@ public class LittleMarket_piece50 : MonoBehaviour
 
 	private void Verif_pieces_main()
 	{
-		var num = Time.deltaTime * 60f;
-		long num2;
+		var delta = Time.deltaTime * 60f;
+		long indexp;
 		Vector3 localPosition;
 		// -1 means no 0.5 coins are in the hand.
 		if (LittleMarket_globales2.indexp050 < 0)
@@ -136,15 +136,15 @@ public class LittleMarket_piece50 : MonoBehaviour
 			return;
 		}
 
-		GameObject gameObject;
+		GameObject piecemain;
 		// Indices above 4 are counted but share the sprite in slot 4.
 		if (LittleMarket_globales2.indexp050 < 5)
 		{
-			gameObject = LittleMarket_globales2.p050[LittleMarket_globales2.indexp050];
+			piecemain = LittleMarket_globales2.p050[LittleMarket_globales2.indexp050];
 		}
 		else
 		{
-			gameObject = LittleMarket_globales2.p050[4];
+			piecemain = LittleMarket_globales2.p050[4];
 		}
 
 		if (mypickup == -1)
@@ -157,11 +157,11 @@ public class LittleMarket_piece50 : MonoBehaviour
 				}
 
 				ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition);
-				if (gameObject.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000f) &&
+				if (piecemain.GetComponent<Collider>().Raycast(ray, out hitInfo, 100000000f) &&
 				    LittleMarket_globales2.fl_test == 0)
 				{
 					LittleMarket_globales2.fl_test = 1;
-					if (LittleMarket_globales2.indexp050 < 5) gameObject.transform.parent = null;
+					if (LittleMarket_globales2.indexp050 < 5) piecemain.transform.parent = null;
 					// Taking the coin out reverses its payment now. Dropping it back then adds the
 					// 0.5 again.
 					LittleMarket_globales2.totaldollars -= 0.5f;
@@ -181,7 +181,7 @@ public class LittleMarket_piece50 : MonoBehaviour
 						// Slides the visible coin away to (-4,-4), at a speed corrected for frame
 						// rate.
 						StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(
-							LittleMarket_globales2.p050[LittleMarket_globales2.indexp050], -4f, -4f, 96f * num, false,
+							LittleMarket_globales2.p050[LittleMarket_globales2.indexp050], -4f, -4f, 96f * delta, false,
 							false));
 						LittleMarket_globales2.indexp050 -= 1;
 					}
@@ -203,15 +203,15 @@ public class LittleMarket_piece50 : MonoBehaviour
 					}
 
 					LittleMarket_tools2.Play_sfx("sfx_payment_coin");
-					num2 = LittleMarket_globales2.indexp050;
-					if (num2 < 4 && LittleMarket_globales2.gagne == 0)
+					indexp = LittleMarket_globales2.indexp050;
+					if (indexp < 4 && LittleMarket_globales2.gagne == 0)
 					{
-						num2 += 1;
+						indexp += 1;
 						LittleMarket_globales2.indexp050 += 1;
 						localPosition =
 							LittleMarket_globales2.p050[LittleMarket_globales2.indexp050].transform.localPosition;
-						localPosition.x = LittleMarket_tools2.target050[num2 * 2];
-						localPosition.y = LittleMarket_tools2.target050[num2 * 2 + 1];
+						localPosition.x = LittleMarket_tools2.target050[indexp * 2];
+						localPosition.y = LittleMarket_tools2.target050[indexp * 2 + 1];
 						LittleMarket_globales2.p050[LittleMarket_globales2.indexp050].transform.localPosition =
 							localPosition;
 						LittleMarket_globales2.p050[LittleMarket_globales2.indexp050].transform.parent =
@@ -246,28 +246,28 @@ public class LittleMarket_piece50 : MonoBehaviour
 
 	public bool verif_depasse(float somme)
 	{
-		var num = Time.deltaTime * 60f;
-		var textWithKey = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
-		var textWithKey2 = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
+		var delta = Time.deltaTime * 60f;
+		var rappel = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_reminder");
+		var aurevoir = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
 		// Rounding to cents lets sums of 0.5 such as 0.5+0.5+0.5 match the price exactly.
-		var num2 = Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
-		var num3 = Mathf.Round((LittleMarket_globales2.totaldollars + somme) * 100f) / 100f;
-		if (num3 > num2)
+		var apayer = Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
+		var avantvalue = Mathf.Round((LittleMarket_globales2.totaldollars + somme) * 100f) / 100f;
+		if (avantvalue > apayer)
 		{
 			LittleMarket_globales2.test_monnaie = 1;
-			StartCoroutine(Bulle_on(textWithKey, 2));
-			StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece50p", 4.049f, -0.071f, 12f * num, true, false));
+			StartCoroutine(Bulle_on(rappel, 2));
+			StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece50p", 4.049f, -0.071f, 12f * delta, true, false));
 			return true;
 		}
 
 		// Exact payment: the round is marked won, drags are blocked, the goodbye bubble shows and
 		// the hand closes. It returns false so the coin is still counted.
-		if (num3 == num2)
+		if (avantvalue == apayer)
 		{
 			LittleMarket_globales2.gagne = 1;
 			LittleMarket_globales2.test_monnaie = 1;
-			StartCoroutine(Bulle_on(textWithKey2, 2));
-			StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece50p", 4.049f, -0.071f, 96f * num, false, false));
+			StartCoroutine(Bulle_on(aurevoir, 2));
+			StartCoroutine(LittleMarket_tools2.MoveSpriteXY("piece50p", 4.049f, -0.071f, 96f * delta, false, false));
 			Rammasse_argent();
 			LittleMarket_tools2.Play_sfx("sfx_new");
 			return false;
@@ -378,17 +378,17 @@ public class LittleMarket_piece50 : MonoBehaviour
 	/// </summary>
 	private void Rammasse_argent()
 	{
-		var num = Time.deltaTime * 60f;
-		var gameObject = GameObject.Find("mainouverte");
-		LittleMarket_Helper.SetVisible(gameObject, false);
-		gameObject = GameObject.Find("mainfermee");
-		var localPosition = gameObject.transform.localPosition;
-		var localPosition2 = localPosition;
+		var delta = Time.deltaTime * 60f;
+		var obj = GameObject.Find("mainouverte");
+		LittleMarket_Helper.SetVisible(obj, false);
+		obj = GameObject.Find("mainfermee");
+		var localPosition = obj.transform.localPosition;
+		var save = localPosition;
 		localPosition.x = -0.962f;
 		localPosition.y = -0.247f;
-		gameObject.transform.localPosition = localPosition;
+		obj.transform.localPosition = localPosition;
 		StartCoroutine(
-			LittleMarket_tools2.MoveSpriteXY("mainfermee", localPosition2.x, localPosition2.y, 4f * num, true, false));
+			LittleMarket_tools2.MoveSpriteXY("mainfermee", save.x, save.y, 4f * delta, true, false));
 		LittleMarket_globales2.fl_porte_monnaie = 1;
 	}
 }
