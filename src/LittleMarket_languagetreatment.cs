@@ -188,6 +188,4 @@ public class LittleMarket_languagetreatment : MonoBehaviour
 		return "???";
 	}
 
-	private static Dictionary <string, int > hb;
-
 }

@@ -15,7 +15,6 @@ public class LittleMarket_script_avatars : MonoBehaviour {
     public Vector3 vec_select;
     public Vector3 vec;
     public int id;
-    private static Dictionary<string, int> hk;
     // Use this for initialization
     void Start () {
         objthis = this.gameObject;
