@@ -13,11 +13,11 @@ public class LittleMarket_adaptE : MonoBehaviour
 	{
 		
 		Vector3 extremePosition = new Vector3(Screen.width, Screen.height/2 , 0);
-		Vector3 newDimension = m_ViewCamera.ScreenToWorldPoint(extremePosition);
+		Vector3 newPosition = m_ViewCamera.ScreenToWorldPoint(extremePosition);
 		// Keep the object's own depth so only x and y follow the screen edge.
-		newDimension.z = gameObject.transform.position.z;
+		newPosition.z = gameObject.transform.position.z;
 		
-		gameObject.transform.position = newDimension;
+		gameObject.transform.position = newPosition;
 	}
 	
 	void Awake()

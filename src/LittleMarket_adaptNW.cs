@@ -12,11 +12,11 @@ public class LittleMarket_adaptNW : MonoBehaviour
 	{
 		
 		Vector3 extremePosition = new Vector3(0, Screen.height,0 );
-		Vector3 newDimension = m_ViewCamera.ScreenToWorldPoint(extremePosition);
+		Vector3 newPosition = m_ViewCamera.ScreenToWorldPoint(extremePosition);
 		// Keep the object's depth; only x and y track the corner.
-		newDimension.z = gameObject.transform.position.z;
+		newPosition.z = gameObject.transform.position.z;
 		
-		gameObject.transform.position = newDimension;
+		gameObject.transform.position = newPosition;
 	}
 	
 	void Awake()

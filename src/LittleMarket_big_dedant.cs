@@ -28,7 +28,7 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 	void Update () 
 	{
 		long n ;
-		float deltaTime = Time.deltaTime * 60f ;
+		float delta = Time.deltaTime * 60f ;
 		
 		GameObject obj = GameObject.Find ( "big_caba" );
 		// The bag shows only while assez is 1 and a weighed item is on the scale (fruits not
@@ -58,7 +58,7 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 		switch ( fl )
 		{
 			case 0 :
-				vect.z += 1.5f * deltaTime ;
+				vect.z += 1.5f * delta ;
 				if ( vect.z > 8 )
 				{
 					fl = 1 ;
@@ -66,7 +66,7 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 			break ;
 			
 			case 1 :
-				vect.z -= 1.5f * deltaTime ;
+				vect.z -= 1.5f * delta ;
 				if ( vect.z < -8 )
 				{
 					fl = 0 ;
@@ -95,7 +95,7 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 			ray = m_ViewCamera.ScreenPointToRay(Input.mousePosition) ;     
 			if ( GetComponent<Collider>().Raycast (ray, out hitInfo, 100000000) ) 
 			{
-				float xx = 9.0f;
+				float vt = 9.0f;
 				Vector3 rot = new Vector3( ) ;
 				rot.x = 0 ;
 				rot.y = 0 ;
@@ -141,11 +141,11 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 							Quaternion rot3 = Quaternion.Euler(rot);
 							obj_balance.transform.localRotation = rot3 ;
 
-							StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "toto" + n , 0.791f , 0.804f, xx * deltaTime , true ) );
+							StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "toto" + n , 0.791f , 0.804f, vt * delta , true ) );
 
 							// Each later item flies slower (9, 8.2, 7.4 ...) and is turned another
 							// 100 degrees, so the pile looks scattered.
-							xx -= 0.8f ;
+							vt -= 0.8f ;
 							rot.z += 100 ;
 						}
 						LittleMarket_tools2.Modifie_liste ( MyProject.Common2.LittleMarket_globales2.balance ) ;
@@ -182,9 +182,9 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 							Quaternion rot4 = Quaternion.Euler(rot);
 							obj_balance.transform.localRotation = rot4 ;
 
-							StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "toto" + n , 0.791f, 0.804f, xx * deltaTime ,true) );
+							StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "toto" + n , 0.791f, 0.804f, vt * delta ,true) );
 
-							xx -= 0.8f ;
+							vt -= 0.8f ;
 							rot.z += 100 ;
 						}
 						LittleMarket_tools2.Modifie_liste ( MyProject.Common2.LittleMarket_globales2.id ) ;
@@ -220,9 +220,9 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 							Quaternion rot5 = Quaternion.Euler(rot);
 							obj_balance.transform.localRotation = rot5 ;
 
-							StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "toto" + n , 0.791f, 0.804f , xx * deltaTime ,true) );
+							StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "toto" + n , 0.791f, 0.804f , vt * delta ,true) );
 
-							xx -= 0.8f ;
+							vt -= 0.8f ;
 							rot.z += 100 ;
 
 						}
@@ -258,9 +258,9 @@ public class LittleMarket_big_dedant : MonoBehaviour {
 							Quaternion rot6 = Quaternion.Euler(rot);
 							obj_balance.transform.localRotation = rot6 ;
 
-							StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "toto" + n , 0.791f, 0.804f , xx * deltaTime ,true) );
+							StartCoroutine(LittleMarket_tools2.MoveSpriteXY( "toto" + n , 0.791f, 0.804f , vt * delta ,true) );
 
-							xx -= 0.8f ;
+							vt -= 0.8f ;
 							rot.z += 100 ;
 						}
 						LittleMarket_tools2.Modifie_liste ( MyProject.Common2.LittleMarket_globales2.id ) ;

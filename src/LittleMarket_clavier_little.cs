@@ -49,9 +49,9 @@ public class LittleMarket_clavier_little : MonoBehaviour
 
 	private void Update_Texte()
 	{
-		GameObject gameObject = GameObject.Find("texte_name_little");
-		gameObject.GetComponent<tk2dTextMesh>().text = LittleMarket_globales2.name_player;
-		gameObject.GetComponent<tk2dTextMesh>().Commit();
+		GameObject objt = GameObject.Find("texte_name_little");
+		objt.GetComponent<tk2dTextMesh>().text = LittleMarket_globales2.name_player;
+		objt.GetComponent<tk2dTextMesh>().Commit();
 	}
 
 	private void gere_clavier()

@@ -25,8 +25,8 @@ public class LittleMarket_collision_liste : MonoBehaviour
 
 	private void Update()
 	{
-		int num = LittleMarket_globales2.premiere;
-		int num2 = 0;
+		int pointer = LittleMarket_globales2.premiere;
+		int trouve = 0;
 		if (LittleMarket_globales2.Mode_Game == 0)
 		{
 			return;
@@ -57,29 +57,29 @@ public class LittleMarket_collision_liste : MonoBehaviour
 				// list.
 				while (true)
 				{
-					if (LittleMarket_globales2.str[num].id >= 0 && LittleMarket_globales2.str[num].sub_name == name)
+					if (LittleMarket_globales2.str[pointer].id >= 0 && LittleMarket_globales2.str[pointer].sub_name == name)
 					{
-						num2 = 1;
+						trouve = 1;
 						break;
 					}
-					num = LittleMarket_globales2.str[num].apres;
-					if (num < 0)
+					pointer = LittleMarket_globales2.str[pointer].apres;
+					if (pointer < 0)
 					{
 						break;
 					}
 				}
-				if (num2 == 0)
+				if (trouve == 0)
 				{
 					return;
 				}
 				// Weight in grams: 2 kg 300 g gives 2300.
-				poids = LittleMarket_globales2.str[num].poidskilos * 1000L;
-				poids += LittleMarket_globales2.str[num].poidsgrammes;
-				if (!LittleMarket_globales2.str[num].unite)
+				poids = LittleMarket_globales2.str[pointer].poidskilos * 1000L;
+				poids += LittleMarket_globales2.str[pointer].poidsgrammes;
+				if (!LittleMarket_globales2.str[pointer].unite)
 				{
 					pick = 1;
 				}
-				LittleMarket_tools2.Play_marchandise_id(LittleMarket_globales2.str[num].id);
+				LittleMarket_tools2.Play_marchandise_id(LittleMarket_globales2.str[pointer].id);
 			}
 		}
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MyProject.Common2;
-using System;
 
 /// <summary>
 /// Removes the clicked item from the linked shopping list and subtracts its price from the three
@@ -18,15 +17,15 @@ public class LittleMarket_croixliste : MonoBehaviour
 
     void Update()
     {
-		Int32 pointer;
+		int pointer;
         RaycastHit hit;
-        Int32 tro;
+        int trouve;
         Ray ray;
 		GameObject objet;
-		String truc;
+		string nom;
 
 		pointer = LittleMarket_globales2.premiere;
-		tro = 0;
+		trouve = 0;
 		if (LittleMarket_globales2.Mode_Game > 0) return;
         if (Input.GetMouseButtonUp(0))
         {   
@@ -35,7 +34,7 @@ public class LittleMarket_croixliste : MonoBehaviour
             if (GetComponent<Collider>().Raycast(ray, out hit, 100000000.0f))
             {
 			    objet = base.gameObject;
-				truc = objet.name;
+				nom = objet.name;
 			   	// Walks the list from premiere along apres links; a negative link ends the list,
 			   	// so premiere must point to a valid entry.
 			   	for(;;)
@@ -43,9 +42,9 @@ public class LittleMarket_croixliste : MonoBehaviour
 					// A negative id marks an entry that is skipped during the search.
 					if (LittleMarket_globales2.str [pointer].id >= 0)
 					{
-   				    	if (LittleMarket_globales2.str[pointer].Name == truc)
+   				    	if (LittleMarket_globales2.str[pointer].Name == nom)
 						{
-							tro = 1;
+							trouve = 1;
 							break;
 						}
 					}
@@ -53,7 +52,7 @@ public class LittleMarket_croixliste : MonoBehaviour
 					if (pointer < 0) break;
 				}
 				// No live entry matches this object's name, so the totals are left untouched.
-				if (tro == 0) return;
+				if (trouve == 0) return;
 				LittleMarket_Helper.SetVisible(objet, false);
                 Vector3 pos = objet.transform.localPosition;
                 // Moving the hidden cross to x 2, y 2 keeps it away from later clicks.
@@ -68,8 +67,8 @@ public class LittleMarket_croixliste : MonoBehaviour
                 LittleMarket_globales2.prix_a_payer = (float)Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
                 LittleMarket_globales2.prix_marchandises = (float)Mathf.Round(LittleMarket_globales2.prix_marchandises * 100f) / 100f;
                 LittleMarket_globales2.prix_liste = (float)Mathf.Round(LittleMarket_globales2.prix_liste * 100f) / 100f;
-                LittleMarket_tools2.Change_Texte("prixcaisse", LittleMarket_globales2.prix_a_payer, LittleMarket_tools2.monaie[LittleMarket_globales2.language], String.Empty);
-                LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], String.Empty);
+                LittleMarket_tools2.Change_Texte("prixcaisse", LittleMarket_globales2.prix_a_payer, LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);
+                LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);
                 LittleMarket_tools2.Change_Texte("Textprix", LittleMarket_globales2.prix_liste, LittleMarket_tools2.monaie[LittleMarket_globales2.language] + "----", "----");
 				// The entry is deleted only after its price has been read through pointer.
 				LittleMarket_tools2.del_str (pointer);

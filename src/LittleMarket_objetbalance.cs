@@ -33,8 +33,8 @@ public class LittleMarket_objetbalance : MonoBehaviour
 		GameObject obj2;
 		GameObject obj_up=gameObject;
 		Vector3 pos;
-		Vector3 essai=new Vector3();
-		Quaternion quater=new Quaternion();
+		Vector3 echelle=new Vector3();
+		Quaternion rotation=new Quaternion();
 		Vector3 eulers;
 		int rang;
 
@@ -116,13 +116,13 @@ public class LittleMarket_objetbalance : MonoBehaviour
 							// Destroy takes effect at the end of the frame, so the rest of this
 							// branch still runs.
 							Destroy(obj_up);
-							essai.x = LittleMarket_tools2.targetbalance[rang*5+2];
-							essai.y = essai.x;
-							essai.z = 0;
+							echelle.x = LittleMarket_tools2.targetbalance[rang*5+2];
+							echelle.y = echelle.x;
+							echelle.z = 0;
 							eulers.x=0;
 							eulers.y=0;
 							eulers.z=LittleMarket_tools2.targetbalance[rang*5+3];
-							quater = Quaternion.Euler(eulers);
+							rotation = Quaternion.Euler(eulers);
 
 							pos.x = GameObject.Find("posfruits"+rang).transform.position.x;
 							pos.y = GameObject.Find("posfruits"+rang).transform.position.y;
@@ -132,8 +132,8 @@ public class LittleMarket_objetbalance : MonoBehaviour
 							// item uses -6.1.
 							pos.z=-14;
 							obj2.transform.localPosition=pos;
-							obj2.transform.localScale = essai;
-							obj2.transform.localRotation = quater;
+							obj2.transform.localScale = echelle;
+							obj2.transform.localRotation = rotation;
 
 							obj=GameObject.Find("ancrage_fruits");
 							obj2.name="fruits_"+rang;

@@ -96,7 +96,7 @@ public class LittleMarket_panier : MonoBehaviour
 		tk2dTextMesh mesh;
 		tk2dSprite sprite;
 		GameObject obj;
-	    Color colbidon;
+	    Color colort;
 
 		// With no views left, the list is still shown, but everything in it is cleared.
 		if(MyProject.Common2.LittleMarket_globales2.nbliste == 0)
@@ -120,12 +120,12 @@ public class LittleMarket_panier : MonoBehaviour
 			LittleMarket_Helper.SetVisible(obj, false);
 		}
 		mesh = obj.GetComponent<tk2dTextMesh>();
-		colbidon = mesh.color;
+		colort = mesh.color;
 		// Indexes use nbliste after the decrement, so 0 gives black text and the ghost icon.
-		colbidon.r = color_texte[MyProject.Common2.LittleMarket_globales2.nbliste*3];
-		colbidon.g = color_texte[MyProject.Common2.LittleMarket_globales2.nbliste*3+1];
-		colbidon.b = color_texte[MyProject.Common2.LittleMarket_globales2.nbliste*3+2];
-		mesh.color = colbidon;
+		colort.r = color_texte[MyProject.Common2.LittleMarket_globales2.nbliste*3];
+		colort.g = color_texte[MyProject.Common2.LittleMarket_globales2.nbliste*3+1];
+		colort.b = color_texte[MyProject.Common2.LittleMarket_globales2.nbliste*3+2];
+		mesh.color = colort;
 		obj = GameObject.Find("iconeliste");
 		sprite = obj.GetComponent<tk2dSprite>();
 		sprite.SetSprite(names_icones_liste[MyProject.Common2.LittleMarket_globales2.nbliste]);
