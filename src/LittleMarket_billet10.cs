@@ -82,13 +82,13 @@ public class LittleMarket_billet10 : MonoBehaviour {
 						{
 							indexp++ ;
 							MyProject.Common2.LittleMarket_globales2.indexp10++ ;
-							Vector3 poss = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition ;
+							Vector3 poss = MyProject.Common2.LittleMarket_globales2.p1000[MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition ;
 							poss.x = LittleMarket_tools2.target10[(int)indexp*2+0] ;
 							poss.y = LittleMarket_tools2.target10[(int)indexp*2+1] ;
 							
-							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition = poss ;
+							MyProject.Common2.LittleMarket_globales2.p1000[MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition = poss ;
 							
-							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.parent = GameObject.Find("bras").transform ;
+							MyProject.Common2.LittleMarket_globales2.p1000[MyProject.Common2.LittleMarket_globales2.indexp10].transform.parent = GameObject.Find("bras").transform ;
 							
 						}
 						else
@@ -157,11 +157,11 @@ public class LittleMarket_billet10 : MonoBehaviour {
 		// With more than five notes the top visible sprite (slot 4) stands for all the extra ones.
 		if ( MyProject.Common2.LittleMarket_globales2.indexp10 < 5 )
 		{
-			billetmain = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10] ;
+			billetmain = MyProject.Common2.LittleMarket_globales2.p1000[MyProject.Common2.LittleMarket_globales2.indexp10] ;
 		}
 		else
 		{
-			billetmain = MyProject.Common2.LittleMarket_globales2.p1000[(int)4] ;
+			billetmain = MyProject.Common2.LittleMarket_globales2.p1000[4] ;
 		}
 		
 		if ( mypickup == -1 )
@@ -201,7 +201,7 @@ public class LittleMarket_billet10 : MonoBehaviour {
 					}
 					else
 					{
-						StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj( MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10] ,-4 , -4 ,96.0f*delta , false ) );
+						StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj( MyProject.Common2.LittleMarket_globales2.p1000[MyProject.Common2.LittleMarket_globales2.indexp10] ,-4 , -4 ,96.0f*delta , false ) );
 						MyProject.Common2.LittleMarket_globales2.indexp10-- ;
 					}
 				}
@@ -231,13 +231,13 @@ public class LittleMarket_billet10 : MonoBehaviour {
 						{
 							indexp++ ;
 							MyProject.Common2.LittleMarket_globales2.indexp10++ ;
-							Vector3 poss = MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition ;
+							Vector3 poss = MyProject.Common2.LittleMarket_globales2.p1000[MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition ;
 							poss.x = LittleMarket_tools2.target10[(int)indexp*2+0] ;
 							poss.y = LittleMarket_tools2.target10[(int)indexp*2+1] ;
 							
-							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition = poss ;
+							MyProject.Common2.LittleMarket_globales2.p1000[MyProject.Common2.LittleMarket_globales2.indexp10].transform.localPosition = poss ;
 							
-							MyProject.Common2.LittleMarket_globales2.p1000[(int)MyProject.Common2.LittleMarket_globales2.indexp10].transform.parent = GameObject.Find("bras").transform ;
+							MyProject.Common2.LittleMarket_globales2.p1000[MyProject.Common2.LittleMarket_globales2.indexp10].transform.parent = GameObject.Find("bras").transform ;
 							
 						}
 						else

@@ -311,7 +311,7 @@ public class LittleMarket_billet20 : MonoBehaviour
 		}
 		if (time != 0)
 		{
-			yield return new WaitForSeconds((float)time);
+			yield return new WaitForSeconds(time);
 		}
 		StartCoroutine(Bulle_off());
 		yield break;

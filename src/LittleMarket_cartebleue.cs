@@ -153,7 +153,7 @@ public class LittleMarket_cartebleue : MonoBehaviour
 		}
 		if (time != 0)
 		{
-			yield return new WaitForSeconds((float)time);
+			yield return new WaitForSeconds(time);
 		}
 		StartCoroutine(Bulle_off());
 		yield break;

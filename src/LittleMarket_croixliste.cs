@@ -64,9 +64,9 @@ public class LittleMarket_croixliste : MonoBehaviour
                 LittleMarket_globales2.prix_marchandises -= LittleMarket_globales2.str[pointer].prix;
                 // Rounding to cents stops float drift from repeated subtractions, e.g. 12.3499998
                 // becomes 12.35.
-                LittleMarket_globales2.prix_a_payer = (float)Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
-                LittleMarket_globales2.prix_marchandises = (float)Mathf.Round(LittleMarket_globales2.prix_marchandises * 100f) / 100f;
-                LittleMarket_globales2.prix_liste = (float)Mathf.Round(LittleMarket_globales2.prix_liste * 100f) / 100f;
+                LittleMarket_globales2.prix_a_payer = Mathf.Round(LittleMarket_globales2.prix_a_payer * 100f) / 100f;
+                LittleMarket_globales2.prix_marchandises = Mathf.Round(LittleMarket_globales2.prix_marchandises * 100f) / 100f;
+                LittleMarket_globales2.prix_liste = Mathf.Round(LittleMarket_globales2.prix_liste * 100f) / 100f;
                 LittleMarket_tools2.Change_Texte("prixcaisse", LittleMarket_globales2.prix_a_payer, LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);
                 LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);
                 LittleMarket_tools2.Change_Texte("Textprix", LittleMarket_globales2.prix_liste, LittleMarket_tools2.monaie[LittleMarket_globales2.language] + "----", "----");

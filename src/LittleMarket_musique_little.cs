@@ -21,12 +21,12 @@ public class LittleMarket_musique_little : MonoBehaviour
 		{
 			case 0 :
 				// avec son
-				LittleMarket_tools2.Place_objet("musique_non",( float )3.0,( float )3.0);
+				LittleMarket_tools2.Place_objet("musique_non",3f,3f);
 				LittleMarket_tools2.Play_musique(0);
 				break;
 			case 1 :
 				// sans son
-				LittleMarket_tools2.Place_objet("musique_non",(float)1.085,(float)0.328);
+				LittleMarket_tools2.Place_objet("musique_non",1.085f,0.328f);
 				LittleMarket_tools2.Stop_musique();
 				break;
 		}
@@ -53,13 +53,13 @@ public class LittleMarket_musique_little : MonoBehaviour
 					case 0 :
 						// avec son
 						LittleMarket_tools2.Play_sfx("clic_sfx");
-						LittleMarket_tools2.Place_objet("musique_non",( float )3.0,( float )3.0);
+						LittleMarket_tools2.Place_objet("musique_non",3f,3f);
 						LittleMarket_tools2.Play_musique(0);
 						break;
 					case 1 :
 						// sans son
 						LittleMarket_tools2.Play_sfx("clic_sfx");
-						LittleMarket_tools2.Place_objet("musique_non",(float)1.085,(float)0.328);
+						LittleMarket_tools2.Place_objet("musique_non",1.085f,0.328f);
 						LittleMarket_tools2.Stop_musique();
 						break;
 				}

@@ -126,7 +126,7 @@ public class LittleMarket_objetbalance : MonoBehaviour
 
 							pos.x = GameObject.Find("posfruits"+rang).transform.position.x;
 							pos.y = GameObject.Find("posfruits"+rang).transform.position.y;
-							obj2 = (GameObject)Instantiate(MyProject.Common2.LittleMarket_globales2.pickitems_sansombre[MyProject.Common2.LittleMarket_globales2.balance]);
+							obj2 = Instantiate(MyProject.Common2.LittleMarket_globales2.pickitems_sansombre[MyProject.Common2.LittleMarket_globales2.balance]);
 							obj2.GetComponent<LittleMarket_objetbalance>().id=rang;
 							// z -14 places the copy in front of the scale artwork; the dragged
 							// item uses -6.1.
@@ -229,7 +229,7 @@ public class LittleMarket_objetbalance : MonoBehaviour
 		{
 			if(color.a > target)
 			{
-				color.a = color.a - (float)(0.08);
+				color.a = color.a - 0.08f;
 				if(color.a < target)
 				{
 					color.a = target;		
@@ -237,7 +237,7 @@ public class LittleMarket_objetbalance : MonoBehaviour
 			}
 			else
 			{
-				color.a = color.a + (float)(0.08);
+				color.a = color.a + 0.08f;
 				if(color.a > target)
 				{
 					color.a = target;		
@@ -248,12 +248,12 @@ public class LittleMarket_objetbalance : MonoBehaviour
 			textmesh.color = colort;
 			textmesh.Commit();
 
-			yield return new WaitForSeconds((float)(0.03));
+			yield return new WaitForSeconds(0.03f);
 		}
 
 		if(time != 0)
 		{
-			yield return new WaitForSeconds((float)(time));
+			yield return new WaitForSeconds(time);
 		}
 		StartCoroutine(Bulle_off());
 
@@ -279,7 +279,7 @@ public class LittleMarket_objetbalance : MonoBehaviour
 		{
 			if(color.a > target)
 			{
-				color.a = color.a - (float)(0.04);
+				color.a = color.a - 0.04f;
 				if(color.a < target)
 				{
 					color.a = target;		
@@ -287,7 +287,7 @@ public class LittleMarket_objetbalance : MonoBehaviour
 			}
 			else
 			{
-				color.a = color.a + (float)(0.04);
+				color.a = color.a + 0.04f;
 				if(color.a > target)
 				{
 					color.a = target;		
@@ -298,7 +298,7 @@ public class LittleMarket_objetbalance : MonoBehaviour
 			textmesh.color = colort;
 			textmesh.Commit();
 
-			yield return new WaitForSeconds((float)(0.03));
+			yield return new WaitForSeconds(0.03f);
 		}
 
 		// Clears test_monnaie only after the bubble has fully faded out.

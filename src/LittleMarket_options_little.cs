@@ -59,7 +59,7 @@ public class LittleMarket_options_little : MonoBehaviour
 		// Scaling by deltaTime*60 keeps the spin at 2 degrees per frame at 60 fps, whatever the
 		// frame rate.
 		float delta = Time.deltaTime * 60;
-		rotate.z -= (float)(2.0 * delta);
+		rotate.z -= 2f * delta;
 		// The spin runs before the checks below, so it keeps turning while input is blocked.
 		Quaternion eulers = Quaternion.Euler(rotate);
 		objthis.transform.localRotation= eulers;
@@ -84,7 +84,7 @@ public class LittleMarket_options_little : MonoBehaviour
 			if(GetComponent<Collider>().Raycast(ray, out hitInfo, 1E+08f ))
 			{
 				LittleMarket_tools2.Play_sfx("clic_sfx");
-				StartCoroutine(LittleMarket_fade_sub_menu.Fade((float)0.5,(float)0 ));
+				StartCoroutine(LittleMarket_fade_sub_menu.Fade(0.5f, 0f));
 
 				// move=1 blocks the other buttons until the menu slide clears it.
 				MyProject.Common2.LittleMarket_globales2.move=1;

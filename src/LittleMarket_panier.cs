@@ -70,15 +70,15 @@ public class LittleMarket_panier : MonoBehaviour
 				{
 					// A forced list is placed directly at its open position: -0.244 + -1.157 =
 					// -1.401, the end of the animated slide.
-					LittleMarket_tools2.Place_objet("listegauche",( float )-1.401, ( float )-0.013);
+					LittleMarket_tools2.Place_objet("listegauche",-1.401f, -0.013f);
 					MyProject.Common2.LittleMarket_globales2.force_lister = 0;
 				}
 				else
 				{
-					LittleMarket_tools2.Place_objet("listegauche",(float)-0.244, (float)-0.013);
-					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("listegauche",(float)(-1.157),(float)(0.0),24.0f*delta));
+					LittleMarket_tools2.Place_objet("listegauche",-0.244f, -0.013f);
+					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("listegauche",-1.157f,0f,24.0f*delta));
 					LittleMarket_tools2.Play_sfx("pop_up_sfx");
-					StartCoroutine(LittleMarket_fade2.Fade((float)(0.7),(int)(1) ));
+					StartCoroutine(LittleMarket_fade2.Fade(0.7f, 1));
 				}
 				MyProject.Common2.LittleMarket_globales2.liste = 1;
 

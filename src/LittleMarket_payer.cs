@@ -39,7 +39,7 @@ public class LittleMarket_payer : MonoBehaviour
 				switch(nb_touch)
 				{
 					case 1 :
-						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("payer",(float)(-0.1),(float)(0.0),16.0f*delta));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("payer",-0.1f,0f,16.0f*delta));
 						LittleMarket_tools2.Play_sfx("clic_sfx");
 						break;
 					case 2 :
@@ -47,10 +47,10 @@ public class LittleMarket_payer : MonoBehaviour
 						// 1 and only nudges again.
 						if(MyProject.Common2.LittleMarket_globales2.fl_payer == 1)
 							return;
-						StartCoroutine(LittleMarket_fade2.Fade((float)(0.7),(int)(1) ));
+						StartCoroutine(LittleMarket_fade2.Fade(0.7f, 1));
 
-						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("mainouverte",(float)(1.78),(float)(0.0),24.0f*delta));
-						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("portemonaie",(float)(-1.08),(float)(0.0),24.0f*delta));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("mainouverte",1.78f,0f,24.0f*delta));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("portemonaie",-1.08f,0f,24.0f*delta));
 
 						LittleMarket_tools2.Change_Sprites_Position("panierback","icone_porte_monnaie");
 
@@ -63,13 +63,13 @@ public class LittleMarket_payer : MonoBehaviour
 
 						// on tire la tirette balance
 
-						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance",(float)(-1.65),(float)(0.0),16.0f*delta));
+						StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance",-1.65f,0f,16.0f*delta));
 						// on donne les billets de la caisse
 						LittleMarket_tools2.InitCaisse();
 						// Only mode 1 brings in the bank card.
 						if(MyProject.Common2.LittleMarket_globales2.Mode_Game == 1)
 						{
-							StartCoroutine(LittleMarket_tools2.MoveSpriteXY("cartebleue",(float)0.439,(float)-0.873,16.0f*delta,true,false));
+							StartCoroutine(LittleMarket_tools2.MoveSpriteXY("cartebleue",0.439f,-0.873f,16.0f*delta,true,false));
 						}
 
 

@@ -37,12 +37,12 @@ public class LittleMarket_payerliste : MonoBehaviour
 				if(MyProject.Common2.LittleMarket_globales2.fl_payer == 1)
 					return;
 				// +1.157 reverses the list's opening slide of -1.157.
-				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("listegauche",(float)(1.157),(float)(0.0),24.0f*delta));
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("listegauche",1.157f,0f,24.0f*delta));
 				LittleMarket_tools2.Play_sfx("pop_up_sfx");
 				Dalberix.chocoPub.GetInstance().Banner_Show(Dalberix.eChocoPub_BannerPosition.BOTTOMLEFT);
 
-				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("mainouverte",(float)(1.78),(float)(0.0),24.0f*delta));
-				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("portemonaie",(float)(-1.08),(float)(0.0),24.0f*delta));
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("mainouverte",1.78f,0f,24.0f*delta));
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("portemonaie",-1.08f,0f,24.0f*delta));
 
 				LittleMarket_tools2.Change_Sprites_Position("panierback","icone_porte_monnaie");
 
@@ -54,12 +54,12 @@ LittleMarket_tools2.Play_sfx("sfx_coin_purse");
 
 				// on tire la tirette balance
 
-				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance",(float)(-1.65),(float)(0.0),16.0f*delta));
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance",-1.65f,0f,16.0f*delta));
 				// on donne les billets de la caisse
 				LittleMarket_tools2.InitCaisse();
 				if(MyProject.Common2.LittleMarket_globales2.Mode_Game == 1)
 				{
-					StartCoroutine(LittleMarket_tools2.MoveSpriteXY("cartebleue",(float)0.439,(float)-0.873,16.0f*delta,true,false));
+					StartCoroutine(LittleMarket_tools2.MoveSpriteXY("cartebleue",0.439f,-0.873f,16.0f*delta,true,false));
 				}
 
 				MyProject.Common2.LittleMarket_globales2.fl_payer = 1;

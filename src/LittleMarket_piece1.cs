@@ -78,14 +78,14 @@ public class LittleMarket_piece1 : MonoBehaviour
                         i++;
                         LittleMarket_globales2.indexp1++;
                         
-                        Vector3 poss = LittleMarket_globales2.p100[(int)(LittleMarket_globales2.indexp1)].transform.localPosition;
+                        Vector3 poss = LittleMarket_globales2.p100[LittleMarket_globales2.indexp1].transform.localPosition;
                         // target1 holds x,y pairs per slot, so slot 2 reads target1[4] and
                         // target1[5].
                         poss.x = LittleMarket_tools2.target1[(int)i * 2];
                         poss.y = LittleMarket_tools2.target1[(int)i * 2 + 1];
-                        LittleMarket_globales2.p100[(int)(LittleMarket_globales2.indexp1)].transform.localPosition = poss;
+                        LittleMarket_globales2.p100[LittleMarket_globales2.indexp1].transform.localPosition = poss;
                         // Parenting the slot coin to "bras" makes it move with the arm.
-                        LittleMarket_globales2.p100[(int)(LittleMarket_globales2.indexp1)].transform.parent = GameObject.Find("bras").transform;
+                        LittleMarket_globales2.p100[LittleMarket_globales2.indexp1].transform.parent = GameObject.Find("bras").transform;
                     }
                     else
                     {
@@ -94,9 +94,9 @@ public class LittleMarket_piece1 : MonoBehaviour
                     
                     LittleMarket_globales2.fl_test = 0;
                     LittleMarket_globales2.totaldollars += 1;
-                    LittleMarket_tools2.Change_Texte("totaldollars", ((float)LittleMarket_globales2.totaldollars), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                    LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                     LittleMarket_globales2.prix_marchandises -= 1;
-                    LittleMarket_tools2.Change_Texte("prixmarchandises", ((float)LittleMarket_globales2.prix_marchandises), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                    LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                     // The drag sprite always goes back to the pile position after a drop.
                     LittleMarket_tools2.Place_objet("piece1p", 4, 4);
                 }
@@ -123,7 +123,7 @@ public class LittleMarket_piece1 : MonoBehaviour
         Vector3 v3;
         float width = Screen.width;
         float height = Screen.height;
-        float aspect = ((float)width) / ((float)height);
+        float aspect = width / height;
 
         x -= (width / 2);
         y -= (height / 2);
@@ -159,7 +159,7 @@ public class LittleMarket_piece1 : MonoBehaviour
         // all of them.
         if (LittleMarket_globales2.indexp1 < 5)
         {
-            piecemain = LittleMarket_globales2.p100[(int)LittleMarket_globales2.indexp1];
+            piecemain = LittleMarket_globales2.p100[LittleMarket_globales2.indexp1];
         }
         else
         {
@@ -190,9 +190,9 @@ public class LittleMarket_piece1 : MonoBehaviour
                         // The total and the price shown are changed as soon as the coin is lifted,
                         // and both are restored if it is dropped back into the hand.
                         LittleMarket_globales2.totaldollars -= 1;
-                        LittleMarket_tools2.Change_Texte("totaldollars", ((float)LittleMarket_globales2.totaldollars), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                        LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                         LittleMarket_globales2.prix_marchandises +=1;
-                        LittleMarket_tools2.Change_Texte("prixmarchandises", ((float)LittleMarket_globales2.prix_marchandises), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");                    
+                        LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");                    
                         mypickup = 1;
                         SetPosition(Input.mousePosition.x, Input.mousePosition.y);
                         // Counted coins above slot 4 have no sprite, so the index only goes down.
@@ -202,7 +202,7 @@ public class LittleMarket_piece1 : MonoBehaviour
                         }
                         else
                         {
-                            StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(LittleMarket_globales2.p100[(int)LittleMarket_globales2.indexp1], -4, -4, (96 * delta), false, false));
+                            StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(LittleMarket_globales2.p100[LittleMarket_globales2.indexp1], -4, -4, (96 * delta), false, false));
                             LittleMarket_globales2.indexp1--;
                         }
                     }
@@ -229,11 +229,11 @@ public class LittleMarket_piece1 : MonoBehaviour
                         i++;
                         LittleMarket_globales2.indexp1++;
 
-                        Vector3 poss = LittleMarket_globales2.p100[(int)(LittleMarket_globales2.indexp1)].transform.localPosition;
+                        Vector3 poss = LittleMarket_globales2.p100[LittleMarket_globales2.indexp1].transform.localPosition;
                         poss.x = LittleMarket_tools2.target1[(int)i * 2];
                         poss.y = LittleMarket_tools2.target1[(int)i * 2 + 1];
-                        LittleMarket_globales2.p100[(int)LittleMarket_globales2.indexp1].transform.localPosition = poss;
-                        LittleMarket_globales2.p100[(int)LittleMarket_globales2.indexp1].transform.parent = GameObject.Find("bras").transform;
+                        LittleMarket_globales2.p100[LittleMarket_globales2.indexp1].transform.localPosition = poss;
+                        LittleMarket_globales2.p100[LittleMarket_globales2.indexp1].transform.parent = GameObject.Find("bras").transform;
                     }
                     else
                     {
@@ -241,9 +241,9 @@ public class LittleMarket_piece1 : MonoBehaviour
                     }
                     LittleMarket_globales2.fl_test = 0;
                     LittleMarket_globales2.totaldollars += 1;
-                    LittleMarket_tools2.Change_Texte("totaldollars", ((float)LittleMarket_globales2.totaldollars), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                    LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                     LittleMarket_globales2.prix_marchandises -= 1;
-                    LittleMarket_tools2.Change_Texte("prixmarchandises", ((float)LittleMarket_globales2.prix_marchandises), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                    LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                     LittleMarket_tools2.Place_objet("piece1p", 4, 4);
                 }
                 else

@@ -70,12 +70,12 @@ public class LittleMarket_piece10 : MonoBehaviour
                     {
                         i++;
                         LittleMarket_globales2.indexp010++;
-                        Vector3 poss = LittleMarket_globales2.p010[(int)(LittleMarket_globales2.indexp010)].transform.localPosition;
+                        Vector3 poss = LittleMarket_globales2.p010[LittleMarket_globales2.indexp010].transform.localPosition;
                         // target010 stores x,y pairs, so slot i uses entries 2i and 2i+1.
                         poss.x = LittleMarket_tools2.target010[(int)i * 2];
                         poss.y = LittleMarket_tools2.target010[(int)i * 2 + 1];
-                        LittleMarket_globales2.p010[(int)(LittleMarket_globales2.indexp010)].transform.localPosition = poss;
-                        LittleMarket_globales2.p010[(int)(LittleMarket_globales2.indexp010)].transform.parent = GameObject.Find("bras").transform;
+                        LittleMarket_globales2.p010[LittleMarket_globales2.indexp010].transform.localPosition = poss;
+                        LittleMarket_globales2.p010[LittleMarket_globales2.indexp010].transform.parent = GameObject.Find("bras").transform;
                     }
                     else
                     {
@@ -88,9 +88,9 @@ public class LittleMarket_piece10 : MonoBehaviour
                     // Repeated float steps of 0.1 drift away from exact values; verif_depasse
                     // rounds to cents before it compares.
                     LittleMarket_globales2.totaldollars += .1f;
-                    LittleMarket_tools2.Change_Texte("totaldollars", ((float)LittleMarket_globales2.totaldollars), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                    LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                     LittleMarket_globales2.prix_marchandises -= .1f;
-                    LittleMarket_tools2.Change_Texte("prixmarchandises", ((float)LittleMarket_globales2.prix_marchandises), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                    LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                     LittleMarket_tools2.Place_objet("piece10p", 4, 4);
                 }
                 else
@@ -115,7 +115,7 @@ public class LittleMarket_piece10 : MonoBehaviour
         Vector3 v3;
         float width = Screen.width;
         float height = Screen.height;
-        float aspect = ((float)width) / ((float)height);
+        float aspect = width / height;
 
         x -= (width / 2);
         y -= (height / 2);
@@ -143,7 +143,7 @@ public class LittleMarket_piece10 : MonoBehaviour
         // Indices above 4 are counted-only coins, and the sprite at slot 4 represents them.
         if (LittleMarket_globales2.indexp010 < 5)
         {
-            piecemain = LittleMarket_globales2.p010[(int)LittleMarket_globales2.indexp010];
+            piecemain = LittleMarket_globales2.p010[LittleMarket_globales2.indexp010];
         }
         else
         {
@@ -173,9 +173,9 @@ public class LittleMarket_piece10 : MonoBehaviour
                         // The take-back is booked at pick-up time; dropping outside the hand
                         // leaves it taken back.
                         LittleMarket_globales2.totaldollars -= 0.1f;
-                        LittleMarket_tools2.Change_Texte("totaldollars", ((float)LittleMarket_globales2.totaldollars), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                        LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                         LittleMarket_globales2.prix_marchandises += 0.1f;
-                        LittleMarket_tools2.Change_Texte("prixmarchandises", ((float)LittleMarket_globales2.prix_marchandises), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");                    
+                        LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");                    
                         mypickup = 1;
                         SetPosition(Input.mousePosition.x, Input.mousePosition.y);
                         if (LittleMarket_globales2.indexp010 > 4)
@@ -184,7 +184,7 @@ public class LittleMarket_piece10 : MonoBehaviour
                         }
                         else
                         {
-                            StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(LittleMarket_globales2.p010[(int)LittleMarket_globales2.indexp010], -4, -4, 96, false, false));
+                            StartCoroutine(LittleMarket_tools2.MoveSpriteXY_obj(LittleMarket_globales2.p010[LittleMarket_globales2.indexp010], -4, -4, 96, false, false));
                             LittleMarket_globales2.indexp010--;
                         }
                     }
@@ -210,11 +210,11 @@ public class LittleMarket_piece10 : MonoBehaviour
                     {
                         i++;
                         LittleMarket_globales2.indexp010++;
-                        Vector3 poss = LittleMarket_globales2.p010[(int)LittleMarket_globales2.indexp010].transform.localPosition;
+                        Vector3 poss = LittleMarket_globales2.p010[LittleMarket_globales2.indexp010].transform.localPosition;
                         poss.x = LittleMarket_tools2.target010[(int)i * 2];
                         poss.y = LittleMarket_tools2.target010[(int)i * 2 + 1];
-                        LittleMarket_globales2.p010[(int)LittleMarket_globales2.indexp010].transform.localPosition = poss;
-                        LittleMarket_globales2.p010[(int)LittleMarket_globales2.indexp010].transform.parent = GameObject.Find("bras").transform;
+                        LittleMarket_globales2.p010[LittleMarket_globales2.indexp010].transform.localPosition = poss;
+                        LittleMarket_globales2.p010[LittleMarket_globales2.indexp010].transform.parent = GameObject.Find("bras").transform;
                     }
                     else
                     {
@@ -223,9 +223,9 @@ public class LittleMarket_piece10 : MonoBehaviour
                     }
                     LittleMarket_globales2.fl_test = 0;
                     LittleMarket_globales2.totaldollars += 0.1f;
-                    LittleMarket_tools2.Change_Texte("totaldollars", ((float)LittleMarket_globales2.totaldollars), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                    LittleMarket_tools2.Change_Texte("totaldollars", LittleMarket_globales2.totaldollars, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                     LittleMarket_globales2.prix_marchandises -= 0.1f;
-                    LittleMarket_tools2.Change_Texte("prixmarchandises", ((float)LittleMarket_globales2.prix_marchandises), LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
+                    LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises, LittleMarket_tools2.monaie[LittleMarket_globales2.language], "");
                     LittleMarket_tools2.Place_objet("piece10p", 4, 4);
                 }
                 else
