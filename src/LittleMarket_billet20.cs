@@ -314,7 +314,6 @@ public class LittleMarket_billet20 : MonoBehaviour
 			yield return new WaitForSeconds(time);
 		}
 		StartCoroutine(Bulle_off());
-		yield break;
 	}
 
 	/// <summary>
@@ -357,7 +356,6 @@ public class LittleMarket_billet20 : MonoBehaviour
 			yield return new WaitForSeconds(0.03f);
 		}
 		LittleMarket_globales2.test_monnaie = 0;
-		yield break;
 	}
 
 	/// <summary>

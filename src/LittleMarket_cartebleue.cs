@@ -86,10 +86,10 @@ public class LittleMarket_cartebleue : MonoBehaviour
 	/// </summary>
 	private void paye_en_carte()
 	{
-		string textWithKey = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
+		string aurevoir = LittleMarket_languagetreatment.GetTextWithKey("SELLER_payment_bye");
 		LittleMarket_globales2.gagne = 1;
 		LittleMarket_globales2.test_monnaie = 1;
-		StartCoroutine(Bulle_on(textWithKey, 2));
+		StartCoroutine(Bulle_on(aurevoir, 2));
 		StartCoroutine(LittleMarket_tools2.MoveSpriteXY("cartebleue", 0.46f, -1.725f, 25600f, false, false));
 		Rammasse_argent();
 		LittleMarket_tools2.Play_sfx("sfx_new");
@@ -156,7 +156,6 @@ public class LittleMarket_cartebleue : MonoBehaviour
 			yield return new WaitForSeconds(time);
 		}
 		StartCoroutine(Bulle_off());
-		yield break;
 	}
 
 	/// <summary>
@@ -199,6 +198,5 @@ public class LittleMarket_cartebleue : MonoBehaviour
 			yield return new WaitForSeconds(0.03f);
 		}
 		LittleMarket_globales2.test_monnaie = 0;
-		yield break;
 	}
 }

@@ -23,8 +23,7 @@ public class LittleMarket_fade2 : MonoBehaviour
     /// </summary>
     public static IEnumerator Fade(float target, int mode)
     {
-        GameObject obj;
-        obj = GameObject.Find("spritefade");
+        GameObject obj = GameObject.Find("spritefade");
 
         tk2dSprite sprt = obj.GetComponent<tk2dSprite>();
         Color color = sprt.color;

@@ -23,8 +23,7 @@ public class LittleMarket_fade_general2 : MonoBehaviour
     /// </summary>
     public static IEnumerator Fade(float target, float time)
     {
-        GameObject obj;
-        obj = GameObject.Find("spritefade_general");
+        GameObject obj = GameObject.Find("spritefade_general");
 
         tk2dSprite sprt = obj.GetComponent<tk2dSprite>();
         Color color = sprt.color;

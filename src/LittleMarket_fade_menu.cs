@@ -23,8 +23,7 @@ public class LittleMarket_fade_menu : MonoBehaviour
     /// </summary>
     public static IEnumerator Fade(float target, float time)
     {
-        GameObject obj;
-        obj = GameObject.Find("fade_menu");
+        GameObject obj = GameObject.Find("fade_menu");
 
         tk2dSprite sprt = obj.GetComponent<tk2dSprite>();
         Color color = sprt.color;

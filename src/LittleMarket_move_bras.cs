@@ -19,8 +19,7 @@ public class LittleMarket_move_bras : MonoBehaviour
 	private void Update()
 	{
 		// Based on Time.time rather than deltaTime, so the pose depends only on elapsed time.
-		float num = Mathf.Sin(Time.time * 2f) * 15f;
-		this.rotate.z = num;
+		this.rotate.z = Mathf.Sin(Time.time * 2f) * 15f;
 		this.objthis.transform.rotation = Quaternion.Euler(this.rotate);
 	}
 }

@@ -19,8 +19,7 @@ public class LittleMarket_move_tete : MonoBehaviour
 	private void Update()
 	{
 		// A different frequency from the arm, so head and arm drift out of phase.
-		float num = Mathf.Sin(Time.time * 1.8f) * 20f;
-		this.rotate.z = num;
+		this.rotate.z = Mathf.Sin(Time.time * 1.8f) * 20f;
 		this.objthis.transform.rotation = Quaternion.Euler(this.rotate);
 	}
 }
