@@ -136,7 +136,7 @@ namespace LittleMarketHost
 			Obj("Plane", 0, 0, K.Plain).AddComponent<MeshRenderer>();
 			Obj("Spinner", 1.1f, -0.8f);
 			var go = Obj("chocoSplash", 0, 0, K.Plain);
-			go.AddComponent<OBDAVIA.MobileMovieTexture>();
+			go.AddComponent<MMT.MobileMovieTexture>();
 			go.AddComponent<AudioSource>();
 			Script<chocoSplash_Mobile>(go, s => s.m_NextSceneIdx = Array.IndexOf(BuildOrder, "Title"));
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using OBDAVIA;
 
 /// <summary>
 /// Current Unity screen size in pixels, re-read on every access.

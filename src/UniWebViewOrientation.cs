@@ -1,5 +1,4 @@
 using UnityEngine;
-using OBDAVIA;
 
 /// <summary>
 /// Orientation setting for the web view when it is open.

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Dalberix;
-using OBDAVIA;
+using MMT;
 
 /// <summary>
 /// Plays the splash movie, freezes its last frame as a screenshot quad, frees the movie, then loads
@@ -10,7 +10,7 @@ using OBDAVIA;
 /// </summary>
 public class chocoSplash_Mobile : MonoBehaviour
 {
-    OBDAVIA.MobileMovieTexture m_movie;
+    MobileMovieTexture m_movie;
     GameObject m_plane;
     GameObject m_Spinner;
     bool m_bFinished;

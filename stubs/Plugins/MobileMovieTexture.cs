@@ -1,9 +1,9 @@
-// Stand-in for Mobile Movie Texture (namespace OBDAVIA here): a movie player with no video. Play
+// Stand-in for Mobile Movie Texture (namespace MMT): a movie player with no video. Play
 // starts a movie that runs for `length` seconds of game time (IsPlaying meanwhile), then stops
 // and raises onFinished.
 using UnityEngine;
 
-namespace OBDAVIA
+namespace MMT
 {
 	public delegate void OnFinished(MobileMovieTexture sender);
 

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 
-namespace OBDAVIA
+namespace MMT
 {
 	/// <summary>
 	/// Holds a type and label; private setters fix both at construction.
