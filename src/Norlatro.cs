@@ -166,7 +166,6 @@ public class Norlatro {
     webview.url = campaign.url;
     webview.Load();
 
-    // The load is reported by OnLoadComplete, or by the time-out.
     monoBehaviour.StartCoroutine(TimeOut());
   }
 

@@ -124,7 +124,7 @@ public class chocoPubDemoGUI : MonoBehaviour
 		}
 		if(GUILayout.Button ("Show interstitial each time"))
 		{
-			// With ALWAYS the value 5 is stored but never read.
+			// ALWAYS does not use the value.
 			m_ChocoPub.SetScenario("TITLE", eChocoPub_InterstitialScenario.ALWAYS, 5);
 		}
 

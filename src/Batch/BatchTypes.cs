@@ -17,8 +17,7 @@ namespace Batch {
 	}
 
 	/// <summary>
-	/// Each value is one bit, so they can be combined with |; without [Flags], ToString prints a
-	/// combination as a number.
+	/// Notification kinds, one bit each, combined with |.
 	/// </summary>
 	public enum AndroidNotificationType {
 		None = 0,
@@ -60,7 +59,7 @@ namespace Batch {
 	public delegate void FailedToLoadInterstitialHandler(string placement);
 
 	/// <summary>
-	/// Bit order differs from eSeldenixPush_NotificationFlags (Sound is 2 here, 8 there), so map by
+	/// Bit order differs from eChocoPush_NotificationFlags (Sound is 2 here, 8 there), so map by
 	/// name.
 	/// </summary>
 	public enum IOSNotificationType {

@@ -34,9 +34,6 @@ namespace TMPro {
 	}
 
 	public struct TMP_MeshInfo {
-		/// <summary>
-		/// Copying this struct copies only the array references, so both copies edit the same data.
-		/// </summary>
 		public Vector3[] vertices;
 		public Vector2[] uv0s;
 		public Vector2[] uv2s;

@@ -1,6 +1,6 @@
 // Stand-in for the company's chocoApple native plug-in: AppleAlert shows a device alert. There is
 // no one to tap it, so it logs the alert and answers at once through its callback with the button
-// at AnswerIndex (the first button, OK/YES, unless a test or the host picks another).
+// at AnswerIndex, the first one (OK/YES).
 using System;
 using UnityEngine;
 using Dalberix;
@@ -10,7 +10,7 @@ namespace chocoApple
 	public static class AppleAlert
 	{
 		/// <summary>
-		/// Index of the button that answers the next alerts (host/test setting).
+		/// Index of the button that answers every alert: 0, the first button.
 		/// </summary>
 		public static int AnswerIndex = 0;
 

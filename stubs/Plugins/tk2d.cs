@@ -60,7 +60,7 @@ public class tk2dTextMesh : MonoBehaviour
 	public string CommittedText { get; private set; }
 
 	/// <summary>
-	/// Size of the mesh in characters; the scene sets it as the editor would.
+	/// Size of the mesh in characters; the scripts set it.
 	/// </summary>
 	public int maxChars = 256;
 	public bool inlineStyling;
