@@ -302,11 +302,11 @@ public class Norlatro {
     int offsetHeight = totalHeightToTransfer / 2; // top header cropping - half of it
     int offsetWidth = totalWidthToTransfer / 2; // margin on each size
 
-    int botomHeight = totalHeightToTransfer / 2; // bottom header cropping - half of it
-    int botomWidth = totalWidthToTransfer / 2; // margin on each size
+    int bottomHeight = totalHeightToTransfer / 2; // bottom header cropping - half of it
+    int bottomWidth = totalWidthToTransfer / 2; // margin on each size
 
     // [top, left, bottom, right]
-    return new UniWebViewEdgeInsets(offsetHeight, offsetWidth, botomHeight, botomWidth);
+    return new UniWebViewEdgeInsets(offsetHeight, offsetWidth, bottomHeight, bottomWidth);
   }
 
   static UniWebViewEdgeInsets InsetsForScreenOrientation(UniWebView webView, UniWebViewOrientation orientation) {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using chocoApple;
-using TMPro;
 
 /// <summary>
 /// Declares no members, so attaching it adds no behaviour.

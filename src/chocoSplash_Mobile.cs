@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using UnityEngine;
-using Dalberix;
 using MMT;
 
 /// <summary>
@@ -151,14 +149,14 @@ public class chocoSplash_Mobile : MonoBehaviour
         };
 
         //삼각형
-        int[] triagnles = new int[] {
+        int[] triangles = new int[] {
             0,1,2,
             2,1,3
         };
 
         mf.mesh.vertices = vertices;
         mf.mesh.uv = uvs;
-        mf.mesh.triangles = triagnles;
+        mf.mesh.triangles = triangles;
 
         mf.mesh.RecalculateNormals();
 

@@ -47,17 +47,17 @@ public static class chocoUtils
 
 	public static void StartupTagManager()
 	{
-		TextAsset r = LoadResource<TextAsset> ("projectTags");
-		TextAsset r3 = Resources.Load<TextAsset>("chocoTags");
+		TextAsset projectTags = LoadResource<TextAsset> ("projectTags");
+		TextAsset chocoTags = Resources.Load<TextAsset>("chocoTags");
 
-		if (r == null) {
+		if (projectTags == null) {
 			return;
 		}
 
 		// Definitive
-		if (r3 != null) {
-			string [] tagList = (r.text.Split(';'));
-			string [] tagListOriginal = (r3.text.Split(';'));
+		if (chocoTags != null) {
+			string [] tagList = projectTags.text.Split(';');
+			string [] tagListOriginal = chocoTags.text.Split(';');
 
 			int index = 0;
 			foreach (var item in tagList){
@@ -78,7 +78,7 @@ public static class chocoUtils
 
 		// Temporal
 		else {
-			string [] tagList = (r.text.Split(';'));
+			string [] tagList = projectTags.text.Split(';');
 			foreach (var item in tagList){
 				if(string.IsNullOrEmpty(item))
 					continue;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Batch;
-using Dalberix;
 
 public class chocosplashemptystart : MonoBehaviour
 {
