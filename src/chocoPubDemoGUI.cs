@@ -94,7 +94,7 @@ public class chocoPubDemoGUI : MonoBehaviour
 		{
 			// MoPub.requestInterstitialAd must be called for this function has any affect. Mopub just loads the ad only when requestInterstitialAd has been called.
 			// So you must check Interstitial_isReady first, wait for it before calling Interstitial_Show.
-			int nWaitingType = Mathf.FloorToInt(Time.time * 10.0f % 4);
+			int nWaitingType = Mathf.FloorToInt(Time.time * 10.0f % s_Waiting.Length);
 			GUILayout.Box(s_Waiting[nWaitingType] + " waiting interstitial " + s_Waiting[nWaitingType]);
 		}
 		else

@@ -50,7 +50,7 @@ public sealed class AdServer
 			c.Response.ContentType = "application/json";
 			if (path == "/advertising/services.getadvert/")
 				reply = GetAdvert(c.Request);
-			else if (path.StartsWith("/campaign/") && m_Campaigns.TryGetValue(Uri.UnescapeDataString(path.Substring(10)), out key))
+			else if (path.StartsWith("/campaign/") && m_Campaigns.TryGetValue(Uri.UnescapeDataString(path.Substring("/campaign/".Length)), out key))
 			{
 				c.Response.ContentType = "text/html; charset=utf-8";
 				reply = "<html><body>" + WebUtility.HtmlEncode("Campaign for " + key) + "</body></html>";
