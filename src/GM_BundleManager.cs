@@ -74,8 +74,7 @@ public class GM_BundleManager : MonoBehaviour {
 
     /// <summary>
     /// Tries the full path first, then only the part after the last '/'. For example,
-    /// "ui/icons/star" falls back to "star". A path without '/' gives pos -1, so the retry uses the
-    /// same name. Returns null if both attempts fail.
+    /// "ui/icons/star" falls back to "star". Returns null if both attempts fail.
     /// </summary>
     public static T Load<T>(string path) where T : Object
     {

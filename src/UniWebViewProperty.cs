@@ -35,9 +35,6 @@ public class UniWebViewEdgeInsets {
 		this.right = aRight;
 	}
 
-	/// <summary>
-	/// Sum of the four sides: (1,2,3,4) and (4,3,2,1) both hash to 10 yet are unequal.
-	/// </summary>
 	public override int GetHashCode() {
 		return (top+left+bottom+right).GetHashCode();
 	}

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Declares no members, so attaching it adds no behaviour.
-/// </summary>
 public class chocoSplash : MonoBehaviour
 {
 }

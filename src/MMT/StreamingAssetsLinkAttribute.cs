@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace MMT
 {
-	/// <summary>
-	/// Holds a type and label; private setters fix both at construction.
-	/// </summary>
 	public class StreamingAssetsLinkAttribute : PropertyAttribute
 	{
 		public System.Type LinkType { get; private set; }

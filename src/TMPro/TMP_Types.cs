@@ -91,9 +91,6 @@ namespace TMPro {
 		Page = 5,
 	}
 
-	/// <summary>
-	/// Render is 0, so it is the default value.
-	/// </summary>
 	public enum TextRenderFlags {
 		Render = 0,
 		DontRender = 1,
