@@ -1,14 +1,12 @@
 // Stand-in for the Batch push-notification plug-in: BatchPlugin keeps the config it is given and
-// logs it; its push module records the registration for remote notifications and the disabled
+// logs it; its push module records the registration for remote notifications and logs the disabled
 // categories. No notification is ever delivered.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Batch
 {
 	public class Config
 	{
-		public string APIKey { get; private set; }
 		public AndroidNotificationType AndroidPushNotificationType;
 		public IOSNotificationType IOSPushOptionFlags;
 		public bool AndroidOpenLandingURLAutomatically;
@@ -18,19 +16,12 @@ namespace Batch
 
 		public Config(string apiKey)
 		{
-			APIKey = apiKey;
 		}
 	}
 
 	public class PushModule
 	{
 		public bool Registered { get; private set; }
-		public List<string> DisabledCategories { get; private set; }
-
-		public PushModule()
-		{
-			DisabledCategories = new List<string>();
-		}
 
 		public void RegisterForRemoteNotifications()
 		{
@@ -40,9 +31,6 @@ namespace Batch
 
 		public void DisableForCategories(string[] categories)
 		{
-			foreach (string category in categories)
-				if (!DisabledCategories.Contains(category))
-					DisabledCategories.Add(category);
 			Debug.Log("[push] disabled for " + string.Join(",", categories));
 		}
 	}

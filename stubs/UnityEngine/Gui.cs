@@ -14,7 +14,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor { get; set; } = Color.black;
-		public Texture2D background { get; set; }
 	}
 
 	public class GUIStyle
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public int fontSize { get; set; }
 		public float fixedHeight { get; set; }
 		public bool stretchWidth { get; set; } = true;
-		public bool wordWrap { get; set; }
 		public TextAnchor alignment { get; set; }
 		public RectOffset margin { get; set; } = new RectOffset();
 
@@ -32,9 +30,9 @@ namespace UnityEngine
 		public GUIStyle(GUIStyle other)
 		{
 			if (other == null) return;
-			normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
+			normal = new GUIStyleState { textColor = other.normal.textColor };
 			font = other.font; fontSize = other.fontSize; fixedHeight = other.fixedHeight;
-			stretchWidth = other.stretchWidth; wordWrap = other.wordWrap; alignment = other.alignment;
+			stretchWidth = other.stretchWidth; alignment = other.alignment;
 			margin = new RectOffset(other.margin.left, other.margin.right, other.margin.top, other.margin.bottom);
 		}
 		public static GUIStyle none { get { return new GUIStyle(); } }
@@ -43,12 +41,10 @@ namespace UnityEngine
 	public class GUISkin : ScriptableObject
 	{
 		public GUIStyle button { get; set; } = new GUIStyle();
-		public GUIStyle label { get; set; } = new GUIStyle();
 	}
 
 	public sealed class GUILayoutOption
 	{
-		internal float m_Height;
 	}
 
 	public static class GUI
@@ -103,7 +99,6 @@ namespace UnityEngine
 		internal static void AddLabel(string text) { s_Labels.Add(text); }
 
 		// ---- game side ----
-		public static bool Button(Rect position, string text) { return ButtonPressed(text); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return ButtonPressed(text); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return ButtonPressed(image == null ? "" : image.name); }
 		public static void Label(Rect position, string text) { AddLabel(text); }
@@ -116,7 +111,7 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption { m_Height = height }; }
+		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 		public static void BeginArea(Rect screenRect) { }
 		public static void EndArea() { }
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }

@@ -15,13 +15,9 @@ namespace UnityEngine
 		Menu = 319, Mouse0 = 323
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input
@@ -88,7 +84,7 @@ namespace UnityEngine
 			get
 			{
 				return Enumerable.Range(0, s_Touches)
-					.Select(i => new Touch { fingerId = i, position = mousePosition, phase = TouchPhase.Stationary }).ToArray();
+					.Select(i => new Touch { position = mousePosition }).ToArray();
 			}
 		}
 	}
@@ -106,7 +102,6 @@ namespace UnityEngine
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public int refreshRate { get; set; }
 	}
 
 	public static class Screen
@@ -114,13 +109,11 @@ namespace UnityEngine
 		public static int width { get; set; } = 1024;
 		public static int height { get; set; } = 768;
 		public static float dpi { get; set; } = 160f;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static bool fullScreen { get; set; } = true;
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;
-			fullScreen = fullscreen;
 		}
 	}
 

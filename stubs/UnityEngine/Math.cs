@@ -126,7 +126,6 @@ namespace UnityEngine
 				m[row + column * 4] = value;
 			}
 		}
-		public static Matrix4x4 identity { get { return new Matrix4x4(); } }
 	}
 
 	public struct Color
@@ -160,21 +159,16 @@ namespace UnityEngine
 		public static int Abs(int f) { return Math.Abs(f); }
 		public static float Asin(float f) { return (float)Math.Asin(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
 	public struct Rect
@@ -198,7 +192,6 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
 		// int version: max exclusive, as in Unity
 		public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
-		public static float value { get { return (float)s_Random.NextDouble(); } }
 	}
 
 	public struct Ray

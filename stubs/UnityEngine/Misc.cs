@@ -14,7 +14,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; } = "";
-		public byte[] bytes { get; internal set; } = new byte[0];
 	}
 
 	public class Texture : Object
@@ -57,7 +56,7 @@ namespace UnityEngine
 			if (found == null && File.Exists(full)) found = full;
 			if (found == null) return null;
 			byte[] b = File.ReadAllBytes(found);
-			return new TextAsset { name = file, bytes = b, text = new UTF8Encoding(false).GetString(b).TrimStart('\uFEFF') };
+			return new TextAsset { name = file, text = new UTF8Encoding(false).GetString(b).TrimStart('\uFEFF') };
 		}
 
 		internal static T Placeholder<T>(string path) where T : Object { return (T)Placeholder(typeof(T), path); }
@@ -124,14 +123,13 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-		public Shader shader { get; set; }
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
-		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
+		public Material(Shader shader) { name = shader == null ? "" : shader.name; }
 		public Material(Material source)
 		{
-			shader = source.shader; color = source.color; name = source.name;
+			color = source.color; name = source.name;
 			m_Floats = new Dictionary<string, float>(source.m_Floats);
 			m_Textures = new Dictionary<string, Texture>(source.m_Textures);
 		}

@@ -188,7 +188,7 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> m_Children = new List<Transform>();
 		Transform m_Parent;
@@ -223,7 +223,6 @@ namespace UnityEngine
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
 		public Transform Find(string n) { return m_Children.FirstOrDefault(c => c.name == n); }
-		public IEnumerator GetEnumerator() { return m_Children.ToList().GetEnumerator(); }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -256,11 +255,9 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public void Translate(Vector3 v) { position = position + rotation * v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 	}
 }

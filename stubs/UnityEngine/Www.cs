@@ -111,7 +111,6 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return m_Task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		void Wait() { WaitDone(); }
 		internal bool WaitDone()
 		{
