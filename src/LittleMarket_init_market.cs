@@ -102,8 +102,8 @@ public class LittleMarket_init_market : MonoBehaviour
 	/// </summary>
 	private IEnumerator coStartPub()
 	{
-		// Checked every frame; on a normal launch options is presumably 0 already and this loop
-		// exits at once.
+		// Checked every frame: exits at once when options is 0, and waits while it is 1, as Start
+		// sets it on first launch until the help is closed.
 		while (LittleMarket_globales2.options != 0)
 		{
 			yield return null;

@@ -13,7 +13,7 @@ namespace MyProject.Common2 {
 		public const float BOXSHIFT = 0.18f;
 		
 		/// <summary>
-		/// Language codes here put ENGLISH at 0, while eSELDENIX_LANGUAGE puts FR at 0, so convert
+		/// Language codes here put ENGLISH at 0, while eCHOCO_LANGUAGE puts FR at 0, so convert
 		/// between them by name, never by cast.
 		/// </summary>
 		public const int ENGLISH=0;

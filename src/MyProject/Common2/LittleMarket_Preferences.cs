@@ -3,12 +3,12 @@ using MyProject.Common2;
 
 namespace MyProject.Common2 {
 	// Paramètres
+	/// <summary>
+	/// Being a struct, each entry is copied on assignment; changes to a copy must be written back
+	/// where it came from.
+	/// </summary>
 	public struct LittleMarket_structures {
 	  
-	 /// <summary>
-	 /// Being a struct, each entry is copied on assignment; changes to a copy must be written back
-	 /// where it came from.
-	 /// </summary>
 	 public int id;
 	 public int del; 
 	 public string Name;
