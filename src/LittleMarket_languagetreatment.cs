@@ -108,14 +108,14 @@ public class LittleMarket_languagetreatment : MonoBehaviour
 		LittleMarket_globales2.langue = id_langue ;
 
 		// Texts must be loaded before any GetTextWithKey call, or myList is still null.
-		ReleadTexts();
+		ReloadTexts();
 	}
 
 	void Update () 
 	{
 	}
 
-	public static void ReleadTexts()
+	public static void ReloadTexts()
 	{
 		// English is the fallback file when myLanguage matches none of the names below.
 		var langfile = "strings_en_little" ;
