@@ -23,13 +23,13 @@ public class LittleMarket_createboxes : MonoBehaviour
     {
         Vector3 v = new Vector3();
         // variables
-        float nx = Screen.width;
-        float kv = Screen.height;
-        float ratio = nx / kv;
-        x -= nx / 2;
-        y -= kv / 2;
-        v.x = ratio * 2.0f * x / nx;
-        v.y = 2.0f * y / kv;
+        float largeur = Screen.width;
+        float hauteur = Screen.height;
+        float ratio = largeur / hauteur;
+        x -= largeur / 2;
+        y -= hauteur / 2;
+        v.x = ratio * 2.0f * x / largeur;
+        v.y = 2.0f * y / hauteur;
         v.z = -8.1f;
         MyProject.Common2.LittleMarket_globales2.pickitems[id].transform.localPosition = v;
     } // function SetPositionOfPickup 
@@ -72,9 +72,9 @@ public class LittleMarket_createboxes : MonoBehaviour
     private int Verif_poids(long id)
     {
         // variables
-        GameObject  convini;
+        GameObject  panneau;
         int         i = LittleMarket_globales2.premiere;
-        int         flag = 0;
+        bool        trouve = false;
         string      str = LittleMarket_languagetreatment.GetTextWithKey("SELLER_much_goods");
         switch (LittleMarket_globales2.state_game)
         {
@@ -101,7 +101,7 @@ public class LittleMarket_createboxes : MonoBehaviour
         {
             if (LittleMarket_globales2.str[i].id == LittleMarket_globales2.id)
             {
-                flag = 1;
+                trouve = true;
                 break;
             }
 
@@ -111,7 +111,7 @@ public class LittleMarket_createboxes : MonoBehaviour
             }
         }
 
-        if (flag == 0)
+        if (!trouve)
         {
             return 0;
         }
@@ -131,26 +131,26 @@ public class LittleMarket_createboxes : MonoBehaviour
             {
                 case 1:
                     i = (int)LittleMarket_globales2.coche_tab1[LittleMarket_globales2.balance];
-                    convini = GameObject.Find("paneauvalide" + i);
-                    LittleMarket_Helper.SetVisible(convini, true);
+                    panneau = GameObject.Find("paneauvalide" + i);
+                    LittleMarket_Helper.SetVisible(panneau, true);
                     LittleMarket_globales2.stocke_coche_tab1[LittleMarket_globales2.index_coche_tab1++] = LittleMarket_globales2.balance;
                     break;
                 case 2:
                     i = (int)LittleMarket_globales2.coche_tab2[LittleMarket_globales2.balance];
-                    convini = GameObject.Find("paneauvalide" + i);
-                    LittleMarket_Helper.SetVisible(convini, true);
+                    panneau = GameObject.Find("paneauvalide" + i);
+                    LittleMarket_Helper.SetVisible(panneau, true);
                     LittleMarket_globales2.stocke_coche_tab2[LittleMarket_globales2.index_coche_tab2++] = LittleMarket_globales2.balance;
                     break;
                 case 3:
                     i = (int)LittleMarket_globales2.coche_tab3[LittleMarket_globales2.balance];
-                    convini = GameObject.Find("paneauvalide" + i);
-                    LittleMarket_Helper.SetVisible(convini, true);
+                    panneau = GameObject.Find("paneauvalide" + i);
+                    LittleMarket_Helper.SetVisible(panneau, true);
                     LittleMarket_globales2.stocke_coche_tab3[LittleMarket_globales2.index_coche_tab3++] = LittleMarket_globales2.balance;
                     break;
                 case 4:
                     i = (int)LittleMarket_globales2.coche_tab4[LittleMarket_globales2.balance];
-                    convini = GameObject.Find("paneauvalide" + i);
-                    LittleMarket_Helper.SetVisible(convini, true);
+                    panneau = GameObject.Find("paneauvalide" + i);
+                    LittleMarket_Helper.SetVisible(panneau, true);
                     LittleMarket_globales2.stocke_coche_tab4[LittleMarket_globales2.index_coche_tab4++] = LittleMarket_globales2.balance;
                     break;
             }
@@ -206,7 +206,7 @@ public class LittleMarket_createboxes : MonoBehaviour
     private void Awake()
     {
         // variables
-        GameObject  convini;
+        GameObject  croix;
         Vector3     position;
         tk2dSprite  sprt;
         GameObject  obj;
@@ -293,8 +293,8 @@ public class LittleMarket_createboxes : MonoBehaviour
 		for (long i = 0; i < 60; i++)
         {
             long index = i + 1;
-            convini = GameObject.Find("croix" + index);
-            position = convini.transform.localPosition;
+            croix = GameObject.Find("croix" + index);
+            position = croix.transform.localPosition;
             LittleMarket_globales2.xy_croix[i, 0] = position.x;
             LittleMarket_globales2.xy_croix[i, 1] = position.y;
         }
@@ -544,105 +544,105 @@ public class LittleMarket_createboxes : MonoBehaviour
         LittleMarket_globales2.sfxs[16] = chocoUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_wrong");
 
         LittleMarket_globales2.sounds = new Object[65];
-        string url = string.Empty;
-        string urlll = string.Empty;
+        string dossier = string.Empty;
+        string suffixe = string.Empty;
         switch (LittleMarket_languagetreatment.myLanguage)
         {
             case "English":
-                url = "SFX/EN/";
-                urlll = "_en";
+                dossier = "SFX/EN/";
+                suffixe = "_en";
                 break;
             case "French":
-                url = "SFX/FR/";
-                urlll = "_fr";
+                dossier = "SFX/FR/";
+                suffixe = "_fr";
                 break;
             case "German":
-                url = "SFX/DE/";
-                urlll = "_de";
+                dossier = "SFX/DE/";
+                suffixe = "_de";
                 break;
             case "Spanish":
-                url = "SFX/ES/";
-                urlll = "_es";
+                dossier = "SFX/ES/";
+                suffixe = "_es";
                 break;
             case "Italian":
-                url = "SFX/IT/";
-                urlll = "_it";
+                dossier = "SFX/IT/";
+                suffixe = "_it";
                 break;
             case "Dutch":
-                url = "SFX/NL/";
-                urlll = "_nl";
+                dossier = "SFX/NL/";
+                suffixe = "_nl";
                 break;
             case "Portuguese":
-                url = "SFX/PT/";
-                urlll = "_pt";
+                dossier = "SFX/PT/";
+                suffixe = "_pt";
                 break;
         }
 
-        LittleMarket_globales2.sounds[0] = chocoUtils.LoadResource<AudioClip>(url + "b_bifteck" + urlll);
-        LittleMarket_globales2.sounds[1] = chocoUtils.LoadResource<AudioClip>(url + "b_boudin" + urlll);
-        LittleMarket_globales2.sounds[2] = chocoUtils.LoadResource<AudioClip>(url + "b_cote_agneau" + urlll);
-        LittleMarket_globales2.sounds[3] = chocoUtils.LoadResource<AudioClip>(url + "b_cote_boeuf" + urlll);
-        LittleMarket_globales2.sounds[4] = chocoUtils.LoadResource<AudioClip>(url + "b_escaloppe" + urlll);
-        LittleMarket_globales2.sounds[5] = chocoUtils.LoadResource<AudioClip>(url + "b_jambon_blanc" + urlll);
-        LittleMarket_globales2.sounds[6] = chocoUtils.LoadResource<AudioClip>(url + "b_jambon_cru" + urlll);
-        LittleMarket_globales2.sounds[7] = chocoUtils.LoadResource<AudioClip>(url + "b_lard" + urlll);
-        LittleMarket_globales2.sounds[8] = chocoUtils.LoadResource<AudioClip>(url + "b_poulet" + urlll);
-        LittleMarket_globales2.sounds[9] = chocoUtils.LoadResource<AudioClip>(url + "b_roti_boeuf" + urlll);
-        LittleMarket_globales2.sounds[10] = chocoUtils.LoadResource<AudioClip>(url + "b_roti_veau" + urlll);
-        LittleMarket_globales2.sounds[11] = chocoUtils.LoadResource<AudioClip>(url + "b_salami" + urlll);
-        LittleMarket_globales2.sounds[12] = chocoUtils.LoadResource<AudioClip>(url + "b_saucisse" + urlll);
-        LittleMarket_globales2.sounds[13] = chocoUtils.LoadResource<AudioClip>(url + "b_saucisson" + urlll);
-        LittleMarket_globales2.sounds[14] = chocoUtils.LoadResource<AudioClip>(url + "b_viande_hachee" + urlll);
-        LittleMarket_globales2.sounds[15] = chocoUtils.LoadResource<AudioClip>(url + "c_beurre" + urlll);
-        LittleMarket_globales2.sounds[16] = chocoUtils.LoadResource<AudioClip>(url + "c_brie" + urlll);
-        LittleMarket_globales2.sounds[17] = chocoUtils.LoadResource<AudioClip>(url + "c_buche_chevre" + urlll);
-        LittleMarket_globales2.sounds[18] = chocoUtils.LoadResource<AudioClip>(url + "c_camembert" + urlll);
-        LittleMarket_globales2.sounds[19] = chocoUtils.LoadResource<AudioClip>(url + "c_chevre_cendre" + urlll);
-        LittleMarket_globales2.sounds[20] = chocoUtils.LoadResource<AudioClip>(url + "c_creme" + urlll);
-        LittleMarket_globales2.sounds[21] = chocoUtils.LoadResource<AudioClip>(url + "c_edam" + urlll);
-        LittleMarket_globales2.sounds[22] = chocoUtils.LoadResource<AudioClip>(url + "c_emmental" + urlll);
-        LittleMarket_globales2.sounds[23] = chocoUtils.LoadResource<AudioClip>(url + "c_lait" + urlll);
-        LittleMarket_globales2.sounds[24] = chocoUtils.LoadResource<AudioClip>(url + "c_mimolette" + urlll);
-        LittleMarket_globales2.sounds[25] = chocoUtils.LoadResource<AudioClip>(url + "c_morbier" + urlll);
-        LittleMarket_globales2.sounds[26] = chocoUtils.LoadResource<AudioClip>(url + "c_oeuf" + urlll);
-        LittleMarket_globales2.sounds[27] = chocoUtils.LoadResource<AudioClip>(url + "c_rape" + urlll);
-        LittleMarket_globales2.sounds[28] = chocoUtils.LoadResource<AudioClip>(url + "c_roquefort" + urlll);
-        LittleMarket_globales2.sounds[29] = chocoUtils.LoadResource<AudioClip>(url + "c_yaourt" + urlll);
-        LittleMarket_globales2.sounds[30] = chocoUtils.LoadResource<AudioClip>(url + "GOODS_NEW_NEW_ITEM" + urlll);
-        LittleMarket_globales2.sounds[31] = chocoUtils.LoadResource<AudioClip>(url + "m_ananas" + urlll);
-        LittleMarket_globales2.sounds[32] = chocoUtils.LoadResource<AudioClip>(url + "m_banane" + urlll);
-        LittleMarket_globales2.sounds[33] = chocoUtils.LoadResource<AudioClip>(url + "m_carotte" + urlll);
-        LittleMarket_globales2.sounds[34] = chocoUtils.LoadResource<AudioClip>(url + "m_cerise" + urlll);
-        LittleMarket_globales2.sounds[35] = chocoUtils.LoadResource<AudioClip>(url + "m_fraise" + urlll);
-        LittleMarket_globales2.sounds[36] = chocoUtils.LoadResource<AudioClip>(url + "m_haricot_vert" + urlll);
-        LittleMarket_globales2.sounds[37] = chocoUtils.LoadResource<AudioClip>(url + "m_oignon" + urlll);
-        LittleMarket_globales2.sounds[38] = chocoUtils.LoadResource<AudioClip>(url + "m_orange" + urlll);
-        LittleMarket_globales2.sounds[39] = chocoUtils.LoadResource<AudioClip>(url + "m_pasteque" + urlll);
-        LittleMarket_globales2.sounds[40] = chocoUtils.LoadResource<AudioClip>(url + "m_patate" + urlll);
-        LittleMarket_globales2.sounds[41] = chocoUtils.LoadResource<AudioClip>(url + "m_poire" + urlll);
-        LittleMarket_globales2.sounds[42] = chocoUtils.LoadResource<AudioClip>(url + "m_poireau" + urlll);
-        LittleMarket_globales2.sounds[43] = chocoUtils.LoadResource<AudioClip>(url + "m_poivron" + urlll);
-        LittleMarket_globales2.sounds[44] = chocoUtils.LoadResource<AudioClip>(url + "m_pomme" + urlll);
-        LittleMarket_globales2.sounds[45] = chocoUtils.LoadResource<AudioClip>(url + "m_tomate" + urlll);
-        LittleMarket_globales2.sounds[46] = chocoUtils.LoadResource<AudioClip>(url + "p_cabillaud" + urlll);
-        LittleMarket_globales2.sounds[47] = chocoUtils.LoadResource<AudioClip>(url + "p_crabe" + urlll);
-        LittleMarket_globales2.sounds[48] = chocoUtils.LoadResource<AudioClip>(url + "p_crevette" + urlll);
-        LittleMarket_globales2.sounds[49] = chocoUtils.LoadResource<AudioClip>(url + "p_daurade" + urlll);
-        LittleMarket_globales2.sounds[50] = chocoUtils.LoadResource<AudioClip>(url + "p_homard" + urlll);
-        LittleMarket_globales2.sounds[51] = chocoUtils.LoadResource<AudioClip>(url + "p_huitre" + urlll);
-        LittleMarket_globales2.sounds[52] = chocoUtils.LoadResource<AudioClip>(url + "p_maquereau" + urlll);
-        LittleMarket_globales2.sounds[53] = chocoUtils.LoadResource<AudioClip>(url + "p_moule" + urlll);
-        LittleMarket_globales2.sounds[54] = chocoUtils.LoadResource<AudioClip>(url + "p_pieuvre" + urlll);
-        LittleMarket_globales2.sounds[55] = chocoUtils.LoadResource<AudioClip>(url + "p_rouget" + urlll);
-        LittleMarket_globales2.sounds[56] = chocoUtils.LoadResource<AudioClip>(url + "p_sardine" + urlll);
-        LittleMarket_globales2.sounds[57] = chocoUtils.LoadResource<AudioClip>(url + "p_saumon" + urlll);
-        LittleMarket_globales2.sounds[58] = chocoUtils.LoadResource<AudioClip>(url + "p_sole" + urlll);
-        LittleMarket_globales2.sounds[59] = chocoUtils.LoadResource<AudioClip>(url + "p_st_jacques" + urlll);
-        LittleMarket_globales2.sounds[60] = chocoUtils.LoadResource<AudioClip>(url + "p_thon" + urlll);
-        LittleMarket_globales2.sounds[61] = chocoUtils.LoadResource<AudioClip>(url + "SELLER_NEW_boucherie" + urlll);
-        LittleMarket_globales2.sounds[62] = chocoUtils.LoadResource<AudioClip>(url + "SELLER_NEW_ceremerie" + urlll);
-        LittleMarket_globales2.sounds[63] = chocoUtils.LoadResource<AudioClip>(url + "SELLER_NEW_poissonnerie" + urlll);
-        LittleMarket_globales2.sounds[64] = chocoUtils.LoadResource<AudioClip>(url + "SELLER_NEW_primeur" + urlll);
+        LittleMarket_globales2.sounds[0] = chocoUtils.LoadResource<AudioClip>(dossier + "b_bifteck" + suffixe);
+        LittleMarket_globales2.sounds[1] = chocoUtils.LoadResource<AudioClip>(dossier + "b_boudin" + suffixe);
+        LittleMarket_globales2.sounds[2] = chocoUtils.LoadResource<AudioClip>(dossier + "b_cote_agneau" + suffixe);
+        LittleMarket_globales2.sounds[3] = chocoUtils.LoadResource<AudioClip>(dossier + "b_cote_boeuf" + suffixe);
+        LittleMarket_globales2.sounds[4] = chocoUtils.LoadResource<AudioClip>(dossier + "b_escaloppe" + suffixe);
+        LittleMarket_globales2.sounds[5] = chocoUtils.LoadResource<AudioClip>(dossier + "b_jambon_blanc" + suffixe);
+        LittleMarket_globales2.sounds[6] = chocoUtils.LoadResource<AudioClip>(dossier + "b_jambon_cru" + suffixe);
+        LittleMarket_globales2.sounds[7] = chocoUtils.LoadResource<AudioClip>(dossier + "b_lard" + suffixe);
+        LittleMarket_globales2.sounds[8] = chocoUtils.LoadResource<AudioClip>(dossier + "b_poulet" + suffixe);
+        LittleMarket_globales2.sounds[9] = chocoUtils.LoadResource<AudioClip>(dossier + "b_roti_boeuf" + suffixe);
+        LittleMarket_globales2.sounds[10] = chocoUtils.LoadResource<AudioClip>(dossier + "b_roti_veau" + suffixe);
+        LittleMarket_globales2.sounds[11] = chocoUtils.LoadResource<AudioClip>(dossier + "b_salami" + suffixe);
+        LittleMarket_globales2.sounds[12] = chocoUtils.LoadResource<AudioClip>(dossier + "b_saucisse" + suffixe);
+        LittleMarket_globales2.sounds[13] = chocoUtils.LoadResource<AudioClip>(dossier + "b_saucisson" + suffixe);
+        LittleMarket_globales2.sounds[14] = chocoUtils.LoadResource<AudioClip>(dossier + "b_viande_hachee" + suffixe);
+        LittleMarket_globales2.sounds[15] = chocoUtils.LoadResource<AudioClip>(dossier + "c_beurre" + suffixe);
+        LittleMarket_globales2.sounds[16] = chocoUtils.LoadResource<AudioClip>(dossier + "c_brie" + suffixe);
+        LittleMarket_globales2.sounds[17] = chocoUtils.LoadResource<AudioClip>(dossier + "c_buche_chevre" + suffixe);
+        LittleMarket_globales2.sounds[18] = chocoUtils.LoadResource<AudioClip>(dossier + "c_camembert" + suffixe);
+        LittleMarket_globales2.sounds[19] = chocoUtils.LoadResource<AudioClip>(dossier + "c_chevre_cendre" + suffixe);
+        LittleMarket_globales2.sounds[20] = chocoUtils.LoadResource<AudioClip>(dossier + "c_creme" + suffixe);
+        LittleMarket_globales2.sounds[21] = chocoUtils.LoadResource<AudioClip>(dossier + "c_edam" + suffixe);
+        LittleMarket_globales2.sounds[22] = chocoUtils.LoadResource<AudioClip>(dossier + "c_emmental" + suffixe);
+        LittleMarket_globales2.sounds[23] = chocoUtils.LoadResource<AudioClip>(dossier + "c_lait" + suffixe);
+        LittleMarket_globales2.sounds[24] = chocoUtils.LoadResource<AudioClip>(dossier + "c_mimolette" + suffixe);
+        LittleMarket_globales2.sounds[25] = chocoUtils.LoadResource<AudioClip>(dossier + "c_morbier" + suffixe);
+        LittleMarket_globales2.sounds[26] = chocoUtils.LoadResource<AudioClip>(dossier + "c_oeuf" + suffixe);
+        LittleMarket_globales2.sounds[27] = chocoUtils.LoadResource<AudioClip>(dossier + "c_rape" + suffixe);
+        LittleMarket_globales2.sounds[28] = chocoUtils.LoadResource<AudioClip>(dossier + "c_roquefort" + suffixe);
+        LittleMarket_globales2.sounds[29] = chocoUtils.LoadResource<AudioClip>(dossier + "c_yaourt" + suffixe);
+        LittleMarket_globales2.sounds[30] = chocoUtils.LoadResource<AudioClip>(dossier + "GOODS_NEW_NEW_ITEM" + suffixe);
+        LittleMarket_globales2.sounds[31] = chocoUtils.LoadResource<AudioClip>(dossier + "m_ananas" + suffixe);
+        LittleMarket_globales2.sounds[32] = chocoUtils.LoadResource<AudioClip>(dossier + "m_banane" + suffixe);
+        LittleMarket_globales2.sounds[33] = chocoUtils.LoadResource<AudioClip>(dossier + "m_carotte" + suffixe);
+        LittleMarket_globales2.sounds[34] = chocoUtils.LoadResource<AudioClip>(dossier + "m_cerise" + suffixe);
+        LittleMarket_globales2.sounds[35] = chocoUtils.LoadResource<AudioClip>(dossier + "m_fraise" + suffixe);
+        LittleMarket_globales2.sounds[36] = chocoUtils.LoadResource<AudioClip>(dossier + "m_haricot_vert" + suffixe);
+        LittleMarket_globales2.sounds[37] = chocoUtils.LoadResource<AudioClip>(dossier + "m_oignon" + suffixe);
+        LittleMarket_globales2.sounds[38] = chocoUtils.LoadResource<AudioClip>(dossier + "m_orange" + suffixe);
+        LittleMarket_globales2.sounds[39] = chocoUtils.LoadResource<AudioClip>(dossier + "m_pasteque" + suffixe);
+        LittleMarket_globales2.sounds[40] = chocoUtils.LoadResource<AudioClip>(dossier + "m_patate" + suffixe);
+        LittleMarket_globales2.sounds[41] = chocoUtils.LoadResource<AudioClip>(dossier + "m_poire" + suffixe);
+        LittleMarket_globales2.sounds[42] = chocoUtils.LoadResource<AudioClip>(dossier + "m_poireau" + suffixe);
+        LittleMarket_globales2.sounds[43] = chocoUtils.LoadResource<AudioClip>(dossier + "m_poivron" + suffixe);
+        LittleMarket_globales2.sounds[44] = chocoUtils.LoadResource<AudioClip>(dossier + "m_pomme" + suffixe);
+        LittleMarket_globales2.sounds[45] = chocoUtils.LoadResource<AudioClip>(dossier + "m_tomate" + suffixe);
+        LittleMarket_globales2.sounds[46] = chocoUtils.LoadResource<AudioClip>(dossier + "p_cabillaud" + suffixe);
+        LittleMarket_globales2.sounds[47] = chocoUtils.LoadResource<AudioClip>(dossier + "p_crabe" + suffixe);
+        LittleMarket_globales2.sounds[48] = chocoUtils.LoadResource<AudioClip>(dossier + "p_crevette" + suffixe);
+        LittleMarket_globales2.sounds[49] = chocoUtils.LoadResource<AudioClip>(dossier + "p_daurade" + suffixe);
+        LittleMarket_globales2.sounds[50] = chocoUtils.LoadResource<AudioClip>(dossier + "p_homard" + suffixe);
+        LittleMarket_globales2.sounds[51] = chocoUtils.LoadResource<AudioClip>(dossier + "p_huitre" + suffixe);
+        LittleMarket_globales2.sounds[52] = chocoUtils.LoadResource<AudioClip>(dossier + "p_maquereau" + suffixe);
+        LittleMarket_globales2.sounds[53] = chocoUtils.LoadResource<AudioClip>(dossier + "p_moule" + suffixe);
+        LittleMarket_globales2.sounds[54] = chocoUtils.LoadResource<AudioClip>(dossier + "p_pieuvre" + suffixe);
+        LittleMarket_globales2.sounds[55] = chocoUtils.LoadResource<AudioClip>(dossier + "p_rouget" + suffixe);
+        LittleMarket_globales2.sounds[56] = chocoUtils.LoadResource<AudioClip>(dossier + "p_sardine" + suffixe);
+        LittleMarket_globales2.sounds[57] = chocoUtils.LoadResource<AudioClip>(dossier + "p_saumon" + suffixe);
+        LittleMarket_globales2.sounds[58] = chocoUtils.LoadResource<AudioClip>(dossier + "p_sole" + suffixe);
+        LittleMarket_globales2.sounds[59] = chocoUtils.LoadResource<AudioClip>(dossier + "p_st_jacques" + suffixe);
+        LittleMarket_globales2.sounds[60] = chocoUtils.LoadResource<AudioClip>(dossier + "p_thon" + suffixe);
+        LittleMarket_globales2.sounds[61] = chocoUtils.LoadResource<AudioClip>(dossier + "SELLER_NEW_boucherie" + suffixe);
+        LittleMarket_globales2.sounds[62] = chocoUtils.LoadResource<AudioClip>(dossier + "SELLER_NEW_ceremerie" + suffixe);
+        LittleMarket_globales2.sounds[63] = chocoUtils.LoadResource<AudioClip>(dossier + "SELLER_NEW_poissonnerie" + suffixe);
+        LittleMarket_globales2.sounds[64] = chocoUtils.LoadResource<AudioClip>(dossier + "SELLER_NEW_primeur" + suffixe);
     } // function Init_Loc_And_Sounds 
 
     private void vire_la_pelle()
@@ -675,7 +675,7 @@ public class LittleMarket_createboxes : MonoBehaviour
         Ray         ray;
         long        i;
         Vector3     position;
-        GameObject  convini;
+        GameObject  fruit;
         Vector3     localScale = new Vector3();
 
         if (mypickup == -1)
@@ -740,32 +740,32 @@ public class LittleMarket_createboxes : MonoBehaviour
                         {
                             LittleMarket_tools2.Play_sfx("sfx_go_scale");
                             LittleMarket_globales2.fruits++;
-                            int    nxt = LittleMarket_tools2.GetTarget();
+                            int    rang = LittleMarket_tools2.GetTarget();
                             if (LittleMarket_globales2.fruits == 0)
                             {
                                 LittleMarket_globales2.balance = (int)mypickup;
                             }
-                            localScale.x = LittleMarket_tools2.targetbalance[nxt * 5 + 2];
+                            localScale.x = LittleMarket_tools2.targetbalance[rang * 5 + 2];
                             localScale.y = localScale.x;
                             localScale.z = 0;
                             Vector3 eulerAngles = new Vector3();
                             eulerAngles.x = 0;
                             eulerAngles.y = 0;
-                            eulerAngles.z = LittleMarket_tools2.targetbalance[nxt * 5 + 3];
+                            eulerAngles.z = LittleMarket_tools2.targetbalance[rang * 5 + 3];
                             Quaternion quaternion = Quaternion.Euler(eulerAngles);
-                            convini = GameObject.Find(LittleMarket_globales2.sbalance);
-                            position.x = GameObject.Find("posfruits" + nxt).transform.position.x;
-                            position.y = GameObject.Find("posfruits" + nxt).transform.position.y;
-                            convini = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
-                            convini.GetComponent<LittleMarket_objetbalance>().id = nxt;
-                            nxt                  = convini.GetComponent<LittleMarket_objetbalance>().id;
+                            fruit = GameObject.Find(LittleMarket_globales2.sbalance);
+                            position.x = GameObject.Find("posfruits" + rang).transform.position.x;
+                            position.y = GameObject.Find("posfruits" + rang).transform.position.y;
+                            fruit = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            fruit.GetComponent<LittleMarket_objetbalance>().id = rang;
+                            rang                  = fruit.GetComponent<LittleMarket_objetbalance>().id;
                             position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
-                            convini.transform.localPosition = position;
-                            convini.transform.localScale    = localScale;
-                            convini.transform.localRotation = quaternion;
-                            convini.name                    = "fruits_" + nxt;
-                            convini.transform.parent        = GameObject.Find("ancrage_fruits").transform;
-                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = convini.name;
+                            fruit.transform.localPosition = position;
+                            fruit.transform.localScale    = localScale;
+                            fruit.transform.localRotation = quaternion;
+                            fruit.name                    = "fruits_" + rang;
+                            fruit.transform.parent        = GameObject.Find("ancrage_fruits").transform;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = fruit.name;
                             LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].move = 0;
                             LittleMarket_globales2.pickitems[mypickup].SetActive(false);
                             LittleMarket_tools2.Poids_en_plus(mypickup);
@@ -839,7 +839,7 @@ public class LittleMarket_createboxes : MonoBehaviour
         Ray         ray;
         long        i;
         Vector3     position;
-        GameObject  convini;
+        GameObject  fruit;
         Vector3     localScale = new Vector3();
 
         if (mypickup == -1)
@@ -904,32 +904,32 @@ public class LittleMarket_createboxes : MonoBehaviour
                         {
                             LittleMarket_tools2.Play_sfx("sfx_go_scale");
                             LittleMarket_globales2.fruits++;
-                            int    nxt = LittleMarket_tools2.GetTarget();
+                            int    rang = LittleMarket_tools2.GetTarget();
                             if (LittleMarket_globales2.fruits == 0)
                             {
                                 LittleMarket_globales2.balance = (int)mypickup;
                             }
-                            localScale.x = LittleMarket_tools2.targetbalance[nxt * 5 + 2];
+                            localScale.x = LittleMarket_tools2.targetbalance[rang * 5 + 2];
                             localScale.y = localScale.x;
                             localScale.z = 0;
                             Vector3 eulerAngles = new Vector3();
                             eulerAngles.x = 0;
                             eulerAngles.y = 0;
-                            eulerAngles.z = LittleMarket_tools2.targetbalance[nxt * 5 + 3];
+                            eulerAngles.z = LittleMarket_tools2.targetbalance[rang * 5 + 3];
                             Quaternion quaternion = Quaternion.Euler(eulerAngles);
-                            convini = GameObject.Find(LittleMarket_globales2.sbalance);
-                            position.x = GameObject.Find("posfruits" + nxt).transform.position.x;
-                            position.y = GameObject.Find("posfruits" + nxt).transform.position.y;
-                            convini = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
-                            convini.GetComponent<LittleMarket_objetbalance>().id = nxt;
-                            nxt                  = convini.GetComponent<LittleMarket_objetbalance>().id;
+                            fruit = GameObject.Find(LittleMarket_globales2.sbalance);
+                            position.x = GameObject.Find("posfruits" + rang).transform.position.x;
+                            position.y = GameObject.Find("posfruits" + rang).transform.position.y;
+                            fruit = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            fruit.GetComponent<LittleMarket_objetbalance>().id = rang;
+                            rang                  = fruit.GetComponent<LittleMarket_objetbalance>().id;
                             position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
-                            convini.transform.localPosition = position;
-                            convini.transform.localScale    = localScale;
-                            convini.transform.localRotation = quaternion;
-                            convini.name                    = "fruits_" + nxt;
-                            convini.transform.parent        = GameObject.Find("ancrage_fruits").transform;
-                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = convini.name;
+                            fruit.transform.localPosition = position;
+                            fruit.transform.localScale    = localScale;
+                            fruit.transform.localRotation = quaternion;
+                            fruit.name                    = "fruits_" + rang;
+                            fruit.transform.parent        = GameObject.Find("ancrage_fruits").transform;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = fruit.name;
                             LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].move = 0;
                             LittleMarket_globales2.pickitems[mypickup].SetActive(false);
                             LittleMarket_tools2.Poids_en_plus(mypickup);
@@ -1003,7 +1003,7 @@ public class LittleMarket_createboxes : MonoBehaviour
         Ray         ray;
         long        i;
         Vector3     position;
-        GameObject  convini;
+        GameObject  fruit;
         Vector3     localScale = new Vector3();
 
         if (mypickup == -1)
@@ -1068,32 +1068,32 @@ public class LittleMarket_createboxes : MonoBehaviour
                         {
                             LittleMarket_tools2.Play_sfx("sfx_go_scale");
                             LittleMarket_globales2.fruits++;
-                            int    nxt = LittleMarket_tools2.GetTarget();
+                            int    rang = LittleMarket_tools2.GetTarget();
                             if (LittleMarket_globales2.fruits == 0)
                             {
                                 LittleMarket_globales2.balance = (int)mypickup;
                             }
-                            localScale.x = LittleMarket_tools2.targetbalance[nxt * 5 + 2];
+                            localScale.x = LittleMarket_tools2.targetbalance[rang * 5 + 2];
                             localScale.y = localScale.x;
                             localScale.z = 0;
                             Vector3 eulerAngles = new Vector3();
                             eulerAngles.x = 0;
                             eulerAngles.y = 0;
-                            eulerAngles.z = LittleMarket_tools2.targetbalance[nxt * 5 + 3];
+                            eulerAngles.z = LittleMarket_tools2.targetbalance[rang * 5 + 3];
                             Quaternion quaternion = Quaternion.Euler(eulerAngles);
-                            convini = GameObject.Find(LittleMarket_globales2.sbalance);
-                            position.x = GameObject.Find("posfruits" + nxt).transform.position.x;
-                            position.y = GameObject.Find("posfruits" + nxt).transform.position.y;
-                            convini = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
-                            convini.GetComponent<LittleMarket_objetbalance>().id = nxt;
-                            nxt                  = convini.GetComponent<LittleMarket_objetbalance>().id;
+                            fruit = GameObject.Find(LittleMarket_globales2.sbalance);
+                            position.x = GameObject.Find("posfruits" + rang).transform.position.x;
+                            position.y = GameObject.Find("posfruits" + rang).transform.position.y;
+                            fruit = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            fruit.GetComponent<LittleMarket_objetbalance>().id = rang;
+                            rang                  = fruit.GetComponent<LittleMarket_objetbalance>().id;
                             position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
-                            convini.transform.localPosition = position;
-                            convini.transform.localScale    = localScale;
-                            convini.transform.localRotation = quaternion;
-                            convini.name                    = "fruits_" + nxt;
-                            convini.transform.parent        = GameObject.Find("ancrage_fruits").transform;
-                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = convini.name;
+                            fruit.transform.localPosition = position;
+                            fruit.transform.localScale    = localScale;
+                            fruit.transform.localRotation = quaternion;
+                            fruit.name                    = "fruits_" + rang;
+                            fruit.transform.parent        = GameObject.Find("ancrage_fruits").transform;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = fruit.name;
                             LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].move = 0;
                             LittleMarket_globales2.pickitems[mypickup].SetActive(false);
                             LittleMarket_tools2.Poids_en_plus(mypickup);
@@ -1167,7 +1167,7 @@ public class LittleMarket_createboxes : MonoBehaviour
         Ray         ray;
         long        i;
         Vector3     position;
-        GameObject  convini;
+        GameObject  fruit;
         Vector3     localScale = new Vector3();
 
         if (mypickup == -1)
@@ -1232,32 +1232,32 @@ public class LittleMarket_createboxes : MonoBehaviour
                         {
                             LittleMarket_tools2.Play_sfx("sfx_go_scale");
                             LittleMarket_globales2.fruits++;
-                            int    nxt = LittleMarket_tools2.GetTarget();
+                            int    rang = LittleMarket_tools2.GetTarget();
                             if (LittleMarket_globales2.fruits == 0)
                             {
                                 LittleMarket_globales2.balance = (int)mypickup;
                             }
-                            localScale.x = LittleMarket_tools2.targetbalance[nxt * 5 + 2];
+                            localScale.x = LittleMarket_tools2.targetbalance[rang * 5 + 2];
                             localScale.y = localScale.x;
                             localScale.z = 0;
                             Vector3 eulerAngles = new Vector3();
                             eulerAngles.x = 0;
                             eulerAngles.y = 0;
-                            eulerAngles.z = LittleMarket_tools2.targetbalance[nxt * 5 + 3];
+                            eulerAngles.z = LittleMarket_tools2.targetbalance[rang * 5 + 3];
                             Quaternion quaternion = Quaternion.Euler(eulerAngles);
-                            convini = GameObject.Find(LittleMarket_globales2.sbalance);
-                            position.x = GameObject.Find("posfruits" + nxt).transform.position.x;
-                            position.y = GameObject.Find("posfruits" + nxt).transform.position.y;
-                            convini = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
-                            convini.GetComponent<LittleMarket_objetbalance>().id = nxt;
-                            nxt                  = convini.GetComponent<LittleMarket_objetbalance>().id;
+                            fruit = GameObject.Find(LittleMarket_globales2.sbalance);
+                            position.x = GameObject.Find("posfruits" + rang).transform.position.x;
+                            position.y = GameObject.Find("posfruits" + rang).transform.position.y;
+                            fruit = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            fruit.GetComponent<LittleMarket_objetbalance>().id = rang;
+                            rang                  = fruit.GetComponent<LittleMarket_objetbalance>().id;
                             position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
-                            convini.transform.localPosition = position;
-                            convini.transform.localScale    = localScale;
-                            convini.transform.localRotation = quaternion;
-                            convini.name                    = "fruits_" + nxt;
-                            convini.transform.parent        = GameObject.Find("ancrage_fruits").transform;
-                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = convini.name;
+                            fruit.transform.localPosition = position;
+                            fruit.transform.localScale    = localScale;
+                            fruit.transform.localRotation = quaternion;
+                            fruit.name                    = "fruits_" + rang;
+                            fruit.transform.parent        = GameObject.Find("ancrage_fruits").transform;
+                            LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].name = fruit.name;
                             LittleMarket_globales2.strbalance[LittleMarket_globales2.fruits].move = 0;
                             LittleMarket_globales2.pickitems[mypickup].SetActive(false);
                             LittleMarket_tools2.Poids_en_plus(mypickup);

@@ -25,39 +25,39 @@ public class LittleMarket_init_market : MonoBehaviour
 		// here.
 		this.Init_Loc_And_Sounds();
 		LittleMarket_tools2.Play_musique(0);
-		tk2dSprite component;
-		GameObject gameObject = GameObject.Find("titre_market");
-		component = gameObject.GetComponent<tk2dSprite>();
+		tk2dSprite titre;
+		GameObject obj = GameObject.Find("titre_market");
+		titre = obj.GetComponent<tk2dSprite>();
 		// An unlisted language leaves the title sprite as it is in the scene.
 		switch (LittleMarket_languagetreatment.myLanguage)
 		{
 		case "English":
-			component.SetSprite("titre_en");
+			titre.SetSprite("titre_en");
 			break;
 		case "French":
-			component.SetSprite("titre_fr");
+			titre.SetSprite("titre_fr");
 			break;
 		case "German":
-			component.SetSprite("titre_de");
+			titre.SetSprite("titre_de");
 			break;
 		case "Spanish":
-			component.SetSprite("titre_es");
+			titre.SetSprite("titre_es");
 			break;
 		case "Italian":
-			component.SetSprite("titre_it");
+			titre.SetSprite("titre_it");
 			break;
 		case "Dutch":
-			component.SetSprite("titre_nl");
+			titre.SetSprite("titre_nl");
 			break;
 		case "Portuguese":
-			component.SetSprite("titre_pt");
+			titre.SetSprite("titre_pt");
 			break;
 		}
-		gameObject = GameObject.Find("aide_fleched");
+		obj = GameObject.Find("aide_fleched");
 		// Both help arrows start hidden; Start shows the right arrow only on first launch.
-		LittleMarket_Helper.SetVisible(gameObject, false);
-		gameObject = GameObject.Find("aide_flecheg");
-		LittleMarket_Helper.SetVisible(gameObject, false);
+		LittleMarket_Helper.SetVisible(obj, false);
+		obj = GameObject.Find("aide_flecheg");
+		LittleMarket_Helper.SetVisible(obj, false);
 		// Help page index starts at 0, the first page; the arrow scripts step it between 0 and 3.
 		LittleMarket_globales2.id_aide = 0;
 		LittleMarket_tools2.Update_page_langues();
@@ -81,10 +81,10 @@ public class LittleMarket_init_market : MonoBehaviour
 			// options is left at 1 here, so coStartPub waits until the help is closed elsewhere.
 			LittleMarket_globales2.options = 1;
 			base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide1", -1.099f, -0.921f, 24f * num, true, false));
-			GameObject gameObject = GameObject.Find("aide_fleched");
-			LittleMarket_Helper.SetVisible(gameObject, true);
-			gameObject = GameObject.Find("aide_flecheg");
-			LittleMarket_Helper.SetVisible(gameObject, false);
+			GameObject obj = GameObject.Find("aide_fleched");
+			LittleMarket_Helper.SetVisible(obj, true);
+			obj = GameObject.Find("aide_flecheg");
+			LittleMarket_Helper.SetVisible(obj, false);
 			LittleMarket_globales2.id_aide = 0;
 			// Hides the plugin GUI while the help carousel is shown; coStartPub shows it again
 			// afterwards.
@@ -195,107 +195,107 @@ public class LittleMarket_init_market : MonoBehaviour
 		LittleMarket_globales2.sfxs[16] = chocoUtils.LoadResource<AudioClip>("SFX/COMMON/sfx_wrong");
 		// 65 spoken clips, indices 0–64; the array size must match the last index plus one.
 		LittleMarket_globales2.sounds = new UnityEngine.Object[65];
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string dossier = string.Empty;
+		string suffixe = string.Empty;
 		// With an unlisted language, both prefix and suffix stay empty and the paths below lack
 		// folder and suffix.
 		switch (LittleMarket_languagetreatment.myLanguage)
 		{
 		case "English":
-			text = "SFX/EN/";
-			text2 = "_en";
+			dossier = "SFX/EN/";
+			suffixe = "_en";
 			break;
 		case "French":
-			text = "SFX/FR/";
-			text2 = "_fr";
+			dossier = "SFX/FR/";
+			suffixe = "_fr";
 			break;
 		case "German":
-			text = "SFX/DE/";
-			text2 = "_de";
+			dossier = "SFX/DE/";
+			suffixe = "_de";
 			break;
 		case "Spanish":
-			text = "SFX/ES/";
-			text2 = "_es";
+			dossier = "SFX/ES/";
+			suffixe = "_es";
 			break;
 		case "Italian":
-			text = "SFX/IT/";
-			text2 = "_it";
+			dossier = "SFX/IT/";
+			suffixe = "_it";
 			break;
 		case "Dutch":
-			text = "SFX/NL/";
-			text2 = "_nl";
+			dossier = "SFX/NL/";
+			suffixe = "_nl";
 			break;
 		case "Portuguese":
-			text = "SFX/PT/";
-			text2 = "_pt";
+			dossier = "SFX/PT/";
+			suffixe = "_pt";
 			break;
 		}
 		// Path example: English gives "SFX/EN/b_bifteck_en". Indices are grouped by prefix b_, c_,
 		// m_, p_, then new-item and seller clips.
-		LittleMarket_globales2.sounds[0] = chocoUtils.LoadResource<AudioClip>(text + "b_bifteck" + text2);
-		LittleMarket_globales2.sounds[1] = chocoUtils.LoadResource<AudioClip>(text + "b_boudin" + text2);
-		LittleMarket_globales2.sounds[2] = chocoUtils.LoadResource<AudioClip>(text + "b_cote_agneau" + text2);
-		LittleMarket_globales2.sounds[3] = chocoUtils.LoadResource<AudioClip>(text + "b_cote_boeuf" + text2);
-		LittleMarket_globales2.sounds[4] = chocoUtils.LoadResource<AudioClip>(text + "b_escaloppe" + text2);
-		LittleMarket_globales2.sounds[5] = chocoUtils.LoadResource<AudioClip>(text + "b_jambon_blanc" + text2);
-		LittleMarket_globales2.sounds[6] = chocoUtils.LoadResource<AudioClip>(text + "b_jambon_cru" + text2);
-		LittleMarket_globales2.sounds[7] = chocoUtils.LoadResource<AudioClip>(text + "b_lard" + text2);
-		LittleMarket_globales2.sounds[8] = chocoUtils.LoadResource<AudioClip>(text + "b_poulet" + text2);
-		LittleMarket_globales2.sounds[9] = chocoUtils.LoadResource<AudioClip>(text + "b_roti_boeuf" + text2);
-		LittleMarket_globales2.sounds[10] = chocoUtils.LoadResource<AudioClip>(text + "b_roti_veau" + text2);
-		LittleMarket_globales2.sounds[11] = chocoUtils.LoadResource<AudioClip>(text + "b_salami" + text2);
-		LittleMarket_globales2.sounds[12] = chocoUtils.LoadResource<AudioClip>(text + "b_saucisse" + text2);
-		LittleMarket_globales2.sounds[13] = chocoUtils.LoadResource<AudioClip>(text + "b_saucisson" + text2);
-		LittleMarket_globales2.sounds[14] = chocoUtils.LoadResource<AudioClip>(text + "b_viande_hachee" + text2);
-		LittleMarket_globales2.sounds[15] = chocoUtils.LoadResource<AudioClip>(text + "c_beurre" + text2);
-		LittleMarket_globales2.sounds[16] = chocoUtils.LoadResource<AudioClip>(text + "c_brie" + text2);
-		LittleMarket_globales2.sounds[17] = chocoUtils.LoadResource<AudioClip>(text + "c_buche_chevre" + text2);
-		LittleMarket_globales2.sounds[18] = chocoUtils.LoadResource<AudioClip>(text + "c_camembert" + text2);
-		LittleMarket_globales2.sounds[19] = chocoUtils.LoadResource<AudioClip>(text + "c_chevre_cendre" + text2);
-		LittleMarket_globales2.sounds[20] = chocoUtils.LoadResource<AudioClip>(text + "c_creme" + text2);
-		LittleMarket_globales2.sounds[21] = chocoUtils.LoadResource<AudioClip>(text + "c_edam" + text2);
-		LittleMarket_globales2.sounds[22] = chocoUtils.LoadResource<AudioClip>(text + "c_emmental" + text2);
-		LittleMarket_globales2.sounds[23] = chocoUtils.LoadResource<AudioClip>(text + "c_lait" + text2);
-		LittleMarket_globales2.sounds[24] = chocoUtils.LoadResource<AudioClip>(text + "c_mimolette" + text2);
-		LittleMarket_globales2.sounds[25] = chocoUtils.LoadResource<AudioClip>(text + "c_morbier" + text2);
-		LittleMarket_globales2.sounds[26] = chocoUtils.LoadResource<AudioClip>(text + "c_oeuf" + text2);
-		LittleMarket_globales2.sounds[27] = chocoUtils.LoadResource<AudioClip>(text + "c_rape" + text2);
-		LittleMarket_globales2.sounds[28] = chocoUtils.LoadResource<AudioClip>(text + "c_roquefort" + text2);
-		LittleMarket_globales2.sounds[29] = chocoUtils.LoadResource<AudioClip>(text + "c_yaourt" + text2);
-		LittleMarket_globales2.sounds[30] = chocoUtils.LoadResource<AudioClip>(text + "GOODS_NEW_NEW_ITEM" + text2);
-		LittleMarket_globales2.sounds[31] = chocoUtils.LoadResource<AudioClip>(text + "m_ananas" + text2);
-		LittleMarket_globales2.sounds[32] = chocoUtils.LoadResource<AudioClip>(text + "m_banane" + text2);
-		LittleMarket_globales2.sounds[33] = chocoUtils.LoadResource<AudioClip>(text + "m_carotte" + text2);
-		LittleMarket_globales2.sounds[34] = chocoUtils.LoadResource<AudioClip>(text + "m_cerise" + text2);
-		LittleMarket_globales2.sounds[35] = chocoUtils.LoadResource<AudioClip>(text + "m_fraise" + text2);
-		LittleMarket_globales2.sounds[36] = chocoUtils.LoadResource<AudioClip>(text + "m_haricot_vert" + text2);
-		LittleMarket_globales2.sounds[37] = chocoUtils.LoadResource<AudioClip>(text + "m_oignon" + text2);
-		LittleMarket_globales2.sounds[38] = chocoUtils.LoadResource<AudioClip>(text + "m_orange" + text2);
-		LittleMarket_globales2.sounds[39] = chocoUtils.LoadResource<AudioClip>(text + "m_pasteque" + text2);
-		LittleMarket_globales2.sounds[40] = chocoUtils.LoadResource<AudioClip>(text + "m_patate" + text2);
-		LittleMarket_globales2.sounds[41] = chocoUtils.LoadResource<AudioClip>(text + "m_poire" + text2);
-		LittleMarket_globales2.sounds[42] = chocoUtils.LoadResource<AudioClip>(text + "m_poireau" + text2);
-		LittleMarket_globales2.sounds[43] = chocoUtils.LoadResource<AudioClip>(text + "m_poivron" + text2);
-		LittleMarket_globales2.sounds[44] = chocoUtils.LoadResource<AudioClip>(text + "m_pomme" + text2);
-		LittleMarket_globales2.sounds[45] = chocoUtils.LoadResource<AudioClip>(text + "m_tomate" + text2);
-		LittleMarket_globales2.sounds[46] = chocoUtils.LoadResource<AudioClip>(text + "p_cabillaud" + text2);
-		LittleMarket_globales2.sounds[47] = chocoUtils.LoadResource<AudioClip>(text + "p_crabe" + text2);
-		LittleMarket_globales2.sounds[48] = chocoUtils.LoadResource<AudioClip>(text + "p_crevette" + text2);
-		LittleMarket_globales2.sounds[49] = chocoUtils.LoadResource<AudioClip>(text + "p_daurade" + text2);
-		LittleMarket_globales2.sounds[50] = chocoUtils.LoadResource<AudioClip>(text + "p_homard" + text2);
-		LittleMarket_globales2.sounds[51] = chocoUtils.LoadResource<AudioClip>(text + "p_huitre" + text2);
-		LittleMarket_globales2.sounds[52] = chocoUtils.LoadResource<AudioClip>(text + "p_maquereau" + text2);
-		LittleMarket_globales2.sounds[53] = chocoUtils.LoadResource<AudioClip>(text + "p_moule" + text2);
-		LittleMarket_globales2.sounds[54] = chocoUtils.LoadResource<AudioClip>(text + "p_pieuvre" + text2);
-		LittleMarket_globales2.sounds[55] = chocoUtils.LoadResource<AudioClip>(text + "p_rouget" + text2);
-		LittleMarket_globales2.sounds[56] = chocoUtils.LoadResource<AudioClip>(text + "p_sardine" + text2);
-		LittleMarket_globales2.sounds[57] = chocoUtils.LoadResource<AudioClip>(text + "p_saumon" + text2);
-		LittleMarket_globales2.sounds[58] = chocoUtils.LoadResource<AudioClip>(text + "p_sole" + text2);
-		LittleMarket_globales2.sounds[59] = chocoUtils.LoadResource<AudioClip>(text + "p_st_jacques" + text2);
-		LittleMarket_globales2.sounds[60] = chocoUtils.LoadResource<AudioClip>(text + "p_thon" + text2);
-		LittleMarket_globales2.sounds[61] = chocoUtils.LoadResource<AudioClip>(text + "SELLER_NEW_boucherie" + text2);
-		LittleMarket_globales2.sounds[62] = chocoUtils.LoadResource<AudioClip>(text + "SELLER_NEW_ceremerie" + text2);
-		LittleMarket_globales2.sounds[63] = chocoUtils.LoadResource<AudioClip>(text + "SELLER_NEW_poissonnerie" + text2);
-		LittleMarket_globales2.sounds[64] = chocoUtils.LoadResource<AudioClip>(text + "SELLER_NEW_primeur" + text2);
+		LittleMarket_globales2.sounds[0] = chocoUtils.LoadResource<AudioClip>(dossier + "b_bifteck" + suffixe);
+		LittleMarket_globales2.sounds[1] = chocoUtils.LoadResource<AudioClip>(dossier + "b_boudin" + suffixe);
+		LittleMarket_globales2.sounds[2] = chocoUtils.LoadResource<AudioClip>(dossier + "b_cote_agneau" + suffixe);
+		LittleMarket_globales2.sounds[3] = chocoUtils.LoadResource<AudioClip>(dossier + "b_cote_boeuf" + suffixe);
+		LittleMarket_globales2.sounds[4] = chocoUtils.LoadResource<AudioClip>(dossier + "b_escaloppe" + suffixe);
+		LittleMarket_globales2.sounds[5] = chocoUtils.LoadResource<AudioClip>(dossier + "b_jambon_blanc" + suffixe);
+		LittleMarket_globales2.sounds[6] = chocoUtils.LoadResource<AudioClip>(dossier + "b_jambon_cru" + suffixe);
+		LittleMarket_globales2.sounds[7] = chocoUtils.LoadResource<AudioClip>(dossier + "b_lard" + suffixe);
+		LittleMarket_globales2.sounds[8] = chocoUtils.LoadResource<AudioClip>(dossier + "b_poulet" + suffixe);
+		LittleMarket_globales2.sounds[9] = chocoUtils.LoadResource<AudioClip>(dossier + "b_roti_boeuf" + suffixe);
+		LittleMarket_globales2.sounds[10] = chocoUtils.LoadResource<AudioClip>(dossier + "b_roti_veau" + suffixe);
+		LittleMarket_globales2.sounds[11] = chocoUtils.LoadResource<AudioClip>(dossier + "b_salami" + suffixe);
+		LittleMarket_globales2.sounds[12] = chocoUtils.LoadResource<AudioClip>(dossier + "b_saucisse" + suffixe);
+		LittleMarket_globales2.sounds[13] = chocoUtils.LoadResource<AudioClip>(dossier + "b_saucisson" + suffixe);
+		LittleMarket_globales2.sounds[14] = chocoUtils.LoadResource<AudioClip>(dossier + "b_viande_hachee" + suffixe);
+		LittleMarket_globales2.sounds[15] = chocoUtils.LoadResource<AudioClip>(dossier + "c_beurre" + suffixe);
+		LittleMarket_globales2.sounds[16] = chocoUtils.LoadResource<AudioClip>(dossier + "c_brie" + suffixe);
+		LittleMarket_globales2.sounds[17] = chocoUtils.LoadResource<AudioClip>(dossier + "c_buche_chevre" + suffixe);
+		LittleMarket_globales2.sounds[18] = chocoUtils.LoadResource<AudioClip>(dossier + "c_camembert" + suffixe);
+		LittleMarket_globales2.sounds[19] = chocoUtils.LoadResource<AudioClip>(dossier + "c_chevre_cendre" + suffixe);
+		LittleMarket_globales2.sounds[20] = chocoUtils.LoadResource<AudioClip>(dossier + "c_creme" + suffixe);
+		LittleMarket_globales2.sounds[21] = chocoUtils.LoadResource<AudioClip>(dossier + "c_edam" + suffixe);
+		LittleMarket_globales2.sounds[22] = chocoUtils.LoadResource<AudioClip>(dossier + "c_emmental" + suffixe);
+		LittleMarket_globales2.sounds[23] = chocoUtils.LoadResource<AudioClip>(dossier + "c_lait" + suffixe);
+		LittleMarket_globales2.sounds[24] = chocoUtils.LoadResource<AudioClip>(dossier + "c_mimolette" + suffixe);
+		LittleMarket_globales2.sounds[25] = chocoUtils.LoadResource<AudioClip>(dossier + "c_morbier" + suffixe);
+		LittleMarket_globales2.sounds[26] = chocoUtils.LoadResource<AudioClip>(dossier + "c_oeuf" + suffixe);
+		LittleMarket_globales2.sounds[27] = chocoUtils.LoadResource<AudioClip>(dossier + "c_rape" + suffixe);
+		LittleMarket_globales2.sounds[28] = chocoUtils.LoadResource<AudioClip>(dossier + "c_roquefort" + suffixe);
+		LittleMarket_globales2.sounds[29] = chocoUtils.LoadResource<AudioClip>(dossier + "c_yaourt" + suffixe);
+		LittleMarket_globales2.sounds[30] = chocoUtils.LoadResource<AudioClip>(dossier + "GOODS_NEW_NEW_ITEM" + suffixe);
+		LittleMarket_globales2.sounds[31] = chocoUtils.LoadResource<AudioClip>(dossier + "m_ananas" + suffixe);
+		LittleMarket_globales2.sounds[32] = chocoUtils.LoadResource<AudioClip>(dossier + "m_banane" + suffixe);
+		LittleMarket_globales2.sounds[33] = chocoUtils.LoadResource<AudioClip>(dossier + "m_carotte" + suffixe);
+		LittleMarket_globales2.sounds[34] = chocoUtils.LoadResource<AudioClip>(dossier + "m_cerise" + suffixe);
+		LittleMarket_globales2.sounds[35] = chocoUtils.LoadResource<AudioClip>(dossier + "m_fraise" + suffixe);
+		LittleMarket_globales2.sounds[36] = chocoUtils.LoadResource<AudioClip>(dossier + "m_haricot_vert" + suffixe);
+		LittleMarket_globales2.sounds[37] = chocoUtils.LoadResource<AudioClip>(dossier + "m_oignon" + suffixe);
+		LittleMarket_globales2.sounds[38] = chocoUtils.LoadResource<AudioClip>(dossier + "m_orange" + suffixe);
+		LittleMarket_globales2.sounds[39] = chocoUtils.LoadResource<AudioClip>(dossier + "m_pasteque" + suffixe);
+		LittleMarket_globales2.sounds[40] = chocoUtils.LoadResource<AudioClip>(dossier + "m_patate" + suffixe);
+		LittleMarket_globales2.sounds[41] = chocoUtils.LoadResource<AudioClip>(dossier + "m_poire" + suffixe);
+		LittleMarket_globales2.sounds[42] = chocoUtils.LoadResource<AudioClip>(dossier + "m_poireau" + suffixe);
+		LittleMarket_globales2.sounds[43] = chocoUtils.LoadResource<AudioClip>(dossier + "m_poivron" + suffixe);
+		LittleMarket_globales2.sounds[44] = chocoUtils.LoadResource<AudioClip>(dossier + "m_pomme" + suffixe);
+		LittleMarket_globales2.sounds[45] = chocoUtils.LoadResource<AudioClip>(dossier + "m_tomate" + suffixe);
+		LittleMarket_globales2.sounds[46] = chocoUtils.LoadResource<AudioClip>(dossier + "p_cabillaud" + suffixe);
+		LittleMarket_globales2.sounds[47] = chocoUtils.LoadResource<AudioClip>(dossier + "p_crabe" + suffixe);
+		LittleMarket_globales2.sounds[48] = chocoUtils.LoadResource<AudioClip>(dossier + "p_crevette" + suffixe);
+		LittleMarket_globales2.sounds[49] = chocoUtils.LoadResource<AudioClip>(dossier + "p_daurade" + suffixe);
+		LittleMarket_globales2.sounds[50] = chocoUtils.LoadResource<AudioClip>(dossier + "p_homard" + suffixe);
+		LittleMarket_globales2.sounds[51] = chocoUtils.LoadResource<AudioClip>(dossier + "p_huitre" + suffixe);
+		LittleMarket_globales2.sounds[52] = chocoUtils.LoadResource<AudioClip>(dossier + "p_maquereau" + suffixe);
+		LittleMarket_globales2.sounds[53] = chocoUtils.LoadResource<AudioClip>(dossier + "p_moule" + suffixe);
+		LittleMarket_globales2.sounds[54] = chocoUtils.LoadResource<AudioClip>(dossier + "p_pieuvre" + suffixe);
+		LittleMarket_globales2.sounds[55] = chocoUtils.LoadResource<AudioClip>(dossier + "p_rouget" + suffixe);
+		LittleMarket_globales2.sounds[56] = chocoUtils.LoadResource<AudioClip>(dossier + "p_sardine" + suffixe);
+		LittleMarket_globales2.sounds[57] = chocoUtils.LoadResource<AudioClip>(dossier + "p_saumon" + suffixe);
+		LittleMarket_globales2.sounds[58] = chocoUtils.LoadResource<AudioClip>(dossier + "p_sole" + suffixe);
+		LittleMarket_globales2.sounds[59] = chocoUtils.LoadResource<AudioClip>(dossier + "p_st_jacques" + suffixe);
+		LittleMarket_globales2.sounds[60] = chocoUtils.LoadResource<AudioClip>(dossier + "p_thon" + suffixe);
+		LittleMarket_globales2.sounds[61] = chocoUtils.LoadResource<AudioClip>(dossier + "SELLER_NEW_boucherie" + suffixe);
+		LittleMarket_globales2.sounds[62] = chocoUtils.LoadResource<AudioClip>(dossier + "SELLER_NEW_ceremerie" + suffixe);
+		LittleMarket_globales2.sounds[63] = chocoUtils.LoadResource<AudioClip>(dossier + "SELLER_NEW_poissonnerie" + suffixe);
+		LittleMarket_globales2.sounds[64] = chocoUtils.LoadResource<AudioClip>(dossier + "SELLER_NEW_primeur" + suffixe);
 	}
 }
