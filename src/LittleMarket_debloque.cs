@@ -129,13 +129,13 @@ public class LittleMarket_debloque : MonoBehaviour {
       long i;
       // This is an unlock code. Stalls use 60, 61 and 63, and products use ranges grouped by
       // stall: 6 to 14 for tab1, 21 to 29 for tab2, 36 to 44 for tab3, and 51 to 59 for tab4.
-      int un=LittleMarket_tools2.unlocker[LittleMarket_globales2.index_unloker];
+      int code=LittleMarket_tools2.unlocker[LittleMarket_globales2.index_unloker];
         LittleMarket_tools2.Play_sfx("sfx_new");
         // Every product case follows the same pattern. The count goes up by one, the code is
         // stored in the buffer with its stall offset taken off, and the whole buffer is written
         // into the valid table again. Because of that, a code that has already been stored is
         // harmless, but every repeat still raises the count and takes up another buffer slot.
-        switch (un) {
+        switch (code) {
             case 60: // boucher
                 Make_color(3);
                 obj = GameObject.Find("newicone");
@@ -823,58 +823,58 @@ public class LittleMarket_debloque : MonoBehaviour {
 	/// value just copies the star's colour across unchanged.
 	/// </summary>
 	void Make_color(int c) {
-        GameObject hg;
-        GameObject qd1;
-        GameObject qd2;
-        GameObject qd3;
-        GameObject qd4;
-        tk2dSprite s1;
-        tk2dSprite s2;
-        tk2dSprite s3;
-        tk2dSprite s4;
-        tk2dSprite s5;
-        Color coll;
-        hg = GameObject.Find("star");
-        qd1 = GameObject.Find("quard1");
-        qd2 = GameObject.Find("quard2");
-        qd3 = GameObject.Find("quard3");
-        qd4 = GameObject.Find("quard4");
-        s1 = hg.GetComponent<tk2dSprite>();
-        s2 = qd1.GetComponent<tk2dSprite>();
-        s3 = qd2.GetComponent<tk2dSprite>();
-        s4 = qd3.GetComponent<tk2dSprite>();
-        s5 = qd4.GetComponent<tk2dSprite>();
+        GameObject etoile;
+        GameObject quard1;
+        GameObject quard2;
+        GameObject quard3;
+        GameObject quard4;
+        tk2dSprite sprt_etoile;
+        tk2dSprite sprt_quard1;
+        tk2dSprite sprt_quard2;
+        tk2dSprite sprt_quard3;
+        tk2dSprite sprt_quard4;
+        Color couleur;
+        etoile = GameObject.Find("star");
+        quard1 = GameObject.Find("quard1");
+        quard2 = GameObject.Find("quard2");
+        quard3 = GameObject.Find("quard3");
+        quard4 = GameObject.Find("quard4");
+        sprt_etoile = etoile.GetComponent<tk2dSprite>();
+        sprt_quard1 = quard1.GetComponent<tk2dSprite>();
+        sprt_quard2 = quard2.GetComponent<tk2dSprite>();
+        sprt_quard3 = quard3.GetComponent<tk2dSprite>();
+        sprt_quard4 = quard4.GetComponent<tk2dSprite>();
         // Starting from the star's colour keeps its alpha, so a fade that was applied to the star
         // is carried over to the quads.
-        coll = s1.color;
+        couleur = sprt_etoile.color;
         switch (c) {
             case 0://vert
-                coll.r = 0.0f;
-                coll.g = 1.0f;
-                coll.b = 0.0f;
+                couleur.r = 0.0f;
+                couleur.g = 1.0f;
+                couleur.b = 0.0f;
                 break;
             case 1:
-                coll.r = 0.0f;
-                coll.g = 0.0f;
-                coll.b = 1.0f;
+                couleur.r = 0.0f;
+                couleur.g = 0.0f;
+                couleur.b = 1.0f;
                 break;
             case 2:
-                coll.r = 1.0f;
-                coll.g = 1.0f;
-                coll.b = 0.0f;
+                couleur.r = 1.0f;
+                couleur.g = 1.0f;
+                couleur.b = 0.0f;
                 break;
             case 3:
-                coll.r = 1.0f;
-                coll.g = 0.0f;
-                coll.b = 0.0f;
+                couleur.r = 1.0f;
+                couleur.g = 0.0f;
+                couleur.b = 0.0f;
                 break;
             
         }
-        s1.color = coll;
-		s2.color = coll;
-		s3.color = coll;
-		s4.color = coll;
-        s5.color = coll;
+        sprt_etoile.color = couleur;
+		sprt_quard1.color = couleur;
+		sprt_quard2.color = couleur;
+		sprt_quard3.color = couleur;
+        sprt_quard4.color = couleur;
 	}
 	void at_game(){
 		// The ray is tested against this object's own collider only, so a tap counts only when it

@@ -124,7 +124,7 @@ public class LittleMarket_tab2 : MonoBehaviour
 			return;
 	    
 		// Scales the slide speeds to the frame time: at 60 fps this is 1, so the step is 16.
-		float changeValue = Time.deltaTime* 60.0f;
+		float coef = Time.deltaTime* 60.0f;
 		if(Input.GetMouseButtonUp(0))
      	{
 			ray = MyProject.Common2.LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
@@ -157,15 +157,15 @@ public class LittleMarket_tab2 : MonoBehaviour
 					
 				// The previous shopkeeper leaves only if one was shown before.
 				if(MyProject.Common2.LittleMarket_globales2.MARCHAND != null)
-					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand3",-1.6f, 0.0f, 16*changeValue));
+					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand3",-1.6f, 0.0f, 16*coef));
 				
-				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_marchands("marchand3",1.5f, 0.0f, 16*changeValue));
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_marchands("marchand3",1.5f, 0.0f, 16*coef));
 				
 				// The scale pull is reset to its start position first, so the relative slide
 				// always ends 1.65 to the right of it.
 				LittleMarket_tools2.Place_objet("tirette_balance", -0.928f, -0.141f);
 				
-				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance", 1.65f, 0.0f, 16*changeValue));
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance", 1.65f, 0.0f, 16*coef));
 				
 				if(MyProject.Common2.LittleMarket_globales2.Mode_Game == 0)
 					Init_Etal();

@@ -116,7 +116,7 @@ public class LittleMarket_tab3 : MonoBehaviour
 	    if (MyProject.Common2.LittleMarket_globales2.popup == 1)
 	    	return;
 	    
-		float changeValue = Time.deltaTime*60.0f;
+		float coef = Time.deltaTime*60.0f;
 		if(Input.GetMouseButtonUp(0))
      	{
 			ray = MyProject.Common2.LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
@@ -145,15 +145,15 @@ public class LittleMarket_tab3 : MonoBehaviour
 				if(MyProject.Common2.LittleMarket_globales2.TAB!=gameObject) StartCoroutine("MoveTab");
 					
 				if(MyProject.Common2.LittleMarket_globales2.MARCHAND!=null)
-					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand4",-1.6f, 0.0f, 16*changeValue));
+					StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand4",-1.6f, 0.0f, 16*coef));
 				
-				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_marchands("marchand4",1.5f, 0.0f, 16*changeValue));
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_marchands("marchand4",1.5f, 0.0f, 16*coef));
 				
 				// The scale pull is reset, then slid 1.65 to the right, so it always lands in the
 				// same place.
 				LittleMarket_tools2.Place_objet("tirette_balance", -0.928f, -0.141f);
 
-				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance", 1.65f, 0.0f, 16*changeValue));
+				StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance", 1.65f, 0.0f, 16*coef));
 					
 				if(MyProject.Common2.LittleMarket_globales2.Mode_Game == 0)
 					Init_Etal();
@@ -183,9 +183,9 @@ public class LittleMarket_tab3 : MonoBehaviour
         tk2dSpriteCollectionData spritecollection;
 
         // The sprite collection comes from the scene object "cabillaud", which must exist.
-        GameObject lpt = GameObject.Find("cabillaud");
+        GameObject go = GameObject.Find("cabillaud");
 
-        sprit = lpt.GetComponent<tk2dSprite>();
+        sprit = go.GetComponent<tk2dSprite>();
         spritecollection = sprit.Collection;
 
         v.x = 0.0f;
@@ -519,9 +519,9 @@ public class LittleMarket_tab3 : MonoBehaviour
 
             MyProject.Common2.LittleMarket_globales2.pickitems[i].SetActive(true);
 
-            GameObject pict = GameObject.Find("ombre" + i);
+            GameObject ombre = GameObject.Find("ombre" + i);
 
-            sprit = pict.GetComponent<tk2dSprite>();
+            sprit = ombre.GetComponent<tk2dSprite>();
             sprit.SetSprite(spritecollection, buffer_names_pick[i]);
 
             MyProject.Common2.LittleMarket_globales2.pickitems[i].SetActive(false);

@@ -109,7 +109,7 @@ public class LittleMarket_tab4 : MonoBehaviour
       return;
     // Scales the slide speeds to frame time. At 60 fps this is 1, so the sellers move with speed
     // 16.
-    float num = Time.deltaTime * 60f;
+    float coef = Time.deltaTime * 60f;
     if (!Input.GetMouseButtonUp(0))
       return;
     this.ray = MyProject.Common2.LittleMarket_globales2.m_ViewCamera.ScreenPointToRay(Input.mousePosition);
@@ -138,10 +138,10 @@ public class LittleMarket_tab4 : MonoBehaviour
       if ((Object) MyProject.Common2.LittleMarket_globales2.TAB != (Object) this.gameObject)
         this.StartCoroutine("MoveTab");
       if (MyProject.Common2.LittleMarket_globales2.MARCHAND != null)
-        this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand2", -1.6f, 0.0f, 16f * num));
-      this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_marchands("marchand2", 1.5f, 0.0f, 16f * num));
+        this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand2", -1.6f, 0.0f, 16f * coef));
+      this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_marchands("marchand2", 1.5f, 0.0f, 16f * coef));
       LittleMarket_tools2.Place_objet("tirette_balance", -0.928f, -0.141f);
-      this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance", 1.65f, 0.0f, 16f * num));
+      this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif("tirette_balance", 1.65f, 0.0f, 16f * coef));
       // Mode 0 is the free stall. Any other mode uses the list variant, which first hides the
       // check panels.
       if (MyProject.Common2.LittleMarket_globales2.Mode_Game == 0)
@@ -164,9 +164,9 @@ public class LittleMarket_tab4 : MonoBehaviour
   private void Init_Etal()
   {
     Vector3 localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-    GameObject gameObject1 = GameObject.Find("fromage");
-    tk2dSprite component = gameObject1.GetComponent<tk2dSprite>();
-    tk2dSpriteCollectionData collection = component.Collection;
+    GameObject obj = GameObject.Find("fromage");
+    tk2dSprite sprt = obj.GetComponent<tk2dSprite>();
+    tk2dSpriteCollectionData collection = sprt.Collection;
     localPosition.x = 0.0f;
     localPosition.y = 0.0f;
     for (long index = 0; index < 15; ++index)
@@ -175,25 +175,25 @@ public class LittleMarket_tab4 : MonoBehaviour
       MyProject.Common2.LittleMarket_globales2.boxes[index].transform.localPosition = localPosition;
       localPosition.z = 0.5f;
       MyProject.Common2.LittleMarket_globales2.items[index].transform.localPosition = localPosition;
-      component = MyProject.Common2.LittleMarket_globales2.items[index].GetComponent<tk2dSprite>();
-      component.SetSprite(collection, LittleMarket_tab4.buffer_names[(int) index]);
-      component = MyProject.Common2.LittleMarket_globales2.pickitems[index].GetComponent<tk2dSprite>();
-      component.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
-      component = MyProject.Common2.LittleMarket_globales2.pickitems_sansombre[index].GetComponent<tk2dSprite>();
-      component.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
+      sprt = MyProject.Common2.LittleMarket_globales2.items[index].GetComponent<tk2dSprite>();
+      sprt.SetSprite(collection, LittleMarket_tab4.buffer_names[(int) index]);
+      sprt = MyProject.Common2.LittleMarket_globales2.pickitems[index].GetComponent<tk2dSprite>();
+      sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
+      sprt = MyProject.Common2.LittleMarket_globales2.pickitems_sansombre[index].GetComponent<tk2dSprite>();
+      sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
 
       // GameObject.Find only returns active objects. The pick item is switched on for the lookup,
       // which matters if ombre<index> sits under it, and switched off again afterwards.
       MyProject.Common2.LittleMarket_globales2.pickitems[index].SetActive(true);
       GameObject ombre = GameObject.Find("ombre" + (object) index);
 
-      component = ombre.GetComponent<tk2dSprite>();
-      component.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
+      sprt = ombre.GetComponent<tk2dSprite>();
+      sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
 
       MyProject.Common2.LittleMarket_globales2.pickitems[index].SetActive(false);
 
-      component = MyProject.Common2.LittleMarket_globales2.boxes[index].GetComponent<tk2dSprite>();
-      component.SetSprite("casier4");
+      sprt = MyProject.Common2.LittleMarket_globales2.boxes[index].GetComponent<tk2dSprite>();
+      sprt.SetSprite("casier4");
 
     }
     for (long index = 0; index < 15; ++index)
@@ -277,14 +277,14 @@ public class LittleMarket_tab4 : MonoBehaviour
       vec.z = -0.5f;
       MyProject.Common2.LittleMarket_globales2.items[index].transform.localPosition = vec;
       MyProject.Common2.LittleMarket_globales2.coche_tab4[(int) pos] = i;
-      for (long index1 = 0; index1 < MyProject.Common2.LittleMarket_globales2.nb_Items_tab4; ++index1)
+      for (long j = 0; j < MyProject.Common2.LittleMarket_globales2.nb_Items_tab4; ++j)
       {
         // If any stored check refers to this position, the check panel of the target slot is
         // shown.
-        if (MyProject.Common2.LittleMarket_globales2.stocke_coche_tab4[(int) index1] == pos)
+        if (MyProject.Common2.LittleMarket_globales2.stocke_coche_tab4[(int) j] == pos)
         {
-          GameObject gameObject = GameObject.Find("paneauvalide" + (object) i);
-          LittleMarket_Helper.SetVisible(gameObject, true);
+          GameObject obj = GameObject.Find("paneauvalide" + (object) i);
+          LittleMarket_Helper.SetVisible(obj, true);
         }
       }
       yield return (object) new WaitForSeconds(0.03f);
@@ -408,9 +408,9 @@ public class LittleMarket_tab4 : MonoBehaviour
   private void Init_Etal_liste()
   {
     Vector3 localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-    GameObject gameObject1 = GameObject.Find("fromage");
-    tk2dSprite component1 = gameObject1.GetComponent<tk2dSprite>();
-    tk2dSpriteCollectionData collection = component1.Collection;
+    GameObject obj = GameObject.Find("fromage");
+    tk2dSprite sprt = obj.GetComponent<tk2dSprite>();
+    tk2dSpriteCollectionData collection = sprt.Collection;
     localPosition.x = 0.0f;
     localPosition.y = 0.0f;
     for (long index = 0; index < 15; ++index)
@@ -419,24 +419,24 @@ public class LittleMarket_tab4 : MonoBehaviour
       MyProject.Common2.LittleMarket_globales2.boxes[index].transform.localPosition = localPosition;
       localPosition.z = 0.5f;
       MyProject.Common2.LittleMarket_globales2.items[index].transform.localPosition = localPosition;
-      component1 = MyProject.Common2.LittleMarket_globales2.items[index].GetComponent<tk2dSprite>();
-      component1.SetSprite(collection, LittleMarket_tab4.buffer_names[(int) index]);
+      sprt = MyProject.Common2.LittleMarket_globales2.items[index].GetComponent<tk2dSprite>();
+      sprt.SetSprite(collection, LittleMarket_tab4.buffer_names[(int) index]);
 
-      component1 = MyProject.Common2.LittleMarket_globales2.pickitems[index].GetComponent<tk2dSprite>();
-      component1.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
-      component1 = MyProject.Common2.LittleMarket_globales2.pickitems_sansombre[index].GetComponent<tk2dSprite>();
-      component1.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
+      sprt = MyProject.Common2.LittleMarket_globales2.pickitems[index].GetComponent<tk2dSprite>();
+      sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
+      sprt = MyProject.Common2.LittleMarket_globales2.pickitems_sansombre[index].GetComponent<tk2dSprite>();
+      sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
 
       MyProject.Common2.LittleMarket_globales2.pickitems[index].SetActive(true);
       GameObject ombre = GameObject.Find("ombre" + (object) index);
 
-      component1 = ombre.GetComponent<tk2dSprite>();
-      component1.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
+      sprt = ombre.GetComponent<tk2dSprite>();
+      sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
 
       MyProject.Common2.LittleMarket_globales2.pickitems[index].SetActive(false);
 
-      component1 = MyProject.Common2.LittleMarket_globales2.boxes[index].GetComponent<tk2dSprite>();
-      component1.SetSprite("casier4");
+      sprt = MyProject.Common2.LittleMarket_globales2.boxes[index].GetComponent<tk2dSprite>();
+      sprt.SetSprite("casier4");
     }
     // Panels are numbered 1..15, one more than the crate index.
     for (long index = 1; index < 16; ++index)
