@@ -331,8 +331,7 @@ public class LittleMarket_createboxes : MonoBehaviour
             case 2:
                 LittleMarket_Helper.SetVisible(obj, true);
                 obj = GameObject.Find("texteiconeliste");
-                string str = LittleMarket_globales2.nbliste.ToString("0");
-                obj.GetComponent<tk2dTextMesh>().text = str + " x";
+                obj.GetComponent<tk2dTextMesh>().text = LittleMarket_globales2.nbliste.ToString("0") + " x";
                 obj.GetComponent<tk2dTextMesh>().Commit();
                 break;
         }
@@ -356,9 +355,8 @@ public class LittleMarket_createboxes : MonoBehaviour
         sprt = obj.GetComponent<tk2dSprite>();
         sprt.SetSprite(LittleMarket_tools2.tb_avatar[LittleMarket_globales2.avatar]);
         LittleMarket_tools2.update_marchands();
-        string lg = LittleMarket_languagetreatment.myLanguage;
 
-        switch (lg)
+        switch (LittleMarket_languagetreatment.myLanguage)
         {
             case "English":
                 LittleMarket_globales2.language = 0;
@@ -753,12 +751,10 @@ public class LittleMarket_createboxes : MonoBehaviour
                             eulerAngles.y = 0;
                             eulerAngles.z = LittleMarket_tools2.targetbalance[rang * 5 + 3];
                             Quaternion quaternion = Quaternion.Euler(eulerAngles);
-                            fruit = GameObject.Find(LittleMarket_globales2.sbalance);
                             position.x = GameObject.Find("posfruits" + rang).transform.position.x;
                             position.y = GameObject.Find("posfruits" + rang).transform.position.y;
-                            fruit = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            fruit = Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
                             fruit.GetComponent<LittleMarket_objetbalance>().id = rang;
-                            rang                  = fruit.GetComponent<LittleMarket_objetbalance>().id;
                             position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
                             fruit.transform.localPosition = position;
                             fruit.transform.localScale    = localScale;
@@ -917,12 +913,10 @@ public class LittleMarket_createboxes : MonoBehaviour
                             eulerAngles.y = 0;
                             eulerAngles.z = LittleMarket_tools2.targetbalance[rang * 5 + 3];
                             Quaternion quaternion = Quaternion.Euler(eulerAngles);
-                            fruit = GameObject.Find(LittleMarket_globales2.sbalance);
                             position.x = GameObject.Find("posfruits" + rang).transform.position.x;
                             position.y = GameObject.Find("posfruits" + rang).transform.position.y;
-                            fruit = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            fruit = Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
                             fruit.GetComponent<LittleMarket_objetbalance>().id = rang;
-                            rang                  = fruit.GetComponent<LittleMarket_objetbalance>().id;
                             position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
                             fruit.transform.localPosition = position;
                             fruit.transform.localScale    = localScale;
@@ -1081,12 +1075,10 @@ public class LittleMarket_createboxes : MonoBehaviour
                             eulerAngles.y = 0;
                             eulerAngles.z = LittleMarket_tools2.targetbalance[rang * 5 + 3];
                             Quaternion quaternion = Quaternion.Euler(eulerAngles);
-                            fruit = GameObject.Find(LittleMarket_globales2.sbalance);
                             position.x = GameObject.Find("posfruits" + rang).transform.position.x;
                             position.y = GameObject.Find("posfruits" + rang).transform.position.y;
-                            fruit = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            fruit = Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
                             fruit.GetComponent<LittleMarket_objetbalance>().id = rang;
-                            rang                  = fruit.GetComponent<LittleMarket_objetbalance>().id;
                             position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
                             fruit.transform.localPosition = position;
                             fruit.transform.localScale    = localScale;
@@ -1245,12 +1237,10 @@ public class LittleMarket_createboxes : MonoBehaviour
                             eulerAngles.y = 0;
                             eulerAngles.z = LittleMarket_tools2.targetbalance[rang * 5 + 3];
                             Quaternion quaternion = Quaternion.Euler(eulerAngles);
-                            fruit = GameObject.Find(LittleMarket_globales2.sbalance);
                             position.x = GameObject.Find("posfruits" + rang).transform.position.x;
                             position.y = GameObject.Find("posfruits" + rang).transform.position.y;
-                            fruit = (GameObject) Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
+                            fruit = Instantiate(LittleMarket_globales2.pickitems_sansombre[mypickup]);
                             fruit.GetComponent<LittleMarket_objetbalance>().id = rang;
-                            rang                  = fruit.GetComponent<LittleMarket_objetbalance>().id;
                             position.z           = -14.05f - (LittleMarket_globales2.fruits / 100.0f);
                             fruit.transform.localPosition = position;
                             fruit.transform.localScale    = localScale;

@@ -71,8 +71,6 @@ public class LittleMarket_init_market : MonoBehaviour
 		Application.targetFrameRate = 60;
 		QualitySettings.vSyncCount = 1;
 		QualitySettings.antiAliasing = 2;
-		// Fixed speed factor, since deltaTime is not meaningful this early; 24 × 0.5 = 12.
-		float num = 0.5f;
 		// The key's presence alone marks first launch; its stored value is never read.
 		if (!PlayerPrefs.HasKey("initDone"))
 		{
@@ -80,7 +78,8 @@ public class LittleMarket_init_market : MonoBehaviour
 			LittleMarket_globales2.move = 1;
 			// options is left at 1 here, so coStartPub waits until the help is closed elsewhere.
 			LittleMarket_globales2.options = 1;
-			base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide1", -1.099f, -0.921f, 24f * num, true, false));
+			// Fixed speed factor, since deltaTime is not meaningful this early; 24 × 0.5 = 12.
+			base.StartCoroutine(LittleMarket_tools2.MoveSpriteXY("bulle_options_little_aide1", -1.099f, -0.921f, 24f * 0.5f, true, false));
 			GameObject obj = GameObject.Find("aide_fleched");
 			LittleMarket_Helper.SetVisible(obj, true);
 			obj = GameObject.Find("aide_flecheg");
@@ -127,7 +126,6 @@ public class LittleMarket_init_market : MonoBehaviour
 		chocoPub_Button.GetInstance().Show(true);
 		chocoPub.GetInstance().Banner_Show(eChocoPub_BannerPosition.BOTTOMCENTER);
 		this.m_bInitPubDone = true;
-		yield break;
 	}
 
 	private void Update()

@@ -555,8 +555,7 @@ public class LittleMarket_retourmonaie : MonoBehaviour {
 			LittleMarket_Helper.SetVisible(obj, true);
 			obj = GameObject.Find("texteiconeliste");
 			// Mode 2 shows the list count in black next to the icon, e.g. "5 x".
-			string sval  = MyProject.Common2.LittleMarket_globales2.nbliste.ToString("0");
-			obj.GetComponent<tk2dTextMesh>().text = sval + " x";
+			obj.GetComponent<tk2dTextMesh>().text = MyProject.Common2.LittleMarket_globales2.nbliste.ToString("0") + " x";
 			
 			tk2dTextMesh mesh = obj.GetComponent<tk2dTextMesh>();
 			

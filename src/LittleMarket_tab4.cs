@@ -133,9 +133,9 @@ public class LittleMarket_tab4 : MonoBehaviour
       // MoveTab2 must be started before MoveTab. StartCoroutine runs each routine up to its first
       // yield, so MoveTab2 reads the previously open tab before MoveTab overwrites TAB with this
       // one. An open tab4 stays.
-      if ((Object) MyProject.Common2.LittleMarket_globales2.TAB != (Object) null && (Object) MyProject.Common2.LittleMarket_globales2.TAB != (Object) this.gameObject)
+      if (MyProject.Common2.LittleMarket_globales2.TAB != null && MyProject.Common2.LittleMarket_globales2.TAB != this.gameObject)
         this.StartCoroutine("MoveTab2");
-      if ((Object) MyProject.Common2.LittleMarket_globales2.TAB != (Object) this.gameObject)
+      if (MyProject.Common2.LittleMarket_globales2.TAB != this.gameObject)
         this.StartCoroutine("MoveTab");
       if (MyProject.Common2.LittleMarket_globales2.MARCHAND != null)
         this.StartCoroutine(LittleMarket_tools2.MoveSprite_relatif_old_marchands("marchand2", -1.6f, 0.0f, 16f * coef));
@@ -185,7 +185,7 @@ public class LittleMarket_tab4 : MonoBehaviour
       // GameObject.Find only returns active objects. The pick item is switched on for the lookup,
       // which matters if ombre<index> sits under it, and switched off again afterwards.
       MyProject.Common2.LittleMarket_globales2.pickitems[index].SetActive(true);
-      GameObject ombre = GameObject.Find("ombre" + (object) index);
+      GameObject ombre = GameObject.Find("ombre" + index);
 
       sprt = ombre.GetComponent<tk2dSprite>();
       sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
@@ -215,10 +215,10 @@ public class LittleMarket_tab4 : MonoBehaviour
     float targetx = obj.transform.localPosition.x - 0.58f;
     MyProject.Common2.LittleMarket_globales2.TAB = obj;
     Vector3 vec = obj.transform.localPosition;
-    while ((double) obj.transform.localPosition.x > (double) targetx)
+    while (obj.transform.localPosition.x > targetx)
     {
       obj.transform.Translate(-0.08f, 0.0f, 0.0f);
-      yield return (object) new WaitForSeconds(0.01f);
+      yield return new WaitForSeconds(0.01f);
     }
     vec.x = targetx;
     obj.transform.localPosition = vec;
@@ -231,7 +231,7 @@ public class LittleMarket_tab4 : MonoBehaviour
   private IEnumerator MoveCasier(long index)
   {
     long i = index + 1L;
-    GameObject obj = GameObject.Find("paneauvalide" + (object) i);
+    GameObject obj = GameObject.Find("paneauvalide" + i);
     float starttime = Time.time;
     float targetx = LittleMarket_tab4.targetpositions[(int) (index * 2L)];
     // The 0.18 raises every crate and item above the raw slot height.
@@ -246,7 +246,7 @@ public class LittleMarket_tab4 : MonoBehaviour
       MyProject.Common2.LittleMarket_globales2.boxes[index].transform.localPosition = vec;
       vec.z = -9.95f;
       obj.transform.localPosition = vec;
-      yield return (object) new WaitForSeconds(0.03f);
+      yield return new WaitForSeconds(0.03f);
       time = Time.time;
     }
     // The eased steps stop short of the slot, so the crate and its panel are set on it.
@@ -266,8 +266,8 @@ public class LittleMarket_tab4 : MonoBehaviour
     long i = MyProject.Common2.LittleMarket_globales2.buffer_random[pos] + 1L;
     float starttime = Time.time;
     // The slot comes from the shuffled buffer, not from index, so items land in random slots.
-    float targetx = LittleMarket_tab4.targetpositions[(int) MyProject.Common2.LittleMarket_globales2.buffer_random[pos] * 2];
-    float targety = LittleMarket_tab4.targetpositions[(int) MyProject.Common2.LittleMarket_globales2.buffer_random[pos] * 2 + 1] + 0.18f;
+    float targetx = LittleMarket_tab4.targetpositions[MyProject.Common2.LittleMarket_globales2.buffer_random[pos] * 2];
+    float targety = LittleMarket_tab4.targetpositions[MyProject.Common2.LittleMarket_globales2.buffer_random[pos] * 2 + 1] + 0.18f;
     float time = Time.time;
     while ((double) time - (double) starttime < 0.5)
     {
@@ -283,11 +283,11 @@ public class LittleMarket_tab4 : MonoBehaviour
         // shown.
         if (MyProject.Common2.LittleMarket_globales2.stocke_coche_tab4[(int) j] == pos)
         {
-          GameObject obj = GameObject.Find("paneauvalide" + (object) i);
+          GameObject obj = GameObject.Find("paneauvalide" + i);
           LittleMarket_Helper.SetVisible(obj, true);
         }
       }
-      yield return (object) new WaitForSeconds(0.03f);
+      yield return new WaitForSeconds(0.03f);
       time = Time.time;
     }
     // The eased steps stop short of the slot, so the item is set on it.
@@ -308,10 +308,10 @@ public class LittleMarket_tab4 : MonoBehaviour
     float targetx = obj.transform.localPosition.x + 0.58f;
     Vector3 vec = obj.transform.localPosition;
     vec.x = targetx;
-    while ((double) obj.transform.localPosition.x < (double) targetx)
+    while (obj.transform.localPosition.x < targetx)
     {
       obj.transform.Translate(0.08f, 0.0f, 0.0f);
-      yield return (object) new WaitForSeconds(0.01f);
+      yield return new WaitForSeconds(0.01f);
     }
     obj.transform.localPosition = vec;
   }
@@ -337,28 +337,28 @@ public class LittleMarket_tab4 : MonoBehaviour
     tobj.GetComponent<tk2dTextMesh>().Commit();
     // The clamps below make alpha land exactly on target, which is what lets this exact != test
     // end.
-    while ((double) bcol.a != (double) target)
+    while (bcol.a != target)
     {
-      if ((double) bcol.a > (double) target)
+      if (bcol.a > target)
       {
-        bcol.a = (float) ((double) bcol.a - 0.079999998211860658);
-        if ((double) bcol.a < (double) target)
+        bcol.a -= 0.08f;
+        if (bcol.a < target)
           bcol.a = target;
       }
       else
       {
-        bcol.a = (float) ((double) bcol.a + 0.079999998211860658);
-        if ((double) bcol.a > (double) target)
+        bcol.a += 0.08f;
+        if (bcol.a > target)
           bcol.a = target;
       }
       s.color = bcol;
       tcol.a = bcol.a;
       t.color = tcol;
       t.Commit();
-      yield return (object) new WaitForSeconds(0.03f);
+      yield return new WaitForSeconds(0.03f);
     }
     if (time != 0)
-      yield return (object) new WaitForSeconds((float) time);
+      yield return new WaitForSeconds(time);
     this.StartCoroutine(this.Bulle_off());
   }
 
@@ -377,25 +377,25 @@ public class LittleMarket_tab4 : MonoBehaviour
     tcol.g = 0.0f;
     tcol.b = 0.0f;
     float target = 0.0f;
-    while ((double) bcol.a != (double) target)
+    while (bcol.a != target)
     {
-      if ((double) bcol.a > (double) target)
+      if (bcol.a > target)
       {
-        bcol.a = (float) ((double) bcol.a - 0.039999999105930328);
-        if ((double) bcol.a < (double) target)
+        bcol.a -= 0.04f;
+        if (bcol.a < target)
           bcol.a = target;
       }
       else
       {
-        bcol.a = (float) ((double) bcol.a + 0.039999999105930328);
-        if ((double) bcol.a > (double) target)
+        bcol.a += 0.04f;
+        if (bcol.a > target)
           bcol.a = target;
       }
       s.color = bcol;
       tcol.a = bcol.a;
       t.color = tcol;
       t.Commit();
-      yield return (object) new WaitForSeconds(0.03f);
+      yield return new WaitForSeconds(0.03f);
     }
     // Cleared only once the bubble is fully transparent.
     MyProject.Common2.LittleMarket_globales2.test_monnaie = 0;
@@ -428,7 +428,7 @@ public class LittleMarket_tab4 : MonoBehaviour
       sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
 
       MyProject.Common2.LittleMarket_globales2.pickitems[index].SetActive(true);
-      GameObject ombre = GameObject.Find("ombre" + (object) index);
+      GameObject ombre = GameObject.Find("ombre" + index);
 
       sprt = ombre.GetComponent<tk2dSprite>();
       sprt.SetSprite(collection, LittleMarket_tab4.buffer_names_pick[(int) index]);
@@ -441,7 +441,7 @@ public class LittleMarket_tab4 : MonoBehaviour
     // Panels are numbered 1..15, one more than the crate index.
     for (long index = 1; index < 16; ++index)
     {
-      GameObject go = GameObject.Find("paneauvalide" + (object) index);
+      GameObject go = GameObject.Find("paneauvalide" + index);
       LittleMarket_Helper.SetVisible(go, false);
     }
     for (long index = 0; index < 15; ++index)
