@@ -144,25 +144,25 @@ public class LittleMarket_init_market : MonoBehaviour
 		switch (LittleMarket_languagetreatment.myLanguage)
 		{
 		case "English":
-			LittleMarket_globales2.language = 0;
+			LittleMarket_globales2.language = LittleMarket_Constants2.ENGLISH;
 			break;
 		case "French":
-			LittleMarket_globales2.language = 1;
+			LittleMarket_globales2.language = LittleMarket_Constants2.FRANCAIS;
 			break;
 		case "German":
-			LittleMarket_globales2.language = 2;
+			LittleMarket_globales2.language = LittleMarket_Constants2.DEUTSCH;
 			break;
 		case "Spanish":
-			LittleMarket_globales2.language = 4;
+			LittleMarket_globales2.language = LittleMarket_Constants2.ESPAGNOL;
 			break;
 		case "Italian":
-			LittleMarket_globales2.language = 6;
+			LittleMarket_globales2.language = LittleMarket_Constants2.ITALIEN;
 			break;
 		case "Dutch":
-			LittleMarket_globales2.language = 3;
+			LittleMarket_globales2.language = LittleMarket_Constants2.NEDERLANDS;
 			break;
 		case "Portuguese":
-			LittleMarket_globales2.language = 5;
+			LittleMarket_globales2.language = LittleMarket_Constants2.PORTUGAIS;
 			break;
 		}
 		LittleMarket_globales2.audio_Musique = base.gameObject.AddComponent<AudioSource>();
