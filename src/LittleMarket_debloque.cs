@@ -136,8 +136,8 @@ public class LittleMarket_debloque : MonoBehaviour {
         // into the valid table again. Because of that, a code that has already been stored is
         // harmless, but every repeat still raises the count and takes up another buffer slot.
         switch (code) {
-            case 60: // boucher
-                Make_color(3);
+            case LittleMarket_Constants2.b_vendor: // boucher
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(1f, 1f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -150,8 +150,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.un_autre = 1;
 
                 break;
-            case 61://poissoni
-                Make_color(1);
+            case LittleMarket_Constants2.p_vendor://poissoni
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(1f, 1f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -163,8 +163,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.un_autre = 1;
 
                 break;
-            case 63://ceremerie
-                Make_color(2);
+            case LittleMarket_Constants2.c_vendor://ceremerie
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(1f, 1f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -176,8 +176,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.un_autre = 1;
 
                 break;
-            case 6://orange
-                Make_color(0);
+            case LittleMarket_Constants2.m_orange://orange
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 // Product icons are shown at 2.5 times their size and stall icons at 1, because
                 // the two come from different sprite collections.
@@ -203,8 +203,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 // the list on.
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 7://patate
-                Make_color(0);
+            case LittleMarket_Constants2.m_patate://patate
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -219,8 +219,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab1 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 14://poivron
-                Make_color(0);
+            case LittleMarket_Constants2.m_poivron://poivron
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -236,8 +236,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab1 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 13://ananas
-                Make_color(0);
+            case LittleMarket_Constants2.m_ananas://ananas
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -253,8 +253,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab1 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 12://haricot vert
-                Make_color(0);
+            case LittleMarket_Constants2.m_haricot_vert://haricot vert
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -270,8 +270,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab1 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 11://tomate
-                Make_color(0);
+            case LittleMarket_Constants2.m_tomate://tomate
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -287,8 +287,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab1 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 10://fraise
-                Make_color(0);
+            case LittleMarket_Constants2.m_fraise://fraise
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -304,8 +304,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab1 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 8://cerise
-                Make_color(0);
+            case LittleMarket_Constants2.m_cerise://cerise
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -321,8 +321,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab1 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 9://pasteque
-                Make_color(0);
+            case LittleMarket_Constants2.m_pasteque://pasteque
+                Make_color(LittleMarket_Constants2.VERT);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -338,8 +338,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab1 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 21://saucicon
-                Make_color(3);
+            case LittleMarket_Constants2.b_saucisson://saucicon
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -357,8 +357,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 22://cote boeuf
-                Make_color(3);
+            case LittleMarket_Constants2.b_cote_boeuf://cote boeuf
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -374,8 +374,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 23://roti boeuf
-                Make_color(3);
+            case LittleMarket_Constants2.b_roti_boeuf://roti boeuf
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -391,8 +391,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 24://poulet
-                Make_color(3);
+            case LittleMarket_Constants2.b_poulet://poulet
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -408,8 +408,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 25://bifteck
-                Make_color(3);
+            case LittleMarket_Constants2.b_bifteck://bifteck
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -425,8 +425,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 26://salami
-                Make_color(3);
+            case LittleMarket_Constants2.b_salami://salami
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -441,8 +441,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 27://cote agneau
-                Make_color(3);
+            case LittleMarket_Constants2.b_cote_agneau://cote agneau
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -458,8 +458,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 28://boudin
-                Make_color(3);
+            case LittleMarket_Constants2.b_boudin://boudin
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -475,8 +475,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 29://roti veau
-                Make_color(3);
+            case LittleMarket_Constants2.b_roti_veau://roti veau
+                Make_color(LittleMarket_Constants2.ROUGE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -492,8 +492,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab2 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 36://moule
-                Make_color(1);
+            case LittleMarket_Constants2.p_moule://moule
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -511,8 +511,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 37://homard
-                Make_color(1);
+            case LittleMarket_Constants2.p_homard://homard
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -528,8 +528,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 38://rouget
-                Make_color(1);
+            case LittleMarket_Constants2.p_rouget://rouget
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -545,8 +545,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 39://st jac
-                Make_color(1);
+            case LittleMarket_Constants2.p_st_jacques://st jac
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -562,8 +562,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 40://saummon
-                Make_color(1);
+            case LittleMarket_Constants2.p_saumon://saummon
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -579,8 +579,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 41://huitre
-                Make_color(1);
+            case LittleMarket_Constants2.p_huitre://huitre
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -596,8 +596,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 42://maquereau
-                Make_color(1);
+            case LittleMarket_Constants2.p_maquereau://maquereau
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -613,8 +613,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 43://pieuvre
-                Make_color(1);
+            case LittleMarket_Constants2.p_pieuvre://pieuvre
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -630,8 +630,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 44://sardine
-                Make_color(1);
+            case LittleMarket_Constants2.p_sardine://sardine
+                Make_color(LittleMarket_Constants2.BLEU);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -647,8 +647,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab3 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 51://lait
-                Make_color(2);
+            case LittleMarket_Constants2.c_lait://lait
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -666,8 +666,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab4 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 52://rocquefore
-                Make_color(2);
+            case LittleMarket_Constants2.c_roquefort://rocquefore
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -683,8 +683,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab4 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 53://Morbier
-                Make_color(2);
+            case LittleMarket_Constants2.c_morbier://Morbier
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -700,8 +700,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab4 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 54://camembert
-                Make_color(2);
+            case LittleMarket_Constants2.c_camembert://camembert
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -717,8 +717,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab4 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 55://rape
-                Make_color(2);
+            case LittleMarket_Constants2.c_rape://rape
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -734,8 +734,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab4 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 56://chevre
-                Make_color(2);
+            case LittleMarket_Constants2.c_buche_chevre://chevre
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -751,8 +751,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab4 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 57://brie
-                Make_color(2);
+            case LittleMarket_Constants2.c_brie://brie
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -768,8 +768,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab4 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 58://Edam
-                Make_color(2);
+            case LittleMarket_Constants2.c_edam://Edam
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -785,8 +785,8 @@ public class LittleMarket_debloque : MonoBehaviour {
                 LittleMarket_globales2.nb_items_valide_tab4 = 0;
                 LittleMarket_globales2.un_autre = 0;
                 break;
-            case 59://emmental
-                Make_color(2);
+            case LittleMarket_Constants2.c_emmental://emmental
+                Make_color(LittleMarket_Constants2.JAUNE);
                 obj = GameObject.Find("newicone");
                 obj.transform.localScale = new Vector3(2.5f, 2.5f, 1f);
                 sprite = obj.GetComponent<tk2dSprite>();
@@ -848,22 +848,22 @@ public class LittleMarket_debloque : MonoBehaviour {
         // is carried over to the quads.
         couleur = sprt_etoile.color;
         switch (c) {
-            case 0://vert
+            case LittleMarket_Constants2.VERT://vert
                 couleur.r = 0.0f;
                 couleur.g = 1.0f;
                 couleur.b = 0.0f;
                 break;
-            case 1:
+            case LittleMarket_Constants2.BLEU:
                 couleur.r = 0.0f;
                 couleur.g = 0.0f;
                 couleur.b = 1.0f;
                 break;
-            case 2:
+            case LittleMarket_Constants2.JAUNE:
                 couleur.r = 1.0f;
                 couleur.g = 1.0f;
                 couleur.b = 0.0f;
                 break;
-            case 3:
+            case LittleMarket_Constants2.ROUGE:
                 couleur.r = 1.0f;
                 couleur.g = 0.0f;
                 couleur.b = 0.0f;

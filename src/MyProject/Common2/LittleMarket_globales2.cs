@@ -43,7 +43,7 @@ namespace MyProject.Common2 {
 		/// <summary>
 		/// str is sized 100, the same as buffer_delete, while strbalance holds only 9 entries.
 		/// </summary>
-		public static LittleMarket_structures[] str = new LittleMarket_structures[100];
+		public static LittleMarket_structures[] str = new LittleMarket_structures[LittleMarket_Constants2.NB_STRS];
 		public static LittleMarket_structuresbalance[] strbalance = new LittleMarket_structuresbalance[9];
 		public static int language = 0;
 		public static string sbalance;
