@@ -19,8 +19,8 @@ namespace LittleMarketHost
 		public static bool LeftForOuterMenu;
 
 		[Flags]
-		public enum K { Plain = 0, Sprite = 1, Text = 2, Col = 4, Tmp = 8 }
-		const K S = K.Sprite, T = K.Text, C = K.Col | K.Sprite;
+		public enum Parts { Plain = 0, Sprite = 1, Text = 2, Col = 4, Tmp = 8 }
+		const Parts S = Parts.Sprite, T = Parts.Text, C = Parts.Col | Parts.Sprite;
 
 		static readonly Dictionary<string, tk2dSpriteCollectionData> s_Collections = new Dictionary<string, tk2dSpriteCollectionData>();
 		static Type s_Component;
@@ -58,7 +58,7 @@ namespace LittleMarketHost
 			s_Collections.Clear();
 			switch (name)
 			{
-			case "start": MainCamera(); Script<chocosplashemptystart>(Obj("chocosplashemptystart", 0, 0, K.Plain)); break;
+			case "start": MainCamera(); Script<chocosplashemptystart>(Obj("chocosplashemptystart", 0, 0, Parts.Plain)); break;
 			case "chocoSplash": Splash(); break;
 			case "Title": Title(); break;
 			case "fruitsmarket": Market(); break;
@@ -75,21 +75,21 @@ namespace LittleMarketHost
 
 		// ---- helpers ----
 
-		public static GameObject Obj(string name, float x, float y, K k = K.Sprite, GameObject parent = null, float z = 0, float size = 0.15f)
+		public static GameObject Obj(string name, float x, float y, Parts parts = Parts.Sprite, GameObject parent = null, float z = 0, float size = 0.15f)
 		{
 			var go = new GameObject(name);
 			if (parent != null)
 				go.transform.parent = parent.transform;
 			go.transform.localPosition = new Vector3(x, y, z);
-			if ((k & K.Sprite) != 0)
+			if ((parts & Parts.Sprite) != 0)
 				go.AddComponent<tk2dSprite>().Collection = Coll("menu");
-			if ((k & K.Text) != 0)
+			if ((parts & Parts.Text) != 0)
 				go.AddComponent<tk2dTextMesh>();
-			if ((k & K.Tmp) != 0)
+			if ((parts & Parts.Tmp) != 0)
 				go.AddComponent<TMPro.TextMeshPro>();
-			if ((k & (K.Sprite | K.Text | K.Tmp)) != 0 && go.GetComponent<Renderer>() == null)
+			if ((parts & (Parts.Sprite | Parts.Text | Parts.Tmp)) != 0 && go.GetComponent<Renderer>() == null)
 				go.AddComponent<MeshRenderer>();
-			if ((k & K.Col) != 0)
+			if ((parts & Parts.Col) != 0)
 				go.AddComponent<BoxCollider>().size = new Vector3(size, size, size);
 			return go;
 		}
@@ -133,9 +133,9 @@ namespace LittleMarketHost
 		static void Splash()
 		{
 			MainCamera();
-			Obj("Plane", 0, 0, K.Plain).AddComponent<MeshRenderer>();
+			Obj("Plane", 0, 0, Parts.Plain).AddComponent<MeshRenderer>();
 			Obj("Spinner", 1.1f, -0.8f);
-			var go = Obj("chocoSplash", 0, 0, K.Plain);
+			var go = Obj("chocoSplash", 0, 0, Parts.Plain);
 			go.AddComponent<MMT.MobileMovieTexture>();
 			go.AddComponent<AudioSource>();
 			Script<chocoSplash_Mobile>(go, s => s.m_NextSceneIdx = Array.IndexOf(BuildOrder, "Title"));
@@ -144,8 +144,8 @@ namespace LittleMarketHost
 		static void Title()
 		{
 			MainCamera();
-			Script<LittleMarket_languagetreatment>(Obj("languagetreatment", 0, 0, K.Plain));
-			Script<LittleMarket_init_market>(Obj("init_market", 0, 0, K.Plain));
+			Script<LittleMarket_languagetreatment>(Obj("languagetreatment", 0, 0, Parts.Plain));
+			Script<LittleMarket_init_market>(Obj("init_market", 0, 0, Parts.Plain));
 			Obj("titre_market", 0, 0.55f);
 			Script<LittleMarket_fade_menu>(Fader("fade_menu", -5));
 			Script<LittleMarket_fade_sub_menu>(Fader("fade_sub_menu", -4));
@@ -207,13 +207,13 @@ namespace LittleMarketHost
 		/// <summary>chocoPopupManager: popup camera, background filter, one chocoPopup per kind.</summary>
 		static void PopupManager()
 		{
-			var mgr = Obj("chocoPopupManager", 0, 0, K.Plain, null, -6);
+			var mgr = Obj("chocoPopupManager", 0, 0, Parts.Plain, null, -6);
 			mgr.AddComponent<AudioSource>();
 			var cam = MainCamera("chocoPopupCamera");
 			cam.tag = "Untagged";
 			cam.transform.parent = mgr.transform;
 			cam.transform.localPosition = new Vector3(0, 0, -4);
-			var bg = Obj("bg_filtre", 0, 0, K.Plain, mgr);
+			var bg = Obj("bg_filtre", 0, 0, Parts.Plain, mgr);
 			bg.AddComponent<MeshRenderer>().material.SetFloat("_Alpha", 0.6f);
 			// Children as chocoPopup looks them up: txt_msg, btn_* with a collider and their txt_* label, spinner.
 			foreach (var (kind, buttons) in new[] { ("popup_ok", "ok"), ("popup_yes_no", "yes no"), ("popup_yes_no_cancel", "yes no cancel"),
@@ -221,13 +221,13 @@ namespace LittleMarketHost
 			{
 				var p = Obj(kind, 0, 0, S, mgr, -0.5f);
 				// The text a popup shows when it is opened with no message (the ad offer, the wait).
-				Obj("txt_msg", 0, 0.2f, K.Tmp, p, -0.1f).GetComponent<TMPro.TextMeshPro>().text =
+				Obj("txt_msg", 0, 0.2f, Parts.Tmp, p, -0.1f).GetComponent<TMPro.TextMeshPro>().text =
 					kind == "popup_chocopub_msg" ? "Remove the ads?" : kind == "popup_wait" ? "Please wait..." : "";
 				var names = buttons.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0; i < names.Length; i++)
 				{
 					var btn = Obj("btn_" + names[i], (i - (names.Length - 1) / 2f) * 0.5f, -0.3f, C, p, -0.1f, 0.3f);
-					Obj("txt_" + names[i], 0, 0, K.Tmp, btn, -0.1f).GetComponent<TMPro.TextMeshPro>().text = char.ToUpper(names[i][0]) + names[i].Substring(1);
+					Obj("txt_" + names[i], 0, 0, Parts.Tmp, btn, -0.1f).GetComponent<TMPro.TextMeshPro>().text = char.ToUpper(names[i][0]) + names[i].Substring(1);
 				}
 				if (kind == "popup_wait")
 					Obj("spinner", 0, -0.3f, S, p, -0.1f);
@@ -239,11 +239,11 @@ namespace LittleMarketHost
 		/// <summary>chocoPub_Button: top-right anchor with a "btn" holding a 2D collider and its "text".</summary>
 		static void PubButton()
 		{
-			var go = Obj("chocoPub_Button", 0, 0, K.Plain);
+			var go = Obj("chocoPub_Button", 0, 0, Parts.Plain);
 			// Left of options_little (1.15, 0.82): a tap there must not reach this button too.
 			var btn = Obj("btn", -0.55f, -0.12f, S, go);
 			btn.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.15f);
-			var text = Obj("text", 0, 0, K.Tmp, btn, -0.1f);
+			var text = Obj("text", 0, 0, Parts.Tmp, btn, -0.1f);
 			text.AddComponent<TMPro.TextContainer>();
 			text.GetComponent<TMPro.TextMeshPro>().text = "Stop Pub";
 			Script<chocoPub_Button>(go);
@@ -257,7 +257,7 @@ namespace LittleMarketHost
 				Obj(n, -6, 0).GetComponent<tk2dSprite>().Collection = Coll(c);
 
 			// Crates: "box" is cloned 14 times; elem = goods in a crate, pick = the dragged good with its shadow.
-			var boxes = Obj("createboxes", 0, 0, K.Plain);
+			var boxes = Obj("createboxes", 0, 0, Parts.Plain);
 			Obj("box", 0, 0, S, boxes);
 			for (int i = 0; i < 15; i++)
 			{
@@ -278,10 +278,10 @@ namespace LittleMarketHost
 			// Scale drawer: slides from -0.928 to 0.722; the goods dropped on it land on posfruits0..8.
 			var drawer = Obj("tirette_balance", -0.928f, -0.141f);
 			for (int i = 1; i <= 4; i++)
-				Obj("balance" + i, 0, 0.45f, K.Col, drawer, 0, 0.3f);
-			Obj("ancrage_fruits", 0, 0.45f, K.Plain, drawer);
+				Obj("balance" + i, 0, 0.45f, Parts.Col, drawer, 0, 0.3f);
+			Obj("ancrage_fruits", 0, 0.45f, Parts.Plain, drawer);
 			for (int i = 0; i < 9; i++)
-				Obj("posfruits" + i, -0.12f + 0.03f * i, 0.47f, K.Plain, drawer);
+				Obj("posfruits" + i, -0.12f + 0.03f * i, 0.47f, Parts.Plain, drawer);
 			Obj("textpoids", 0, 0.25f, T, drawer);
 			Obj("pelle", 4, 4);
 			Script<LittleMarket_caisse_market>(Obj("caisse", -4, -4));
@@ -294,7 +294,7 @@ namespace LittleMarketHost
 			Script<LittleMarket_reessayer>(retry);
 			Obj("texteiconeliste", -0.6f, 0.72f, T);
 			Obj("texteliste2", 0, -0.13f, T, retry);
-			var panel = Obj("listegauche", -0.244f, -0.013f, K.Plain);
+			var panel = Obj("listegauche", -0.244f, -0.013f, Parts.Plain);
 			Script<LittleMarket_retourliste>(Obj("retourliste", 2.5f, 0.85f, C, panel));
 			// The lines rest at y -18.43, the top of the scroll range (new rounds put it back there);
 			// its collider covers the lines in view, for dragging; the buttons scroll it too.
@@ -316,7 +316,7 @@ namespace LittleMarketHost
 			// Till: hand (slides +1.78), wallet with the coin and note piles (slides -1.08), card.
 			Script<LittleMarket_payer>(Obj("payer", -1.035f, -0.073f, C));
 			var hand = Obj("mainouverte", -2.5f, -0.45f, C, null, 0, 0.3f);
-			Script<LittleMarket_move_bras>(Obj("bras", 0, 0, K.Plain, hand));
+			Script<LittleMarket_move_bras>(Obj("bras", 0, 0, Parts.Plain, hand));
 			Obj("mainfermee", -2.5f, -0.8f);
 			var wallet = Obj("portemonaie", 1.9f, -0.55f);
 			Script<LittleMarket_piece1>(Obj("piece1", -0.3f, 0.1f, C, wallet));
@@ -361,7 +361,7 @@ namespace LittleMarketHost
 		static void Component(Type type)
 		{
 			MainCamera();
-			var go = Obj(type.Name, 0, 0, K.Plain);
+			var go = Obj(type.Name, 0, 0, Parts.Plain);
 			if (type == typeof(chocoPubDemoGUI))
 			{
 				// The demo drives an existing chocoPub, its button and the popups.
@@ -372,14 +372,14 @@ namespace LittleMarketHost
 			if (type == typeof(chocoI18N_Debug))
 			{
 				// A registered text (common strings) that the menu's language buttons redraw.
-				Script<chocoI18N_UIText>(Obj("txt_store_failed", 0, 0.5f, K.Tmp), t => { t.m_Prefix = chocoI18N.GetCommonPrefix(); t.m_Key = "INAPP_MSG_STORE_FAILED"; });
+				Script<chocoI18N_UIText>(Obj("txt_store_failed", 0, 0.5f, Parts.Tmp), t => { t.m_Prefix = chocoI18N.GetCommonPrefix(); t.m_Key = "INAPP_MSG_STORE_FAILED"; });
 			}
 			if (type == typeof(LittleMarket_backtooxybul))
 			{
 				// The back button: its camera is "Main Camera", it is tapped on its collider, it clicks through the "BGM" player.
 				GameObject.Find("Camera").name = "Main Camera";
 				go.AddComponent<BoxCollider>().size = new Vector3(0.15f, 0.15f, 0.15f);
-				Script<LittleMarket_BGM>(Obj("BGM", 0, 0, K.Plain));
+				Script<LittleMarket_BGM>(Obj("BGM", 0, 0, Parts.Plain));
 			}
 			// chocoPub_Norlatro.Initialize makes its own object, and starts the ad only when the scene has none.
 			if (type == typeof(chocoPub_Norlatro))

@@ -145,7 +145,7 @@ public class MediaTests
 		Assert.False(PlayerPrefs.HasKey("choco_input"));
 
 		var cam = Camera.main;
-		var box = Scenes.Obj("box", 0.5f, 0, Scenes.K.Col, null, 0, 0.3f);
+		var box = Scenes.Obj("box", 0.5f, 0, Scenes.Parts.Col, null, 0, 0.3f);
 		box.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
 		Play.Do("press box");
 		Func<bool> hit = () => chocoInput.Raycast(cam, out RaycastHit h) && h.collider.gameObject == box
@@ -163,7 +163,7 @@ public class MediaTests
 	public void ColourTagsBecomeInlineColourCodesEachOfThem()
 	{
 		Open(typeof(chocoI18N_Debug));
-		var mesh = Scenes.Obj("label", 0, 0, Scenes.K.Text).GetComponent<tk2dTextMesh>();
+		var mesh = Scenes.Obj("label", 0, 0, Scenes.Parts.Text).GetComponent<tk2dTextMesh>();
 		mesh.SetColouredText("<color:255,0,0>Lan</color>gu<color:0,0,255>age</color>", new Color(0, 0.5f, 1));
 		Assert.Equal("^C007FFFFF^CFF0000FFLan^C007FFFFFgu^C0000FFFFage^C007FFFFF", mesh.CommittedText);
 		Assert.True(mesh.inlineStyling);
