@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// One avatar button; clicking it moves the selection frame onto it and stores its id as the chosen
