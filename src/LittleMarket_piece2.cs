@@ -106,7 +106,7 @@ public class LittleMarket_piece2 : MonoBehaviour
 					LittleMarket_globales2.prix_marchandises -= 2f;
 					LittleMarket_tools2.Change_Texte("prixmarchandises", LittleMarket_globales2.prix_marchandises,
 						LittleMarket_tools2.monaie[LittleMarket_globales2.language], string.Empty);
-					// The drag coin always goes back to its pile spot (4,4) after a drop.
+					// Parks the drag coin off screen at (4,4) until the next lift.
 					LittleMarket_tools2.Place_objet("piece2p", 4f, 4f);
 				}
 				else

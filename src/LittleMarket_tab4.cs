@@ -323,38 +323,38 @@ public class LittleMarket_tab4 : MonoBehaviour
   /// </summary>
   private IEnumerator Bulle_on(string texte, int time = 0)
   {
-    GameObject bobj = GameObject.Find("bulle");
-    tk2dSprite s = bobj.GetComponent<tk2dSprite>();
-    Color bcol = s.color;
-    GameObject tobj = GameObject.Find("textbulle");
-    tk2dTextMesh t = tobj.GetComponent<tk2dTextMesh>();
-    Color tcol = bcol;
-    tcol.r = 0.0f;
-    tcol.g = 0.0f;
-    tcol.b = 0.0f;
+    GameObject obj = GameObject.Find("bulle");
+    tk2dSprite sprt = obj.GetComponent<tk2dSprite>();
+    Color color = sprt.color;
+    GameObject objt = GameObject.Find("textbulle");
+    tk2dTextMesh textmesh = objt.GetComponent<tk2dTextMesh>();
+    Color colort = color;
+    colort.r = 0.0f;
+    colort.g = 0.0f;
+    colort.b = 0.0f;
     float target = 1f;
-    tobj.GetComponent<tk2dTextMesh>().text = texte;
-    tobj.GetComponent<tk2dTextMesh>().Commit();
+    objt.GetComponent<tk2dTextMesh>().text = texte;
+    objt.GetComponent<tk2dTextMesh>().Commit();
     // The clamps below make alpha land exactly on target, which is what lets this exact != test
     // end.
-    while (bcol.a != target)
+    while (color.a != target)
     {
-      if (bcol.a > target)
+      if (color.a > target)
       {
-        bcol.a -= 0.08f;
-        if (bcol.a < target)
-          bcol.a = target;
+        color.a -= 0.08f;
+        if (color.a < target)
+          color.a = target;
       }
       else
       {
-        bcol.a += 0.08f;
-        if (bcol.a > target)
-          bcol.a = target;
+        color.a += 0.08f;
+        if (color.a > target)
+          color.a = target;
       }
-      s.color = bcol;
-      tcol.a = bcol.a;
-      t.color = tcol;
-      t.Commit();
+      sprt.color = color;
+      colort.a = color.a;
+      textmesh.color = colort;
+      textmesh.Commit();
       yield return new WaitForSeconds(0.03f);
     }
     if (time != 0)
@@ -367,34 +367,34 @@ public class LittleMarket_tab4 : MonoBehaviour
   /// </summary>
   private IEnumerator Bulle_off()
   {
-    GameObject bobj = GameObject.Find("bulle");
-    tk2dSprite s = bobj.GetComponent<tk2dSprite>();
-    Color bcol = s.color;
-    GameObject tobj = GameObject.Find("textbulle");
-    tk2dTextMesh t = tobj.GetComponent<tk2dTextMesh>();
-    Color tcol = bcol;
-    tcol.r = 0.0f;
-    tcol.g = 0.0f;
-    tcol.b = 0.0f;
+    GameObject obj = GameObject.Find("bulle");
+    tk2dSprite sprt = obj.GetComponent<tk2dSprite>();
+    Color color = sprt.color;
+    GameObject objt = GameObject.Find("textbulle");
+    tk2dTextMesh textmesh = objt.GetComponent<tk2dTextMesh>();
+    Color colort = color;
+    colort.r = 0.0f;
+    colort.g = 0.0f;
+    colort.b = 0.0f;
     float target = 0.0f;
-    while (bcol.a != target)
+    while (color.a != target)
     {
-      if (bcol.a > target)
+      if (color.a > target)
       {
-        bcol.a -= 0.04f;
-        if (bcol.a < target)
-          bcol.a = target;
+        color.a -= 0.04f;
+        if (color.a < target)
+          color.a = target;
       }
       else
       {
-        bcol.a += 0.04f;
-        if (bcol.a > target)
-          bcol.a = target;
+        color.a += 0.04f;
+        if (color.a > target)
+          color.a = target;
       }
-      s.color = bcol;
-      tcol.a = bcol.a;
-      t.color = tcol;
-      t.Commit();
+      sprt.color = color;
+      colort.a = color.a;
+      textmesh.color = colort;
+      textmesh.Commit();
       yield return new WaitForSeconds(0.03f);
     }
     // Cleared only once the bubble is fully transparent.

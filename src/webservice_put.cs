@@ -16,8 +16,8 @@ public class webservice_put : MonoBehaviour {
 		Debug.Log("Webservice launched");
 		
 		string lang = SOWS_GetLanguageCode(Application.systemLanguage);
-		string gend = string.Empty;
-		string bd = string.Empty;
+		string gender = string.Empty;
+		string birthdate = string.Empty;
 		// The first-name field carries the device model with an "Android - " prefix.
 		string firstName = "Android - ";
 		firstName += SystemInfo.deviceModel;
@@ -26,7 +26,7 @@ public class webservice_put : MonoBehaviour {
 		string lastName = PlayerPrefs.GetString("publisher") + "_" + PlayerPrefs.GetString("market") + "_" + PlayerPrefs.GetString("appid");
 		// lang, app and version are appended without escaping. Gender and birthdate are sent
 		// empty.
-		string urlBase = "https://www.games-studio.example/in-game/register-email.php?email=" + WWW.EscapeURL(email) + "&first-name=" + WWW.EscapeURL(firstName) + "&last-name=" + WWW.EscapeURL(lastName) + "&lang=" + lang + "&app=" + app + "&app-version=" + version + "&device-model=" + WWW.EscapeURL(SystemInfo.deviceModel) + "&system-version=" + WWW.EscapeURL(SystemInfo.operatingSystem) + "&gender=" + gend + "&birthdate=" + bd;
+		string urlBase = "https://www.games-studio.example/in-game/register-email.php?email=" + WWW.EscapeURL(email) + "&first-name=" + WWW.EscapeURL(firstName) + "&last-name=" + WWW.EscapeURL(lastName) + "&lang=" + lang + "&app=" + app + "&app-version=" + version + "&device-model=" + WWW.EscapeURL(SystemInfo.deviceModel) + "&system-version=" + WWW.EscapeURL(SystemInfo.operatingSystem) + "&gender=" + gender + "&birthdate=" + birthdate;
 		Debug.Log(urlBase);
 		s_mailURL = urlBase;
 		WWW www = new WWW(urlBase);

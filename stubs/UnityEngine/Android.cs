@@ -56,7 +56,7 @@ namespace UnityEngine
 			if (!(this is AndroidJavaClass)) Log("<init>", args);
 		}
 		// an object the device hands back
-		AndroidJavaObject(string className, bool handedBack) { m_Class = className; }
+		AndroidJavaObject(string className, bool log) { m_Class = className; }
 		public override string ToString() { return m_Class; }
 
 		static long FreeSpace()
