@@ -57,9 +57,9 @@ public class LittleMarket_caisse_market : MonoBehaviour
 			localPosition.x += 0.37f;
 			localPosition.y -= 0.17f;
 			// Placed beside the scale in the scale's own parent, then attached to it.
-			caisse.transform.parent = GameObject.Find(nombalance).transform.parent;
+			caisse.transform.parent = balance.transform.parent;
 			caisse.transform.localPosition = localPosition;
-			caisse.transform.parent = GameObject.Find(nombalance).transform;
+			caisse.transform.parent = balance.transform;
 			break;
 		}
 		}
